@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI.Extensions;
+
+/// <summary>
+/// Component with no behaviour of its own.
+/// </summary>
+public class OrbScore : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

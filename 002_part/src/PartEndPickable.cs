@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class PartEndPickable : Pickable
+{
+	
+    public override void ApplyPickableEffect()
+    {
+		base.ApplyPickableEffect();
+	}
+	#region UNET
+
+	void UNetVersion()
+	{
+
+	}
+	#endregion
+}
