@@ -1,4 +1,3 @@
-using Detection_Field;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

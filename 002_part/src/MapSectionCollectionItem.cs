@@ -1,6 +1,3 @@
-using Stores;
-using Facebook.Unity;
-using FacebookUtils;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Pickable that ends the mission as soon as the player touches it.

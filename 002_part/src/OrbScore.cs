@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Component with no behaviour of its own.

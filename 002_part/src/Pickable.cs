@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Base collectible: the player's touch disables its collider, plays effects, adds rewards and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DeadMosquito.AndroidGoodies;
 
 /// <summary>
 /// User config.

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Globalization;
 using UnityEngine.Analytics;
 
-using DeadMosquito.AndroidGoodies;
 
 /// <summary>
 /// Handles persistence of data relative to user habits (when the user starts a new session, what his favorite level is, etc.)
