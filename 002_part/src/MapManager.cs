@@ -7,7 +7,13 @@ using Random = UnityEngine.Random;
 public enum CaseType
 {
     FREE,
-    OBSTACLE
+    OBSTACLE,
+    WATER,
+    BREAKABLE,
+    HIDING_SPOT,
+    WATER_HIDING_SPOT,
+    LOW_OBSTACLE,
+    NORMAL
 }
 public enum MapThemes
 {

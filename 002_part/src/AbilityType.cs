@@ -1,0 +1,8 @@
+/// <summary>
+/// A special ability is used at once, or aimed at a case first.
+/// </summary>
+public enum AbilityType
+{
+	INSTANT,
+	TARGET
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Every event the game fires through the EventManager. SCORE is the same event as
+/// SCORE_UPDATE (GameManager fires it, the score listeners listen for SCORE).
+/// </summary>
+public enum EventType
+{
+	UNDEFINED,
+	KEY_DOWN,
+	LEVEL_START,
+	LEVEL_END,
+	SCORE_UPDATE,
+	SCORE = SCORE_UPDATE,
+	KILL_ENEMY,
+	MOVE,
+	DASH,
+	BREAK,
+	UNDERWATER,
+	PICKUP_ITEM,
+	PICKUP_CHEST,
+	PICKUP_POWERUP,
+	USE_POWER_UP,
+	STEAL_VALUABLE,
+	HIDE,
+	WATERFALL_WALK,
+	BIRD_FRIGHTENED,
+	DETECTED,
+	MISSION_SUCESS,
+	MEDAL_EARNED,
+	MONEY,
+	PAUSE_GAME,
+	RESUME_GAME,
+	STORE_READY,
+	CHALLENGES_READY,
+	CHALLENGE_LOADED,
+	CHALLENGE_SAVED
+}

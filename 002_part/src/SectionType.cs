@@ -1,0 +1,10 @@
+/// <summary>
+/// The difficulty of a map section.
+/// </summary>
+public enum SectionType
+{
+	EASY,
+	MEDIUM,
+	HARD,
+	EXTREME
+}
