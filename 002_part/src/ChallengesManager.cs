@@ -329,6 +329,7 @@ public class ChallengesManager : MonoBehaviour {
 		challenge = GenerateNewDailyChallenge(level);
 		// these protections against infinite loops are useless as long as there are more than 1 type
 		for (int i = 0; i < 100 && (challenge.type == t1 || challenge.type == t2); i++) {
+			Forget(challenge);
 			challenge = GenerateNewDailyChallenge(level);
 		}
 		return challenge;

@@ -71,6 +71,7 @@ public class GameManager : MonoBehaviour {
 
 	public void StartSession () {
 		CurrentSession.StartSession();
+		MedalsManager.Instance.InitGameSessionMedals();
 		UIGameplayController.Instance.ShowScreen(ScreenName.GameScreen);
 		EventManager.Instance.FireEvent(EventType.LEVEL_START);
 	}

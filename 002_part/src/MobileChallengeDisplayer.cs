@@ -59,7 +59,7 @@ public class MobileChallengeDisplayer : MonoBehaviour {
 		PanelGameOver.Instance.AddTimeBeforeNextWidget();
 		LeanTween.moveLocalX(m_ChallengeDisplayer.gameObject, 0.0f, 0.15f).setOnComplete((w) => {
 			m_ChallengeDisplayer.TryObtainReward();
-			Invoke("HideChallenge", 2.0f);
+			Invoke("HideWidget", 2.0f);
 		});
 	}
 }
