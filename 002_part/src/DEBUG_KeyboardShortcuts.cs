@@ -24,7 +24,7 @@ public class DEBUG_KeyboardShortcuts : MonoBehaviour
 		// pressed is never set, so Escape always opens the stored screen.
 		if (Input.GetKeyDown(KeyCode.Escape) && !pressed)
 		{
-			UIGameplayController.Instance.ShowScreen(ScreenController.ScreenStored);
+			UIGameplayController.Instance.ShowScreen((int)PanelName.PauseMenu);
 		}
 		else
 			if(Input.GetKeyDown(KeyCode.P))

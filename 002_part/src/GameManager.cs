@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour {
 
 	public void StartSession () {
 		CurrentSession.StartSession();
-		UIGameplayController.Instance.ShowScreen(ScreenName.GameScreen);
+		UIGameplayController.Instance.ShowScreen((int)PanelName.InGame);
 		EventManager.Instance.FireEvent(EventType.LEVEL_START);
 	}
 
@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour {
 
 	public void Pause () {
 		Debug.Log("TODO : Pause");
-		UIGameplayController.Instance.ShowScreen(ScreenName.PauseScreen);
+		UIGameplayController.Instance.ShowScreen((int)PanelName.PauseMenu);
 		EventManager.Instance.FireEvent(EventType.PAUSE_GAME);
 	}
 
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 		clearResult.CompletedNoKill = killsBonus;
 		clearResult.CompletionTime = CurrentSession.TotalTime;
 
-		UIGameplayController.Instance.ShowScreen(ScreenName.MissionSuccess);
+		UIGameplayController.Instance.ShowScreen((int)PanelName.MissionSuccess);
 		PanelSuccessMission.Instance.SetMissionAndDisplayissionInformations(mission, clearResult);
 		Debug.Log("ABout to save score with missionId : " + clearResult.MissionUniqueId);
 		MapManager.Instance.CurrentMission.SaveScore(clearResult);
@@ -183,8 +183,8 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void GameOver (bool refusedContinue) {
 		// Guard against double game over; Continue clears GameIsOver so a second death can reach
-		// this again.
-		if (GameIsOver)
+		// this again; refusing the continue (GameIsOver already set by the first death) passes it.
+		if (GameIsOver && !refusedContinue)
 			return;
 		
 		UserCollection.Instance.Save();
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour {
 		} else {
 			MapSection section = MapManager.Instance.GetMapSectionForZ((int)PlayerControl.CachedGridCase.z);
 			FXManager.Instance.HideFeedbackText();
-			UIGameplayController.Instance.ShowScreen(ScreenName.TutorialGameOver);
+			UIGameplayController.Instance.ShowScreen((int)PanelName.TutorialGameOver);
 			if (GoogleAnalyticsV3.instance != null) {
 				GoogleAnalyticsV3.instance.LogEvent("Tutorial", "Game Over", section.name, (long)CurrentSession.Score);
 			}
@@ -306,12 +306,12 @@ public class GameManager : MonoBehaviour {
 			{ "LastSection", section.name }
 		});
 
-		UIGameplayController.Instance.ShowScreen(ScreenName.ContinueScreen);
+		UIGameplayController.Instance.ShowScreen((int)PanelName.Continue);
 		PanelContinue.Instance.StartCountDown ();
 	}
 
 	void ShowGameOverScreen () {
-		UIGameplayController.Instance.ShowScreen(ScreenName.GameOverScreen, displayFirstWidget);
+		UIGameplayController.Instance.ShowScreen((int)PanelName.GameOver, displayFirstWidget);
 	}
 
 	/// <summary>

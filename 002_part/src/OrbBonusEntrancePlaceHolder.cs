@@ -15,7 +15,7 @@ public class OrbBonusEntrancePlaceHolder : MonoBehaviour
     {
         if (other.CompareTag("Player") && !ShopIsClosed  )
         {
-            UIGameplayController.Instance.ShowScreen(Screen.BONUS_SHOP);
+            UIGameplayController.Instance.ShowScreen((int)PanelName.BonusShop);
             // Lets the shop screen find which entrance to close afterwards.
             LastEnteredShop = this;
         }

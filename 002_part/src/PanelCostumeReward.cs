@@ -88,7 +88,7 @@ public class PanelCostumeReward : MonoBehaviour
         Analytics.CustomEvent(customEventName, parameters);
 
         // Messy but effective
-        if (UIGameplayController.Instance.LastDisplayedScreens.Contains((int)ScreenState.Costumes))
+        if (UIGameplayController.Instance.LastDisplayedScreens.Contains((int)PanelName.Garage))
         {
             // If the costumes screen is in the history, goes back two screens to return past this
             // reward panel.

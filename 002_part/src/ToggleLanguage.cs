@@ -22,7 +22,7 @@ public class ToggleLanguage : MonoBehaviour
         LanguageManager.Instance.SwitchLanguage();
         DisplayCurrentLanguage();
         
-        PanelPauseMenu.Instance.UpdateChallengeDisplayersInformation();
+        PanelPauseMenu.Instance.UpdateChallengeDisplayers();
         if(buttonGoogle != null)
             buttonGoogle.UpdateDisplay();
     }
