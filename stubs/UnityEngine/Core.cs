@@ -43,7 +43,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static bool isDebugBuild { get { return false; } }
-		internal static int ErrorCount;
+		internal static int ExceptionCount;
 
 		static void Write(string level, object message)
 		{
@@ -55,9 +55,9 @@ namespace UnityEngine
 		public static void LogFormat(string format, params object[] args) { Write("Log", string.Format(format, args)); }
 		public static void LogWarning(object message) { Write("Warning", message); }
 		public static void LogWarning(object message, Object context) { Write("Warning", message); }
-		public static void LogError(object message) { ErrorCount++; Write("Error", message); }
+		public static void LogError(object message) { Write("Error", message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { ErrorCount++; Write("Exception", e.GetType().Name + ": " + e.Message + " " + e.StackTrace); }
+		public static void LogException(Exception e) { ExceptionCount++; Write("Exception", e.GetType().Name + ": " + e.Message + " " + e.StackTrace); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }

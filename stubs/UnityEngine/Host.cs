@@ -10,8 +10,8 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 1f / 30f;
 
-		/// <summary>Messages logged as errors or exceptions since the last Reset.</summary>
-		public static int ErrorCount { get { return Debug.ErrorCount; } }
+		/// <summary>Exceptions thrown by the scripts (logged, as Unity does) since the last Reset.</summary>
+		public static int ExceptionCount { get { return Debug.ExceptionCount; } }
 
 		public static void RegisterScene(string name, Action build)
 		{
@@ -64,15 +64,16 @@ namespace UnityEngine
 			Input.Reset();
 			PlayerPrefs.Forget();
 			Resources.Forget();
-			Debug.ErrorCount = 0;
+			Debug.ExceptionCount = 0;
 		}
 
 		/// <summary>
-		/// Gives each unset engine-typed field of a component a blank placeholder: a child object for a
+		/// Gives each unset engine-typed field of a game component a blank placeholder: a child object for a
 		/// GameObject or engine component, blank art for an asset, empty lists and strings.
 		/// </summary>
 		public static T FillBlanks<T>(T component) where T : Component
 		{
+			if (component.GetType().Assembly == typeof(Object).Assembly) return component;
 			foreach (FieldInfo f in Runtime.SerializedFields(component.GetType()))
 			{
 				if (f.GetValue(component) != null) continue;

@@ -94,7 +94,7 @@ namespace UnityEngine.EventSystems
 	{
 		static EventSystem s_Current;
 		public static EventSystem current { get { return s_Current != null ? s_Current : (s_Current = FindObjectOfType<EventSystem>()); } set { s_Current = value; } }
-		public GameObject currentSelectedGameObject;
+		public GameObject currentSelectedGameObject { get; private set; }
 		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 		public bool IsPointerOverGameObject() { return currentSelectedGameObject != null; }
 	}

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// A fresh game for each test: its own data folder, a reset engine and game statics, the scenes
+/// registered as the start registers them.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected GameTest()
+	{
+		Directory.CreateDirectory(DataPath);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+		Host.Reset();
+		UserCollection.Instance = null;
+		LongRunProgression.ProgressionLoaded = false;
+		GameConstants.InTutorial = false;
+		GameConstants.MissionToLaunch = -1;
+		Time.timeScale = 1f;
+		GameContent.Scenes.Register();
+		Console.SetOut(output);
+	}
+
+	/// <summary>What the game printed so far.</summary>
+	protected string Output { get { return output.ToString(); } }
+
+	/// <summary>Starts the game from the boot scene and runs until the gameplay scene is live.</summary>
+	protected void Boot(bool tutorialDone)
+	{
+		if (tutorialDone) PlayerPrefs.SetInt("TutoDone", 1);
+		Host.LoadScene(GameContent.Scenes.Boot);
+		Host.Run(2f);
+	}
+
+	/// <summary>A swipe: touch, move, lift, then the step's time.</summary>
+	protected static void Swipe(float dx, float dy)
+	{
+		Host.Touch(540, 900); Host.Step();
+		Host.Drag(540 + dx, 900 + dy); Host.Step();
+		Host.Release(); Host.Step();
+		Host.Run(0.5f);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Host.Reset();
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+	}
+}
