@@ -142,10 +142,9 @@ public class AWSManager : MonoBehaviour
         ListFunctionsRequest listRequest = new ListFunctionsRequest();
         Client.ListFunctionsAsync(listRequest, (responseObject) =>
         {
+            resultTextBuilder = new StringBuilder();
             if (responseObject.Exception == null)
             {
-                // The builder is a shared field that is never cleared here, so each call appends
-                // to earlier output.
                 resultTextBuilder.Append("Functions: \n");
                 foreach (var function in responseObject.Response.Functions)
                 {
@@ -176,7 +175,7 @@ public class AWSManager : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Callback runs only when a response stream exists; otherwise the caller is never called back.
+	/// Callback gets the object as a string, or null when no response stream exists.
 	/// </summary>
 	public void GetObjectFromS3 (string fileName, Action<string> Callback) {	
 		ClientS3.GetObjectAsync (this.S3Bucket, fileName, (responseObj) => {
@@ -188,8 +187,8 @@ public class AWSManager : MonoBehaviour
 				{
 					data = reader.ReadToEnd(); 
 				}
-			Callback(data); //line added for the object to display as a string
 			}
+			Callback(data); //line added for the object to display as a string
 		}, null);
 	}
 	

@@ -65,7 +65,7 @@ public class ConfigManager : MonoBehaviour {
         AWSManager.Instance.GetObjectFromS3("config.json",
                delegate(string configRaw)
                {
-                   Config result = Config.CreateFromJSON(configRaw);
+                   Config result = Config.CreateFromJSON(configRaw) ?? new Config { errorMessage = "config.json could not be read" };
                    // A failed fetch keeps the previous config, so the callback may receive an
                    // older value or null.
                    if (result.IsError())

@@ -21,10 +21,10 @@ public class DEBUG_KeyboardShortcuts : MonoBehaviour
 
 	void Update () {
 
-		// pressed is never set, so Escape always opens the stored screen.
+		// pressed is never set, so Escape always goes back to the previous screen.
 		if (Input.GetKeyDown(KeyCode.Escape) && !pressed)
 		{
-			UIGameplayController.Instance.ShowScreen((int)PanelName.PauseMenu);
+			UIGameplayController.Instance.ShowPreviousScreen();
 		}
 		else
 			if(Input.GetKeyDown(KeyCode.P))

@@ -78,6 +78,7 @@ public class UIGameplayController : MonoBehaviour {
 					// Main is put under the popup so that going back from the popup lands on Main.
 					ShowScreenInstantly((int)PanelName.Main);
 					ShowScreen ((int)PanelName.ChestBuyPopup);
+					UserIntel.Instance.AskedRateToday = true;
 				}
 			else
 				ShowScreen ((int)PanelName.Main);	

@@ -86,6 +86,7 @@ namespace GameContent
 			Build.Add<FXManager>("FXManager", null);
 			Build.Add<EventSystem>("EventSystem", null);
 			Ui.Build(costumes);
+			Tools.Build();
 		}
 
 		static void Themes(ThemeManager t)

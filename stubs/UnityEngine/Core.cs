@@ -142,7 +142,7 @@ namespace UnityEngine
 					s_Values = new Dictionary<string, object>();
 					if (File.Exists(path))
 					{
-						foreach (KeyValuePair<string, Newtonsoft.Json.Linq.JToken> kv in Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path)))
+						foreach (KeyValuePair<string, Newtonsoft.Json.Linq.JToken> kv in JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(File.ReadAllText(path), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None }))
 						{
 							Newtonsoft.Json.Linq.JToken v = kv.Value;
 							s_Values[kv.Key] = v.Type == Newtonsoft.Json.Linq.JTokenType.Integer ? (object)v.ToObject<int>()
