@@ -128,6 +128,7 @@ using UnityEngine.Networking;
 			transform.position = new Vector3(transform.position.x, MapManager.Instance.GetCaseHeight(CurrentGridCase), transform.position.z);
 
 			Bomb.OnDetonation += OnBombDetonation;
+			GridSound.OnSoundPlay += OnSoundPlayed;
 
 			TryFindPathToNextPatrolStep();
 			// true forces the field of view to be built at spawn.

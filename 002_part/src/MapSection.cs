@@ -155,9 +155,9 @@ public class MapSection : Snappable {
             return;
         }
 
-        // The section start z comes from the world position, truncated to an int; the cache code
-        // treats it as the section's offset in cases.
-        m_GlobalMapZOffset = (int)transform.position.z;
+        // The section start z in cases, from the world position, as MapManager.AddSectionToMap
+        // writes it.
+        m_GlobalMapZOffset = Mathf.RoundToInt(transform.position.z * GridElement.CaseScaleInv.z);
 
         // The height map is built before the static map, and both need GROUND and the offset set
         // first.
@@ -254,7 +254,7 @@ public class MapSection : Snappable {
                 // OccupiedCases are in global z, so the section offset (in cases) is subtracted to
                 // get local z. Only the upper bounds are checked here; a negative local z is not
                 // filtered.
-                v = new Vector3(o.x, o.y, o.z - GlobalMapOffset / GridElement.CaseScale.z);
+                v = new Vector3(o.x, o.y, o.z - GlobalMapOffset);
 
                 if (v.x < -AmplitudeX /2 || v.x > AmplitudeX / 2 || v.z >= SectionLength)
                 {
@@ -286,7 +286,7 @@ public class MapSection : Snappable {
         foreach (Breakable b in BreakableCases)
         {
             v = b.CurrentGridCase;
-            v.z -= GlobalMapOffset / GridElement.CaseScale.z;
+            v.z -= GlobalMapOffset;
 
             if (v.x < -AmplitudeX / 2 || v.x > AmplitudeX / 2 || v.z >= SectionLength)
             {

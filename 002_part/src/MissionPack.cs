@@ -23,6 +23,10 @@ public class MissionPack : ScriptableObject
 		int score = 0;
 		foreach(string id in MissionIds)
 		{
+			MissionResult result = UserCollection.Instance.GetMissionResult(id);
+			if (result.Completed) score++;
+			if (result.CompletionTime != -1 && result.CompletionTime < MissionPerfectTimes[MissionIds.IndexOf(id)]) score++;
+			if (result.CompletedNoKill) score++;
 		}
 
 

@@ -240,7 +240,7 @@ public class SEC_AdManager : MonoBehaviour
 
             case Reward.RETRY:
                 {
-                    Debug.LogError("TODO : RETRY");
+                    m_threadCallback = GameManager.Instance.Continue;
                 }
                 break;
             case Reward.ACTION:

@@ -10,6 +10,7 @@ namespace GameContent
 	{
 		public static void Populate(Transform section)
 		{
+			Guards.Place(section);
 		}
 	}
 }

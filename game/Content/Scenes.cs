@@ -23,6 +23,7 @@ namespace GameContent
 			Host.RegisterScene(Mission, () => BuildGameplay(true));
 			Prefabs.Register();
 			Sections.Register();
+			Guards.Register();
 		}
 
 		/// <summary>The boot scene: the loader and the managers kept across scenes.</summary>
@@ -50,7 +51,7 @@ namespace GameContent
 			Build.Add<SoundManager>(sound, s => s.MissionStartSounds = new List<AudioClip> { AudioClip.Create("Mission Start", 2f) });
 			Build.Add<BackgroundMusicManager>("BackgroundMusicManager", null);
 			Build.Add<AmbiantSound>("AmbiantSound", null);
-			Build.Add<TimeManager>("TimeManager", null);
+			Build.Add<TimeManager>("TimeManager", null, Guards.SlowMo);
 			Build.Add<ThemeManager>("ThemeManager", null, Themes);
 			Build.Add<LongRunManager>("LongRunManager", null, l => l.ExistingBonuses = LongRunBonuses());
 			Build.Add<ChallengesManager>("ChallengesManager", null);
@@ -83,9 +84,9 @@ namespace GameContent
 				f.FollowZ = true;
 				f.CurrentlyFollowedMovable = player;
 			});
-			Build.Add<FXManager>("FXManager", null);
+			Build.Add<FXManager>("FXManager", null, Guards.Cage);
 			Build.Add<EventSystem>("EventSystem", null);
-			Ui.Build(costumes);
+			Timer.Build(Ui.Build(costumes).transform, player.transform);
 		}
 
 		static void Themes(ThemeManager t)

@@ -35,8 +35,8 @@ namespace GameContent
 			}
 			Host.RegisterResource("SECTIONS/Collection", Collection);
 			Host.RegisterResource("MISSIONS/Pack", Pack);
-			Host.RegisterResource("MISSIONS/Mission 1", () => Mission("Mission 1", SectionType.EASY, null));
-			Host.RegisterResource("MISSIONS/Tutorial", () => Mission("Tutorial", SectionType.EASY, null));
+			Host.RegisterResource("MISSIONS/Mission 1", () => Mission("Mission 1", SectionType.EASY, Missions.Mission1));
+			Host.RegisterResource("MISSIONS/Tutorial", () => Mission("Tutorial", SectionType.EASY, Missions.Tutorial));
 		}
 
 		static string RegularName(SectionType type, int riverStart, int riverEnd)
