@@ -31,6 +31,21 @@ public class BootTest : GameTest
 	}
 
 	[Fact]
+	public void OnlyTutoDoneOfOneSkipsTheTutorialAndTheOtherManagersStart()
+	{
+		PlayerPrefs.SetInt("TutoDone", 0);
+		Boot(false);
+
+		Assert.Equal(GameContent.Scenes.Mission, Application.loadedLevelName);
+		Assert.NotNull(LanguageManager.Instance);
+		Assert.NotNull(LongRunManager.Instance);
+		Assert.NotNull(SEC_AdManager.Instance);
+		Assert.NotNull(UserIntel.Instance);
+		Assert.NotNull(Object.FindObjectOfType<PerformanceManager>());
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void SwipesUpMoveThePlayerAndNewRowsScore()
 	{
 		Boot(true);

@@ -1,0 +1,65 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 4: game over and the one continue of an endless run.</summary>
+public class GameOverTest : GameTest
+{
+	static int Screen { get { return UIGameplayController.Instance.CurrentlyDisplayedScreen; } }
+
+	/// <summary>Starts a run and walks into the sight of the first guard (x -3, z 13 to 17).</summary>
+	void PlayUntilSeen()
+	{
+		Boot(true);
+		GameManager.Instance.StartSession();
+		Host.Run(1f);
+		for (int i = 0; i < 3; i++) Swipe(-300, 0);
+		for (int i = 0; i < 14 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
+		Host.Run(1.5f);
+		Assert.Equal((int)PanelName.Continue, Screen);
+	}
+
+	[Fact]
+	public void TheAdOfTheContinueScreenRevivesOnceThenTheNextDeathEndsTheRun()
+	{
+		PlayUntilSeen();
+		int score = GameManager.Instance.CurrentScore;
+
+		PanelContinue.Instance.AcceptContinue();
+		Host.Run(1f);
+
+		Assert.False(GameManager.Instance.GameIsOver);
+		Assert.True(GameManager.Instance.IsContinuing);
+		Assert.Equal((int)PanelName.InGame, Screen);
+		Assert.Equal(EnemyState.DEAD, MapManager.Instance.EntireMap[1].GetComponentInChildren<Enemy>().CurrentState);
+		Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.CamouflageState);
+		GameManager.Instance.Continue();
+		Assert.Contains("Can't continue twice in the same session!", Output);
+
+		PlayerControl.Instance.Detected();
+		Host.Run(1.5f);
+
+		Assert.Equal((int)PanelName.GameOver, Screen);
+		Assert.Equal(score, PlayerPrefs.GetInt("HighScore"));
+		Assert.Equal(1, PlayerPrefs.GetInt("EndlessRunCount"));
+		Assert.Equal(0, PlayerPrefs.GetInt("ScoreToReport", -1));
+		Assert.Contains("UsedContinue=True", Output);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheCountdownRunningOutEndsTheRunAndABetterHighScoreStays()
+	{
+		PlayerPrefs.SetInt("HighScore", 100);
+		PlayUntilSeen();
+
+		Host.Run(PanelContinue.Instance.CountDownDuration + 0.5f);
+
+		Assert.Equal((int)PanelName.GameOver, Screen);
+		Assert.False(GameManager.Instance.IsContinuing);
+		Assert.Equal(100, PlayerPrefs.GetInt("HighScore"));
+		Assert.Equal("BEST : 100", GameManager.Instance.highScoreText.text);
+		Assert.True(GameManager.Instance.NoHighScoreBannerGO.activeSelf);
+		Assert.Contains("RefusedContinue=True", Output);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+}
