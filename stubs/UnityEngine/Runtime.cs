@@ -28,13 +28,15 @@ namespace UnityEngine
 		internal static bool BuildingAsset;
 		internal static bool InFrame;
 
+		/// <summary>Unloads everything, as quitting does: scripts get OnDisable and OnDestroy.</summary>
 		internal static void Reset()
 		{
-			foreach (GameObject go in s_Objects.ToList()) go.m_Destroyed = true;
+			s_Deferred = null;
+			foreach (GameObject go in LiveObjects().Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
 			foreach (MonoBehaviour mb in s_Behaviours) mb.m_Destroyed = true;
 			s_Objects.Clear(); s_Behaviours.Clear(); s_Invokes.Clear(); s_Destroys.Clear();
 			FrameHooks.Clear(); Physics.Contacts.Clear();
-			PendingScene = null; CurrentScene = ""; s_Deferred = null; BuildingAsset = false;
+			PendingScene = null; CurrentScene = ""; BuildingAsset = false;
 		}
 
 		// ---- registry ----
@@ -340,7 +342,7 @@ namespace UnityEngine
 				if (parent != null) t.SetParent(parent, worldPositionStays && !position.HasValue);
 				if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
 				bool wasActive = false;
-				foreach (GameObject g in Hierarchy(result)) { g.m_IsAsset = asset; if (!asset) Register(g); }
+				foreach (GameObject g in Hierarchy(result)) { g.m_IsAsset = asset; if (!asset) { Register(g); s_Behaviours.AddRange(g.m_Components.OfType<MonoBehaviour>()); } }
 				ActiveChanged(result, wasActive);
 				foreach (GameObject g in Hierarchy(result))
 					foreach (Component c in g.m_Components) if (c is Collider && !asset) Physics.Colliders.Add((Collider)c);
@@ -376,10 +378,6 @@ namespace UnityEngine
 				}
 			}
 			finally { BuildingAsset = saved; }
-			foreach (Component c in dst.m_Components)
-			{
-				if (c is MonoBehaviour && !saved) s_Behaviours.Add((MonoBehaviour)c);
-			}
 			return dst;
 		}
 
