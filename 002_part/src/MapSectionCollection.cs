@@ -151,6 +151,7 @@ public class MapSectionCollection : ScriptableObject {
 		if(spawnedSections == GameConstants.SectionCountEASY)
 		{
 			chosenSection = TransitionEASYtoMEDIUM;
+			PlayerPrefs.SetInt("Reached_Medium", 1);
 		}
 		else if(spawnedSections == (GameConstants.SectionCountEASY+GameConstants.SectionCountMEDIUM))
 		{

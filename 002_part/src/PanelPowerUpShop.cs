@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Roadside power-up shop (the SpecialOfferBattery screen): the entered shop's seed decides how
-/// its offer is paid (Button_SpecialOfferPowerUp), its type which power-up it sells.
+/// Roadside power-up shop (the SpecialOfferBattery screen): the entered shop's seed decides whether
+/// it makes its offer (Button_SpecialOfferPowerUp), its type which power-up it offers.
 /// </summary>
 public class PanelPowerUpShop : Panel
 {

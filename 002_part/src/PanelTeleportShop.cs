@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Teleport shop at the start of the run (the SpecialOfferTeleport screen): the seed decides how
-/// the offer is paid (Button_SpecialOfferTeleport), the type where it leads: 0 the MEDIUM end
+/// Teleport shop at the start of the run (the SpecialOfferTeleport screen): the seed decides whether
+/// the offer is made (Button_SpecialOfferTeleport), the type where it leads: 0 the MEDIUM end
 /// point, 1 the HARD one.
 /// </summary>
 public class PanelTeleportShop : Panel
@@ -20,6 +20,8 @@ public class PanelTeleportShop : Panel
 	{
 		Seed = seed;
 		Type = type;
+		// The end points stand on the transition sections: the map is spawned on past HARD to reach them.
+		if (Destination == null) MapManager.Instance.SpawnMultipleSections();
 		UIGameplayController.Instance.ShowScreen((int)PanelName.SpecialOfferTeleport);
 	}
 

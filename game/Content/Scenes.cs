@@ -75,6 +75,7 @@ namespace GameContent
 			});
 			Build.Node("SECTIONS", map.transform);
 			map.FirstSections = new List<MapSection> { Sections.StartSection(map.transform) };
+			if (!missionMode) map.FirstSections.Add(Shops.TeleportSection(map.transform));
 
 			Build.Add<FollowGameObject>(Build.Node("Main Camera", null, new Vector3(0, 60, -40)), f =>
 			{

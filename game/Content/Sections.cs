@@ -28,10 +28,10 @@ namespace GameContent
 						Host.RegisterResource("SECTIONS/" + RegularName(t, s, e), () => Section(RegularName(t, s, e), t, s, e, RunContent.Populate).gameObject);
 					}
 				SectionType d = type;
-				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Shop " + d, () => Section("Shop " + d, d, 0, 0, null).gameObject);
-				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Orb " + d, () => Section("Orb " + d, d, 0, 0, null).gameObject);
+				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Shop " + d, () => Section("Shop " + d, d, 0, 0, Shops.Populate).gameObject);
+				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Orb " + d, () => Section("Orb " + d, d, 0, 0, Shops.Populate).gameObject);
 				if (d != SectionType.EASY)
-					Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Transition to " + d, () => Section("Transition to " + d, d, 0, 0, null).gameObject);
+					Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Transition to " + d, () => Section("Transition to " + d, d, 0, 0, Shops.Populate).gameObject);
 			}
 			Host.RegisterResource("SECTIONS/Collection", Collection);
 			Host.RegisterResource("MISSIONS/Pack", Pack);
