@@ -5,7 +5,7 @@ using System;
 
 /// <summary>
 /// Daily chest on a cooldown; its next opening time is stored in a binary file and a reminder
-/// notification is scheduled when it opens.
+/// notification is scheduled when it opens (if the notification setting is on).
 /// </summary>
 public class Pickable_DailyReward : Pickable
 {
@@ -143,7 +143,8 @@ public class Pickable_DailyReward : Pickable
     public void PlanNextReward()
     {
         NextRewardTime = DateTime.Now + TimeSpan.FromMinutes(GameConstants.MagicChestMinutesCooldown);
-        NotificationManager.ScheduleNotification(LanguageManager.LocalizedText_MagicChestNotificationTicker, LanguageManager.LocalizedText_MagicChestNotificationText, GameConstants.MagicChestMinutesCooldown * 60);
+        if (UserConfig.Notifications)
+            NotificationManager.ScheduleNotification(LanguageManager.LocalizedText_MagicChestNotificationTicker, LanguageManager.LocalizedText_MagicChestNotificationText, GameConstants.MagicChestMinutesCooldown * 60);
         SaveDailyRewardInfo();
     }
 

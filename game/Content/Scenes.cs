@@ -110,7 +110,7 @@ namespace GameContent
 				list.Add(Build.Add<LongRunBonus>(type.ToString(), null, b =>
 				{
 					b.Type = type;
-					b.Description_EN = b.Description_FR = b.Description_ES = b.Description_IT = b.Description_DE = type.ToString();
+					Settings.Describe(b);
 					b.Levels = new List<int> { 100, 250, 500, 1000 };
 					b.Rewards = new List<float> { 0f, 10f, 20f, 30f };
 				}));

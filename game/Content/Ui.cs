@@ -23,6 +23,7 @@ namespace GameContent
 				screens.Add(Screen(name, root, costumes));
 			}
 
+			Settings.Build(screens);
 			GameObject money = GameContent.Build.UiNode("Money Overlay", root);
 			Overlay overlay = GameContent.Build.Add<OverlayMoneyWidget>(money);
 			GameContent.Build.Add<MoneyWidget>(money, m => m.mainWidget = true);
