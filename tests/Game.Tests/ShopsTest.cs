@@ -13,7 +13,7 @@ public class ShopsTest : GameTest, IDisposable
 	public ShopsTest()
 	{
 		// The store controller and the end points are static: each test's game starts afresh.
-		typeof(StoreManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		ForgetStore();
 		TeleportEndPoint.InstanceMEDIUM = TeleportEndPoint.InstanceHARD = TeleportEndPoint.InstanceEXTREME = null;
 	}
 
@@ -24,6 +24,11 @@ public class ShopsTest : GameTest, IDisposable
 		GameConstants.PowerUpFreeWithAdPercentage = powerUpAd;
 		GameConstants.TeleportFreeWithAdPercentage = teleportAd;
 		base.Dispose();
+	}
+
+	static void ForgetStore()
+	{
+		typeof(StoreManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>Steps aside onto the shops' lane, then walks forward until a screen other than the run shows.</summary>
@@ -65,7 +70,7 @@ public class ShopsTest : GameTest, IDisposable
 	public void StoreFiresStoreReadyOnceStartedAndRefusesPurchasesBefore()
 	{
 		Boot(true);
-		typeof(StoreManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		ForgetStore();
 		int ready = 0;
 		EventManager.Instance.Listen(EventType.STORE_READY, e => ready++);
 
