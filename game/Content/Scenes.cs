@@ -76,6 +76,7 @@ namespace GameContent
 			});
 			Build.Node("SECTIONS", map.transform);
 			map.FirstSections = new List<MapSection> { Sections.StartSection(map.transform) };
+			if (!missionMode) map.FirstSections.Add(Shops.TeleportSection(map.transform));
 
 			Build.Add<FollowGameObject>(Build.Node("Main Camera", null, new Vector3(0, 60, -40)), f =>
 			{
@@ -111,7 +112,7 @@ namespace GameContent
 				list.Add(Build.Add<LongRunBonus>(type.ToString(), null, b =>
 				{
 					b.Type = type;
-					b.Description_EN = b.Description_FR = b.Description_ES = b.Description_IT = b.Description_DE = type.ToString();
+					Settings.Describe(b);
 					b.Levels = new List<int> { 100, 250, 500, 1000 };
 					b.Rewards = new List<float> { 0f, 10f, 20f, 30f };
 				}));

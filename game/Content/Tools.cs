@@ -8,7 +8,7 @@ namespace GameContent
 	/// The screenshot and share parts of the gameplay scenes (the screenshot camera with its render
 	/// texture, the share button on the game-over screen), the lights PerformanceManager sets the
 	/// shadows of, and, in a debug build (GAME_DEBUG set), the TEST harness and the debug tools:
-	/// keyboard shortcuts, FPS, gamepad overlay and grid information widgets.
+	/// keyboard shortcuts, FPS and grid information widgets.
 	/// </summary>
 	public static class Tools
 	{
@@ -27,7 +27,6 @@ namespace GameContent
 			GameContent.Build.Add<TEST>("TEST", null);
 			GameContent.Build.Add<DEBUG_KeyboardShortcuts>("DEBUG Keyboard Shortcuts", null);
 			GameContent.Build.UiAdd<DEBUG_FPSWidget>("DEBUG FPS", ui.transform);
-			GameContent.Build.UiAdd<DEBUG_GamepadWidget>("DEBUG Gamepad", Screen(ui, PanelName.InGame));
 			GameContent.Build.UiAdd<DEBUG_GridInformation>("DEBUG Grid Information", ui.transform, g => g.DEBUG_ShowDebugInfo = true);
 		}
 

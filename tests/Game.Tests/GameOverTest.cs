@@ -6,14 +6,14 @@ public class GameOverTest : GameTest
 {
 	static int Screen { get { return UIGameplayController.Instance.CurrentlyDisplayedScreen; } }
 
-	/// <summary>Starts a run and walks into the sight of the first guard (x -3, z 13 to 17).</summary>
+	/// <summary>Starts a run and walks into the sight of the first guard (x -3, rows 3 to 7 of the first spawned section).</summary>
 	void PlayUntilSeen()
 	{
 		Boot(true);
 		GameManager.Instance.StartSession();
 		Host.Run(1f);
 		for (int i = 0; i < 3; i++) Swipe(-300, 0);
-		for (int i = 0; i < 14 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
+		for (int i = 0; i < FirstSpawnedZ + 4 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
 		Host.Run(1.5f);
 		Assert.Equal((int)PanelName.Continue, Screen);
 	}
@@ -30,7 +30,7 @@ public class GameOverTest : GameTest
 		Assert.False(GameManager.Instance.GameIsOver);
 		Assert.True(GameManager.Instance.IsContinuing);
 		Assert.Equal((int)PanelName.InGame, Screen);
-		Assert.Equal(EnemyState.DEAD, MapManager.Instance.EntireMap[1].GetComponentInChildren<Enemy>().CurrentState);
+		Assert.Equal(EnemyState.DEAD, FirstSpawned.GetComponentInChildren<Enemy>().CurrentState);
 		Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.CamouflageState);
 		GameManager.Instance.Continue();
 		Assert.Contains("Can't continue twice in the same session!", Output);

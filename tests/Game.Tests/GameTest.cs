@@ -37,6 +37,10 @@ public abstract class GameTest : IDisposable
 		Host.Run(2f);
 	}
 
+	/// <summary>The first section spawned after the scene's first sections, and where it starts (z).</summary>
+	protected static MapSection FirstSpawned { get { return MapManager.Instance.EntireMap[MapManager.Instance.FirstSections.Count]; } }
+	protected static int FirstSpawnedZ { get { return FirstSpawned.GlobalMapOffset; } }
+
 	/// <summary>A swipe: touch, move, lift, then the step's time.</summary>
 	protected static void Swipe(float dx, float dy)
 	{

@@ -3,14 +3,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 3: the guards of the run. The first spawned section (z 10) has a guard walking x -3 between
-/// z 13 and z 17, seeing two cases ahead.
+/// Job 3: the guards of the run. The first spawned section has a guard walking x -3 between its rows
+/// 3 and 7, seeing two cases ahead.
 /// </summary>
 public class GuardsTest : GameTest
 {
 	TrackingEvent killed, detected;
 
-	Enemy Guard { get { return MapManager.Instance.EntireMap[1].GetComponentInChildren<Enemy>(); } }
+	Enemy Guard { get { return FirstSpawned.GetComponentInChildren<Enemy>(); } }
 
 	void Play()
 	{
@@ -34,10 +34,10 @@ public class GuardsTest : GameTest
 	public void AGuardPatrolsAndSeesThePlayerWalkingIntoItsSight()
 	{
 		Play();
-		Assert.NotEqual(14, (int)Guard.CurrentGridCase.z);
+		Assert.NotEqual(FirstSpawnedZ + 4, (int)Guard.CurrentGridCase.z);
 
 		for (int i = 0; i < 3; i++) Swipe(-300, 0);
-		for (int i = 0; i < 14 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
+		for (int i = 0; i < FirstSpawnedZ + 4 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
 		Host.Run(1.5f);
 
 		Assert.True(GameManager.Instance.GameIsOver);
@@ -54,7 +54,7 @@ public class GuardsTest : GameTest
 		try
 		{
 			Play();
-			MeetGuardFromTheSide(-2, 13);
+			MeetGuardFromTheSide(-2, FirstSpawnedZ + 3);
 			Swipe(-300, 0);
 
 			Assert.Equal(EnemyState.DEAD, Guard.CurrentState);
@@ -73,7 +73,7 @@ public class GuardsTest : GameTest
 	public void ADashThroughAGuardKillsIt()
 	{
 		Play();
-		MeetGuardFromTheSide(-1, 13);
+		MeetGuardFromTheSide(-1, FirstSpawnedZ + 3);
 		PlayerControl.Instance.DashLeft();
 		Host.Run(0.5f);
 
@@ -94,7 +94,7 @@ public class GuardsTest : GameTest
 		bomb.GetComponent<Bomb>().Detonate();
 
 		Assert.Equal(EnemyState.DEAD, guard.CurrentState);
-		Assert.Equal(EnemyState.NORMAL, MapManager.Instance.EntireMap[2].GetComponentInChildren<Enemy>().CurrentState);
+		Assert.Equal(EnemyState.NORMAL, MapManager.Instance.EntireMap[MapManager.Instance.FirstSections.Count + 1].GetComponentInChildren<Enemy>().CurrentState);
 	}
 
 	[Fact]
