@@ -11,6 +11,7 @@ using UnityEngine;
 ///   Escape | P | LeftShift+UpArrow   keys pressed during the next frame
 ///   wait S                           run S seconds of game time
 ///   call Component Method [arg]      what a button does: call a public method of the live component
+///                                    (Component@Object: the one on the object of that name, spaces left out)
 /// At the end of input the game quits (focus lost, then OnApplicationQuit).
 /// </summary>
 public static class Program
@@ -58,9 +59,11 @@ public static class Program
 	/// <summary>Calls a public method of the live component of that type, as its button would.</summary>
 	static void Call(string component, string method, string arg)
 	{
+		string[] typeAndObject = component.Split('@');
+		component = typeAndObject[0];
 		Type type = typeof(GameManager).Assembly.GetType(component) ?? typeof(Host).Assembly.GetType(component);
 		if (type == null) throw new ArgumentException("no component type " + component);
-		UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type);
+		UnityEngine.Object target = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(c => typeAndObject.Length == 1 || c.name.Replace(" ", "") == typeAndObject[1]);
 		if (target == null) throw new ArgumentException("no live " + component);
 		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
 			.Where(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1)).FirstOrDefault();

@@ -13,6 +13,7 @@ public class EventManager : MonoBehaviour {
 
 	private List<KeyValuePair<EventType, EventAction>> listenersToRemove;
 	private bool shouldFlushList;
+	private int firing;
 
 	void Awake () {
 		// A newer manager clears the older one's listeners and removes that component, so stale
@@ -50,11 +51,14 @@ public class EventManager : MonoBehaviour {
 
 	public void FireEvent(TrackingEvent evt)
 	{
-		if (shouldFlushList)
+		// Listeners forgotten meanwhile leave once no event is being fired, so none is skipped.
+		if (shouldFlushList && firing == 0)
 		{
 			FlushListenersToRemove ();
 		}
 
+		firing++;
+		try {
 		if (eventMapping.ContainsKey (evt.type)) 
 		{
 			List<EventAction> listeners = eventMapping[evt.type];
@@ -67,6 +71,7 @@ public class EventManager : MonoBehaviour {
 					listeners[i](evt);
 			}
 		}
+		} finally { firing--; }
 	}
 
 	public int Listen(EventType type, EventAction action)
@@ -84,15 +89,13 @@ public class EventManager : MonoBehaviour {
 	{
 		if (!eventMapping.ContainsKey (type))
 			return;
-		eventMapping [type].Remove (action);
+		MarkActionToRemove (type, action);
 	}
 
 	private void MarkActionToRemove(EventType type, EventAction action)
 	{
-			// Queued then flushed at once, so removal is never actually deferred.
 			listenersToRemove.Add (new KeyValuePair<EventType, EventAction> (type, action));
 			shouldFlushList = true;
-			FlushListenersToRemove ();
 	}
 
 	private void FlushListenersToRemove()

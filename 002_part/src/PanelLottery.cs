@@ -83,7 +83,7 @@ public class PanelLottery : Panel
             string unlockableUniqueId = reward.unlockable.unlockableUniqueId;
             // Colour unlocks are named with "colorScheme"; the text before the first underscore is
             // taken as the costume ID.
-            if (unlockableUniqueId.Contains("colorScheme")) {
+            if (unlockableUniqueId.Contains("colorscheme")) {
                 string costumeId = unlockableUniqueId.Split('_')[0];
                 Debug.LogWarning("Costume Color : " + costumeId);
                 costumePanel.ShowCostume(costumeId, unlockableUniqueId);

@@ -43,7 +43,6 @@ public class TEST : MonoBehaviour {
 
 		CreateEvents();
 
-		MedalsManager.Instance.InitGameSessionMedals();
 
 		EventManager.Instance.Listen(EventType.KEY_DOWN, this.Say);
 

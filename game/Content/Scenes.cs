@@ -50,7 +50,7 @@ namespace GameContent
 			Build.Add<SoundManager>(sound, s => s.MissionStartSounds = new List<AudioClip> { AudioClip.Create("Mission Start", 2f) });
 			Build.Add<BackgroundMusicManager>("BackgroundMusicManager", null);
 			Build.Add<AmbiantSound>("AmbiantSound", null);
-			Build.Add<TimeManager>("TimeManager", null);
+			Build.Add<TimeManager>("TimeManager", null, t => t.m_SlowMoSoundEffects.Add(AudioClip.Create("Slow Mo", 1f)));
 			Build.Add<ThemeManager>("ThemeManager", null, Themes);
 			Build.Add<LongRunManager>("LongRunManager", null, l => l.ExistingBonuses = LongRunBonuses());
 			Build.Add<ChallengesManager>("ChallengesManager", null);
@@ -64,6 +64,7 @@ namespace GameContent
 			Build.Add<PerformanceManager>("PerformanceManager", null);
 			Build.Add<PowerUpManager>("PowerUpManager", null);
 			Build.Add<GameManager>("GameManager", null);
+			Build.Add<TEST>("TEST", null);
 
 			MapManager map = Build.Add<MapManager>("MapManager", null, m =>
 			{
@@ -110,7 +111,7 @@ namespace GameContent
 				{
 					b.Type = type;
 					b.Description_EN = b.Description_FR = b.Description_ES = b.Description_IT = b.Description_DE = type.ToString();
-					b.Levels = new List<int> { 100, 250, 500, 1000 };
+					b.Levels = new List<int> { 0, 100, 250, 500 };
 					b.Rewards = new List<float> { 0f, 10f, 20f, 30f };
 				}));
 			}

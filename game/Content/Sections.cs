@@ -29,7 +29,7 @@ namespace GameContent
 					}
 				SectionType d = type;
 				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Shop " + d, () => Section("Shop " + d, d, 0, 0, null).gameObject);
-				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Orb " + d, () => Section("Orb " + d, d, 0, 0, null).gameObject);
+				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Orb " + d, () => Section("Orb " + d, d, 0, 0, Progress.OrbBonusEntrance).gameObject);
 				if (d != SectionType.EASY)
 					Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Transition to " + d, () => Section("Transition to " + d, d, 0, 0, null).gameObject);
 			}

@@ -28,6 +28,7 @@ namespace GameContent
 			GameContent.Build.Add<MoneyWidget>(money, m => m.mainWidget = true);
 			GameContent.Build.UiAdd<OrbRewardWidget>("Orb Reward", root);
 			GameContent.Build.UiAdd<TutoManager>("Tuto", root);
+			Progress.Build(screens, costumes);
 
 			return GameContent.Build.Add<UIGameplayController>(canvas, u =>
 			{

@@ -73,8 +73,11 @@ namespace UnityEngine.UI
 	public class ScrollRect : Behaviour
 	{
 		public Vector2 velocity;
-		public float horizontalNormalizedPosition;
+		[SerializeField] float m_HorizontalNormalizedPosition;
+		public float horizontalNormalizedPosition { get { return m_HorizontalNormalizedPosition; } set { m_HorizontalNormalizedPosition = value; if (onValueChanged != null) onValueChanged(new Vector2(value, verticalNormalizedPosition)); } }
 		public float verticalNormalizedPosition;
+		/// <summary>Called with the normalized position when it is set (the scene wires it).</summary>
+		public event Action<Vector2> onValueChanged;
 	}
 }
 

@@ -37,6 +37,17 @@ public abstract class GameTest : IDisposable
 		Host.Run(2f);
 	}
 
+	/// <summary>Quits and starts the game again on the same data folder, as a restart does.</summary>
+	protected void Restart()
+	{
+		Host.Quit();
+		Host.Reset();
+		UserCollection.Instance = null;
+		LongRunProgression.ProgressionLoaded = false;
+		GameContent.Scenes.Register();
+		Boot(true);
+	}
+
 	/// <summary>A swipe: touch, move, lift, then the step's time.</summary>
 	protected static void Swipe(float dx, float dy)
 	{
