@@ -65,6 +65,7 @@ namespace GameContent
 			Build.Add<PerformanceManager>("PerformanceManager", null);
 			Build.Add<PowerUpManager>("PowerUpManager", null);
 			Build.Add<GameManager>("GameManager", null);
+			Build.Add<TEST>("TEST", null);
 
 			MapManager map = Build.Add<MapManager>("MapManager", null, m =>
 			{
@@ -113,7 +114,7 @@ namespace GameContent
 				{
 					b.Type = type;
 					Settings.Describe(b);
-					b.Levels = new List<int> { 100, 250, 500, 1000 };
+					b.Levels = new List<int> { 0, 100, 250, 500 };
 					b.Rewards = new List<float> { 0f, 10f, 20f, 30f };
 				}));
 			}

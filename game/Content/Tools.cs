@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,8 +6,7 @@ namespace GameContent
 	/// <summary>
 	/// The screenshot and share parts of the gameplay scenes (the screenshot camera with its render
 	/// texture, the share button on the game-over screen), the lights PerformanceManager sets the
-	/// shadows of, and, in a debug build (GAME_DEBUG set), the TEST harness and the debug tools:
-	/// keyboard shortcuts, FPS and grid information widgets.
+	/// shadows of, and the debug tools: keyboard shortcuts, FPS and grid information widgets.
 	/// </summary>
 	public static class Tools
 	{
@@ -23,8 +21,6 @@ namespace GameContent
 			GameContent.Build.UiAdd<Button_ShareScreenshot>("Share", Screen(ui, PanelName.GameOver));
 			UnityEngine.Object.FindObjectOfType<PerformanceManager>().LightsInScene = UnityEngine.Object.FindObjectOfType<ThemeManager>().m_Suns;
 
-			if (Environment.GetEnvironmentVariable("GAME_DEBUG") == null) return;
-			GameContent.Build.Add<TEST>("TEST", null);
 			GameContent.Build.Add<DEBUG_KeyboardShortcuts>("DEBUG Keyboard Shortcuts", null);
 			GameContent.Build.UiAdd<DEBUG_FPSWidget>("DEBUG FPS", ui.transform);
 			GameContent.Build.UiAdd<DEBUG_GridInformation>("DEBUG Grid Information", ui.transform, g => g.DEBUG_ShowDebugInfo = true);

@@ -4,17 +4,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 23: the TEST harness keys and the debug tools, in a debug build (GAME_DEBUG).</summary>
-public class DebugToolsTest : GameTest, IDisposable
+/// <summary>Job 23: the TEST harness keys and the debug tools.</summary>
+public class DebugToolsTest : GameTest
 {
-	public DebugToolsTest() { Environment.SetEnvironmentVariable("GAME_DEBUG", "1"); }
-
-	void IDisposable.Dispose()
-	{
-		Environment.SetEnvironmentVariable("GAME_DEBUG", null);
-		Dispose();
-	}
-
 	static void Press(params KeyCode[] keys)
 	{
 		foreach (KeyCode key in keys) Host.PressKey(key);

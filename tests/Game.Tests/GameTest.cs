@@ -41,6 +41,17 @@ public abstract class GameTest : IDisposable
 	protected static MapSection FirstSpawned { get { return MapManager.Instance.EntireMap[MapManager.Instance.FirstSections.Count]; } }
 	protected static int FirstSpawnedZ { get { return FirstSpawned.GlobalMapOffset; } }
 
+	/// <summary>Quits and starts the game again on the same data folder, as a restart does.</summary>
+	protected void Restart()
+	{
+		Host.Quit();
+		Host.Reset();
+		UserCollection.Instance = null;
+		LongRunProgression.ProgressionLoaded = false;
+		GameContent.Scenes.Register();
+		Boot(true);
+	}
+
 	/// <summary>A swipe: touch, move, lift, then the step's time.</summary>
 	protected static void Swipe(float dx, float dy)
 	{
