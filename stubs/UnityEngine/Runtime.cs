@@ -340,7 +340,7 @@ namespace UnityEngine
 				if (parent != null) t.SetParent(parent, worldPositionStays && !position.HasValue);
 				if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
 				bool wasActive = false;
-				foreach (GameObject g in Hierarchy(result)) { g.m_IsAsset = asset; if (!asset) Register(g); }
+				foreach (GameObject g in Hierarchy(result)) { g.m_IsAsset = asset; if (!asset) { Register(g); s_Behaviours.AddRange(g.m_Components.OfType<MonoBehaviour>()); } }
 				ActiveChanged(result, wasActive);
 				foreach (GameObject g in Hierarchy(result))
 					foreach (Component c in g.m_Components) if (c is Collider && !asset) Physics.Colliders.Add((Collider)c);
@@ -376,10 +376,6 @@ namespace UnityEngine
 				}
 			}
 			finally { BuildingAsset = saved; }
-			foreach (Component c in dst.m_Components)
-			{
-				if (c is MonoBehaviour && !saved) s_Behaviours.Add((MonoBehaviour)c);
-			}
 			return dst;
 		}
 
