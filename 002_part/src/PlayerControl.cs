@@ -106,6 +106,10 @@ public class PlayerControl : MovableObject
 			!isLocalPlayer)
 			return;
 
+		// While a target ability aims, taps pick the target instead of moving the player.
+		if (m_SpecialAbility != null && m_SpecialAbility.Targeting)
+			return;
+
 		//MOBILE CONTROLS : SWIPE
 		MobileControls ();
 	}

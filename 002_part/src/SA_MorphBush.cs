@@ -53,8 +53,10 @@ public class SA_MorphBush : InstantAbility
     }
 
 
-    public void CancelAbility()
+    public override void CancelAbility()
     {
+        if (chrono != null && chrono.running)
+            StopMorphing();
         if (chrono != null)
             Destroy(chrono);
     }

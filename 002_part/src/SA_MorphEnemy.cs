@@ -24,7 +24,7 @@ public class SA_MorphEnemy : InstantAbility
         chrono = gameObject.AddComponent<Chronometer>();
         // Scaled mode ties the duration to game time, so slow motion lengthens it.
         chrono.Init(morphDuration, ChronometerMode.SCALED, StopMorphing);
-
+        chrono.StartChrono();
 
         StartMorphing();
 

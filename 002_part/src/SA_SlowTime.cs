@@ -55,8 +55,10 @@ public class SA_SlowTime : InstantAbility
     }
 
 
-    public void CancelAbility()
+    public override void CancelAbility()
     {
+        if (chrono != null && chrono.running)
+            StopSlowTime();
         if (chrono != null)
             Destroy(chrono);
     }

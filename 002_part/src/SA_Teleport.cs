@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Teleports the player to the aimed cell, given relative to the player's position.
+/// Teleports the player to the aimed cell: TargetAbility gives it as a grid case, and the move is
+/// made relative to the player's own case.
 /// </summary>
 public class SA_Teleport : TargetAbility
 {
@@ -10,7 +11,7 @@ public class SA_Teleport : TargetAbility
         // Aiming ends before the move whether or not the teleport succeeds.
         DisableAimingMode();
 
-        PlayerControl.Instance.TryTeleportToCaseRelative(x, y, z);
+        PlayerControl.Instance.TryTeleportToCaseRelative(new Vector3(x, y, z) - PlayerControl.Instance.CurrentGridCase);
 
     }
 }

@@ -95,7 +95,7 @@ public class TargetAbility : SpecialAbility
     }
 
 
-    public void CancelAbility()
+    public override void CancelAbility()
     {
 
         DisableAimingMode();

@@ -35,6 +35,7 @@ namespace GameContent
 
 			Host.RegisterResource("PICKABLES/Orb Score", Orb);
 			Host.RegisterResource("Bomb", () => Build.Add<Bomb>("Bomb", null).gameObject);
+			PowerUps.Register();
 		}
 
 		static void Block(string path)

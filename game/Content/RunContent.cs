@@ -10,6 +10,9 @@ namespace GameContent
 	{
 		public static void Populate(Transform section)
 		{
+			Pickups.Populate(section);
+			Traps.Populate(section);
+			Cases.Populate(section);
 		}
 	}
 }

@@ -43,6 +43,7 @@ namespace GameContent
 			Build.Add<DataManager>(data);
 			PlayerControl player = Player.Build(Build.Case(0, 0, 2));
 			List<CharacterCostume> costumes = Player.Costumes(player);
+			Abilities.Equip(player);
 			Build.Add<CollectionLoader>(data, c => c.addToUnlocked = new List<Unlockable> { costumes[0] });
 			Build.Add<LanguageManager>("LanguageManager", null);
 			GameObject sound = Build.Node("SoundManager", null);
@@ -50,7 +51,7 @@ namespace GameContent
 			Build.Add<SoundManager>(sound, s => s.MissionStartSounds = new List<AudioClip> { AudioClip.Create("Mission Start", 2f) });
 			Build.Add<BackgroundMusicManager>("BackgroundMusicManager", null);
 			Build.Add<AmbiantSound>("AmbiantSound", null);
-			Build.Add<TimeManager>("TimeManager", null);
+			Build.Add<TimeManager>("TimeManager", null, t => t.m_SlowMoSoundEffects.Add(AudioClip.Create("Slow Mo", 1f)));
 			Build.Add<ThemeManager>("ThemeManager", null, Themes);
 			Build.Add<LongRunManager>("LongRunManager", null, l => l.ExistingBonuses = LongRunBonuses());
 			Build.Add<ChallengesManager>("ChallengesManager", null);
@@ -75,6 +76,7 @@ namespace GameContent
 			});
 			Build.Node("SECTIONS", map.transform);
 			map.FirstSections = new List<MapSection> { Sections.StartSection(map.transform) };
+			if (!missionMode) Pickups.MagicChest(map.FirstSections[0].transform);
 
 			Build.Add<FollowGameObject>(Build.Node("Main Camera", null, new Vector3(0, 60, -40)), f =>
 			{
@@ -83,9 +85,10 @@ namespace GameContent
 				f.FollowZ = true;
 				f.CurrentlyFollowedMovable = player;
 			});
-			Build.Add<FXManager>("FXManager", null);
+			Build.Add<FXManager>("FXManager", null, f => f.alarmPanel = Build.UiNode("Alarm Panel", f.transform));
 			Build.Add<EventSystem>("EventSystem", null);
 			Ui.Build(costumes);
+			PowerUps.Timer(player);
 		}
 
 		static void Themes(ThemeManager t)

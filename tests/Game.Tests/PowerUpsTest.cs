@@ -1,0 +1,132 @@
+using System.Linq;
+using GameContent;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 8: a power-up spawns on its spot, is picked up, held, and used with its countdown.</summary>
+public class PowerUpsTest : RunTest
+{
+	int picked, used;
+
+	/// <summary>Starts the run with the first section's spot holding the given power-up, and picks it up.</summary>
+	void PickUp(PowerUpType type)
+	{
+		StartRun();
+		EventManager.Instance.Listen(EventType.PICKUP_POWERUP, e => picked++);
+		EventManager.Instance.Listen(EventType.USE_POWER_UP, e => used++);
+		PowerUpPlaceHolder spot = Object.FindObjectsOfType<PowerUpPlaceHolder>().OrderBy(p => p.transform.position.z).First();
+		Object.DestroyImmediate(spot.GetComponent<PowerUp>());
+		spot.ReplaceWithPowerUp(type, 12);
+		WalkTo(Pickups.Lane, Pickups.PowerUpZ);
+		Host.Run(1f);
+	}
+
+	bool Use()
+	{
+		bool ok = PowerUpManager.Instance.TryUseAvailablePowerUp();
+		Host.Run(1f);
+		return ok;
+	}
+
+	[Fact]
+	public void EverySpotHoldsAPowerUpThatThePlayerPicksHoldsAndUses()
+	{
+		StartRun();
+		Assert.All(Object.FindObjectsOfType<PowerUpPlaceHolder>(), p => Assert.NotNull(p.GetComponent<PowerUp>()));
+		EventManager.Instance.Listen(EventType.PICKUP_POWERUP, e => picked++);
+		WalkTo(Pickups.Lane, Pickups.PowerUpZ);
+		Host.Run(1f);
+		PowerUp held = PowerUpManager.Instance.AvailablePowerUp;
+		Assert.Equal(1, picked);
+		Assert.Equal(PowerUpManager.Instance.transform, held.transform.parent);
+
+		Assert.True(Use());
+		Assert.Null(PowerUpManager.Instance.AvailablePowerUp);
+		Assert.Contains("[Analytics] Use Power Up {Type=" + held.Type, Output);
+		Assert.False(Use());
+		Assert.Contains("No power up to use", Output);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void CamoHidesThePlayerForItsMovesWithTheirCountdown()
+	{
+		PickUp(PowerUpType.PU_CAMO);
+		Assert.True(Use());
+		Assert.Equal(1, used);
+		Assert.True(Player.IsHidden());
+		Assert.Equal("11", PowerUpTimer.Instance.m_Text.text);
+		Walk(0, 3);
+		Assert.Equal("8", PowerUpTimer.Instance.m_Text.text);
+		Walk(0, 9);
+		Assert.False(Player.IsHidden());
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void CloneTakesTheControlsThenThePlayerTakesItsPlace()
+	{
+		PickUp(PowerUpType.PU_CLONE);
+		PlayerControl original = Player;
+		Assert.True(Use());
+		Assert.IsType<PlayerClone>(Player);
+		Assert.Equal(original.CurrentGridCase + Vector3.forward, Player.CurrentGridCase);
+		Walk(1, 2);
+		Vector3 cloneCase = Player.CurrentGridCase;
+
+		Host.Run(10f);
+		Assert.Same(original, Player);
+		Assert.Equal(cloneCase, Player.CurrentGridCase);
+		Assert.NotNull(GameObject.Find("Ninja Log(Clone)"));
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void APowerUpNotReadyIsKeptAndItsButtonShakes()
+	{
+		PickUp(PowerUpType.PU_SPEED);
+		TimeManager.Instance.EnableSlowMo();
+		Host.Run(1f);
+		Assert.False(Use());
+		Assert.NotNull(PowerUpManager.Instance.AvailablePowerUp);
+		Assert.True(LeanTween.isTweening(Button_AvailablePowerUp.Instance.gameObject));
+
+		TimeManager.Instance.DisableSlowMo();
+		Host.Run(1f);
+		Assert.True(Use());
+	}
+
+	[Fact]
+	public void OrbRainDropsOrbsOnTheSection()
+	{
+		PickUp(PowerUpType.PU_MAKE_IT_RAIN);
+		int orbs = Object.FindObjectsOfType<Pickable>().Length;
+		Assert.True(Use());
+		Assert.True(Object.FindObjectsOfType<Pickable>().Length > orbs);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void PowBlowsABombOnThePlayer()
+	{
+		PickUp(PowerUpType.PU_POW);
+		string blast = null;
+		Bomb.OnDetonation += (x, y, z, r) => blast = x + " " + z + " " + r;
+		Assert.True(Use());
+		Assert.Equal(Pickups.Lane + " " + (10 + Pickups.PowerUpZ) + " 20", blast);
+	}
+
+	[Fact]
+	public void SpeedQuickensThePlayerInSlowMotionForItsTime()
+	{
+		PickUp(PowerUpType.PU_SPEED);
+		Assert.True(Use());
+		Assert.Equal(0.3f, Player.PowerUpMultiplier);
+		Assert.Equal(TimeManager.Instance.SlowedTimeScale, Time.timeScale);
+
+		Host.Run(12f);
+		Assert.Equal(1f, Player.PowerUpMultiplier);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+}
