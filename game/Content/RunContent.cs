@@ -11,6 +11,9 @@ namespace GameContent
 		public static void Populate(Transform section)
 		{
 			Guards.Place(section);
+			Pickups.Populate(section);
+			Traps.Populate(section);
+			Cases.Populate(section);
 		}
 	}
 }

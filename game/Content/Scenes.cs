@@ -44,6 +44,7 @@ namespace GameContent
 			Build.Add<DataManager>(data);
 			PlayerControl player = Player.Build(Build.Case(0, 0, 2));
 			List<CharacterCostume> costumes = Player.Costumes(player);
+			Abilities.Equip(player);
 			Build.Add<CollectionLoader>(data, c => c.addToUnlocked = new List<Unlockable> { costumes[0] });
 			Build.Add<LanguageManager>("LanguageManager", null);
 			GameObject sound = Build.Node("SoundManager", null);
@@ -78,6 +79,7 @@ namespace GameContent
 			Build.Node("SECTIONS", map.transform);
 			map.FirstSections = new List<MapSection> { Sections.StartSection(map.transform) };
 			if (!missionMode) map.FirstSections.Add(Shops.TeleportSection(map.transform));
+			if (!missionMode) Pickups.MagicChest(map.FirstSections[0].transform);
 
 			Build.Add<FollowGameObject>(Build.Node("Main Camera", null, new Vector3(0, 60, -40)), f =>
 			{
@@ -86,7 +88,7 @@ namespace GameContent
 				f.FollowZ = true;
 				f.CurrentlyFollowedMovable = player;
 			});
-			Build.Add<FXManager>("FXManager", null, Guards.Cage);
+			Build.Add<FXManager>("FXManager", null, f => { Guards.Cage(f); f.alarmPanel = Build.UiNode("Alarm Panel", f.transform); });
 			Build.Add<EventSystem>("EventSystem", null);
 			Timer.Build(Ui.Build(costumes).transform, player.transform);
 			Tools.Build();
