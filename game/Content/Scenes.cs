@@ -78,8 +78,11 @@ namespace GameContent
 			});
 			Build.Node("SECTIONS", map.transform);
 			map.FirstSections = new List<MapSection> { Sections.StartSection(map.transform) };
-			if (!missionMode) map.FirstSections.Add(Shops.TeleportSection(map.transform));
-			if (!missionMode) Pickups.MagicChest(map.FirstSections[0].transform);
+			if (!missionMode)
+			{
+				map.FirstSections.Add(Shops.TeleportSection(map.transform));
+				Pickups.MagicChest(map.FirstSections[0].transform);
+			}
 
 			Build.Add<FollowGameObject>(Build.Node("Main Camera", null, new Vector3(0, 60, -40)), f =>
 			{
