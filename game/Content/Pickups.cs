@@ -10,7 +10,7 @@ namespace GameContent
 	{
 		public const int Lane = -1, OrbZ = 1, ChestZ = 3, PowerUpZ = 5;
 		/// <summary>The magic chest's case on the start section: two cases left of the player.</summary>
-		public const int MagicChestX = -2, MagicChestZ = 2;
+		public const int MagicChestX = -2, MagicChestZ = 3;
 
 		public static void Populate(Transform section)
 		{

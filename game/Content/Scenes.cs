@@ -42,7 +42,7 @@ namespace GameContent
 			Build.Add<EventManager>("EventManager", null);
 			GameObject data = Build.Node("DataManager", null);
 			Build.Add<DataManager>(data);
-			PlayerControl player = Player.Build(Build.Case(0, 0, 2));
+			PlayerControl player = Player.Build(Build.Case(0, 0, 3));
 			List<CharacterCostume> costumes = Player.Costumes(player);
 			Abilities.Equip(player);
 			Build.Add<CollectionLoader>(data, c => c.addToUnlocked = new List<Unlockable> { costumes[0] });

@@ -82,9 +82,9 @@ public class AbilitiesTest : RunTest
 
 		Player.TriggerSpecialAbility();
 		Host.Run(0.5f);
-		TapAt(GridElement.GetRealWorldPositionFromGridCase(-1, 0, 3)); // from (0, 2): one left, one up
+		TapAt(GridElement.GetRealWorldPositionFromGridCase(-1, 0, 4)); // from (0, 3): one left, one up
 		Host.Run(1.5f);
-		Assert.Equal(new Vector3(-1, 0, 3), Player.CurrentGridCase);
+		Assert.Equal(new Vector3(-1, 0, 4), Player.CurrentGridCase);
 		Assert.DoesNotContain("You must override this", Output);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
@@ -98,9 +98,9 @@ public class AbilitiesTest : RunTest
 		Bomb.OnDetonation += (x, y, z, r) => blast = x + " " + z + " " + r;
 		Player.TriggerSpecialAbility();
 		Host.Run(0.5f);
-		TapAt(GridElement.GetRealWorldPositionFromGridCase(0, 0, 4)); // two cases ahead
+		TapAt(GridElement.GetRealWorldPositionFromGridCase(0, 0, 5)); // two cases ahead
 		Host.Run(1f);
-		Assert.Equal("0 4 2", blast);
-		Assert.Equal(new Vector3(0, 0, 2), Player.CurrentGridCase);
+		Assert.Equal("0 5 2", blast);
+		Assert.Equal(new Vector3(0, 0, 3), Player.CurrentGridCase);
 	}
 }

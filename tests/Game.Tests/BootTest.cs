@@ -54,7 +54,7 @@ public class BootTest : GameTest
 
 		for (int i = 0; i < 4; i++) Swipe(0, 300);
 
-		Assert.Equal(6, (int)PlayerControl.CachedGridCase.z);
-		Assert.Equal(3, GameManager.Instance.CurrentScore);
+		Assert.Equal(7, (int)PlayerControl.CachedGridCase.z);
+		Assert.Equal(4, GameManager.Instance.CurrentScore);
 	}
 }

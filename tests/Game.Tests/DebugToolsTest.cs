@@ -76,10 +76,10 @@ public class DebugToolsTest : GameTest
 		Press(KeyCode.LeftShift, KeyCode.RightArrow);
 		Press(KeyCode.LeftShift, KeyCode.L);
 
-		Assert.Equal(new Vector3(1, 0, 3), grid.GridPositionToDebug);
-		Assert.StartsWith(new Vector3(1, 0, 3).ToString(), grid.m_BlockGridPosition.text);
+		Assert.Equal(new Vector3(1, 0, 4), grid.GridPositionToDebug);
+		Assert.StartsWith(new Vector3(1, 0, 4).ToString(), grid.m_BlockGridPosition.text);
 		Assert.Equal(CaseType.FREE.ToString(), grid.m_BlockType.text);
-		Assert.Contains("MAKING SOUND from " + new Vector3(1, 0, 3), Output);
+		Assert.Contains("MAKING SOUND from " + new Vector3(1, 0, 4), Output);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 

@@ -18,14 +18,14 @@ public class EndlessRunTest : GameTest
 	{
 		Play();
 		Host.Touch(540, 900); Host.Step(); Host.Release(); Host.Run(0.5f);
-		Assert.Equal(3, Z);
+		Assert.Equal(4, Z);
 		Host.Touch(540, 900); Host.Run(1.3f); Host.Release(); Host.Run(0.6f);
-		Assert.Equal(5, Z);
+		Assert.Equal(6, Z);
 
 		for (int i = 0; i < 50; i++) Swipe(0, 300);
 
-		Assert.Equal(55, Z);
-		Assert.Equal(52, GameManager.Instance.CurrentScore);
+		Assert.Equal(56, Z);
+		Assert.Equal(53, GameManager.Instance.CurrentScore);
 		Assert.Null(MapManager.Instance.EntireMap[0]);
 		Assert.Null(MapManager.Instance.EntireMap[1]);
 		Assert.True(MapManager.Instance.CurrentMapLength > Z + MapManager.MAXIMUM_DEPTH_OF_FIELD_CASES);

@@ -12,9 +12,7 @@ public class GameOverTest : GameTest
 		Boot(true);
 		GameManager.Instance.StartSession();
 		Host.Run(1f);
-		for (int i = 0; i < 3; i++) Swipe(-300, 0);
-		for (int i = 0; i < FirstSpawnedZ + 4 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
-		Host.Run(1.5f);
+		WalkIntoTheFirstGuardsSight();
 		Assert.Equal((int)PanelName.Continue, Screen);
 	}
 

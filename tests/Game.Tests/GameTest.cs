@@ -53,6 +53,18 @@ public abstract class GameTest : IDisposable
 		Boot(true);
 	}
 
+	/// <summary>
+	/// Walks up the first guard's line (x -3) to the case under its patrol (rows 3 to 7 of the first
+	/// spawned section) and waits there until the guard comes back towards it and sees the player.
+	/// </summary>
+	protected static void WalkIntoTheFirstGuardsSight()
+	{
+		for (int i = 0; i < 3; i++) Swipe(-300, 0);
+		while (PlayerControl.CachedGridCase.z < FirstSpawnedZ + 1) Swipe(0, 300);
+		for (int i = 0; i < 600 && !GameManager.Instance.GameIsOver; i++) Host.Step();
+		Host.Run(1.5f);
+	}
+
 	/// <summary>A swipe: touch, move, lift, then the step's time.</summary>
 	protected static void Swipe(float dx, float dy)
 	{

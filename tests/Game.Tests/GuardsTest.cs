@@ -22,7 +22,7 @@ public class GuardsTest : GameTest
 		Host.Run(1f);
 	}
 
-	/// <summary>Walks up line x from z 2 to z, then waits for the guard to come level.</summary>
+	/// <summary>Walks up line x from the start to z, then waits for the guard to come level.</summary>
 	void MeetGuardFromTheSide(int x, int z)
 	{
 		for (int i = 0; i > x; i--) Swipe(-300, 0);
@@ -36,9 +36,7 @@ public class GuardsTest : GameTest
 		Play();
 		Assert.NotEqual(FirstSpawnedZ + 4, (int)Guard.CurrentGridCase.z);
 
-		for (int i = 0; i < 3; i++) Swipe(-300, 0);
-		for (int i = 0; i < FirstSpawnedZ + 4 && !GameManager.Instance.GameIsOver; i++) Swipe(0, 300);
-		Host.Run(1.5f);
+		WalkIntoTheFirstGuardsSight();
 
 		Assert.True(GameManager.Instance.GameIsOver);
 		Assert.NotNull(detected);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The endless run started as the player starts it (Play), and walked by swipes: what the tests of
-/// the run's pickups, power-ups, abilities and traps share. The player starts on case (0, 2).
+/// the run's pickups, power-ups, abilities and traps share. The player starts on case (0, 3).
 /// </summary>
 public abstract class RunTest : GameTest
 {

@@ -27,7 +27,7 @@ public class SocialTest : GameTest
 		GameManager.Instance.GameOver(true);
 		SocialManager.Instance.ShowLeaderboard();
 
-		Assert.Contains("[Social] Leaderboards: " + GameConstants.LeaderboardIdAndroid + " 3", Output);
+		Assert.Contains("[Social] Leaderboards: " + GameConstants.LeaderboardIdAndroid + " 4", Output);
 		Assert.Equal(0, PlayerPrefs.GetInt("ScoreToReport"));
 		Assert.Equal(0, Host.ExceptionCount);
 	}
@@ -42,7 +42,7 @@ public class SocialTest : GameTest
 		Host.Run(1f);
 		for (int i = 0; i < 3; i++) Swipe(0, 300);
 		GameManager.Instance.GameOver(true);
-		Assert.Equal(2, PlayerPrefs.GetInt("ScoreToReport"));
+		Assert.Equal(3, PlayerPrefs.GetInt("ScoreToReport"));
 
 		// Signed out, the leaderboard button only asks for sign-in at the next start.
 		SocialManager.Instance.ShowLeaderboard();
