@@ -14,11 +14,10 @@ public class BackgroundMusicManager : MonoBehaviour
 
 	private float m_MaxVolume = 1f;
 
-	private bool m_Fading = false;
-	private float m_FadeFrom;
-	private float m_FadeTo;
-	private float m_FadeDuration;
-	private float m_FadeElapsed;
+	/// <summary>
+	/// LeanTween id of the running fade; -1 means none.
+	/// </summary>
+	private int ltFade = -1;
 
 	void Awake()
 	{
@@ -29,20 +28,6 @@ public class BackgroundMusicManager : MonoBehaviour
 	void Start()
 	{
 		CheckAmbientState();
-	}
-
-	void Update()
-	{
-		if (!m_Fading)
-			return;
-
-		// Unscaled, so slow motion does not slow the fade.
-		m_FadeElapsed += Time.unscaledDeltaTime;
-		MusicSource.volume = Mathf.Lerp(m_FadeFrom, m_FadeTo, m_FadeElapsed / m_FadeDuration);
-		if (m_FadeElapsed >= m_FadeDuration)
-		{
-			m_Fading = false;
-		}
 	}
 
 	/// <summary>
@@ -115,11 +100,11 @@ public class BackgroundMusicManager : MonoBehaviour
 
 	private void FadeVolume(float from, float to, float duration)
 	{
-		m_FadeFrom = from;
-		m_FadeTo = to;
-		m_FadeDuration = Mathf.Max(duration, 0.0001f);
-		m_FadeElapsed = 0f;
+		if (ltFade != -1)
+		{
+			LeanTween.cancel(ltFade);
+		}
 		MusicSource.volume = from;
-		m_Fading = true;
+		ltFade = LeanTween.value(gameObject, (float v) => { MusicSource.volume = v; }, from, to, duration).id;
 	}
 }
