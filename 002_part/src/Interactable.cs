@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// What stands on a grid case and can be interacted with by a mover (a player, a guard, a wall that
@@ -8,22 +7,4 @@ using UnityEngine.Networking;
 public class Interactable : Snappable
 {
 	public ActorType ActorType;
-
-	void UNetVersion()
-	{
-	}
-
-	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
-	{
-		bool modified = false;
-
-		modified |= base.OnSerialize(writer, forceAll);
-
-		return modified;
-	}
-
-	public override void OnDeserialize(NetworkReader reader, bool initialState)
-	{
-		base.OnDeserialize(reader, initialState);
-	}
 }
