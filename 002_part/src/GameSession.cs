@@ -19,7 +19,7 @@ public class GameSession  {
 	public int MapSectionsCleared = 0;
 	public int EnemiesKilled = 0;
 	public int ItemsStolen = 0;
-	public List<Pickable> StolenItems = new List<Pickable>();
+	public List<Pickable_Item> StolenItems = new List<Pickable_Item>();
 
 	//total play time
 	public float TotalTime {
@@ -126,7 +126,7 @@ public class GameSession  {
 	/// <summary>
 	/// This path and OnScoreOrbPickedUp add to the totals without checking IsInProgress.
 	/// </summary>
-	public void OnItemStolen (Pickable item) {
+	public void OnItemStolen (Pickable_Item item) {
 		StolenItems.Add(item);
 		Score += item.ScoreAddedOnPickup;
 		Money += item.MoneyAddedOnPickup;

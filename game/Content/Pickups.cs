@@ -4,11 +4,13 @@ namespace GameContent
 {
 	/// <summary>
 	/// The pickups: on each regular section an orb, a chest (shown by the game's chance) and a
-	/// power-up spot along lane x -1; the daily magic chest on the endless run's start section.
+	/// power-up spot along lane x -1, and a valuable to steal; the daily magic chest on the endless
+	/// run's start section.
 	/// </summary>
 	public static class Pickups
 	{
 		public const int Lane = -1, OrbZ = 1, ChestZ = 3, PowerUpZ = 5;
+		public const int ValuableX = 2, ValuableZ = 1;
 		/// <summary>The magic chest's case on the start section: two cases left of the player.</summary>
 		public const int MagicChestX = -2, MagicChestZ = 3;
 
@@ -18,6 +20,7 @@ namespace GameContent
 			Object.Instantiate(Resources.Load("PICKABLES/Orb Score"), Build.Case(Lane, 0, OrbZ), Quaternion.identity, pickables);
 			Pickable_Chest chest = Build.Add<Pickable_Chest>(Build.Node("Chest", pickables, Build.Case(Lane, 0, ChestZ)));
 			Build.Trigger(chest.gameObject, new Vector3(4, 4, 4));
+			Build.Trigger(Build.Add<Pickable_Item>(Build.Node("Valuable", pickables, Build.Case(ValuableX, 0, ValuableZ))).gameObject, new Vector3(4, 4, 4));
 			PowerUpPlaceHolder spot = Build.Add<PowerUpPlaceHolder>(Build.Node("Power Up", section, Build.Case(Lane, 0, PowerUpZ)), p =>
 			{
 				p.ForcePowerUpType = true;

@@ -16,6 +16,8 @@ namespace GameContent
 		const int RiverRow = 7;
 
 		static readonly SectionType[] Difficulties = { SectionType.EASY, SectionType.MEDIUM, SectionType.HARD, SectionType.EXTREME };
+		/// <summary>Each difficulty's theme, in the order of ThemeManager's lists (theme i at index i).</summary>
+		static readonly MapThemes[] Themes = { MapThemes.NORMAL, MapThemes.NIGHT, MapThemes.SNOW, MapThemes.MYSTIC };
 
 		public static void Register()
 		{
@@ -31,7 +33,12 @@ namespace GameContent
 				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Shop " + d, () => Section("Shop " + d, d, 0, 0, Shops.Populate).gameObject);
 				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Orb " + d, () => Section("Orb " + d, d, 0, 0, Shops.Populate).gameObject);
 				if (d != SectionType.EASY)
-					Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Transition to " + d, () => Section("Transition to " + d, d, 0, 0, Shops.Populate).gameObject);
+					Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Transition to " + d, () => Section("Transition to " + d, d, 0, 0, t =>
+					{
+						Shops.Populate(t);
+						int theme = Array.IndexOf(Difficulties, d);
+						Build.Add<ThemeTransition>("Theme Transition", t, x => { x.ThemeStart = theme - 1; x.ThemeEnd = theme; });
+					}).gameObject);
 			}
 			Host.RegisterResource("SECTIONS/Collection", Collection);
 			Host.RegisterResource("MISSIONS/Pack", Pack);
@@ -58,7 +65,7 @@ namespace GameContent
 			GameObject go = Build.Node(name, null);
 			MapSection section = go.AddComponent<MapSection>();
 			section.m_SectionType = type;
-			section.m_SectionTheme = MapThemes.NORMAL;
+			section.m_SectionTheme = Themes[Array.IndexOf(Difficulties, type)];
 			section.RiverCountOnStart = riverStart;
 			section.RiverCountOnEnd = riverEnd;
 			section.SectionLength = Length;

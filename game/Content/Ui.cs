@@ -50,6 +50,9 @@ namespace GameContent
 					return GameContent.Build.Add<Panel>(go, p => p.ShowMoneyWidget = true);
 				case PanelName.InGame:
 					GameContent.Build.UiAdd<ScoreWidget>("Score", t);
+					GameObject timer = GameContent.Build.UiNode("Timer", t);
+					timer.AddComponent<UnityEngine.UI.Text>();
+					GameContent.Build.Add<TimerWidget>(timer);
 					GameContent.Build.UiAdd<Button_AvailablePowerUp>("Power Up", t);
 					return GameContent.Build.Add<PanelInGame>(go);
 				case PanelName.MissionPackSelect:

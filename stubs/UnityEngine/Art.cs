@@ -175,7 +175,8 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
+		[SerializeField] float m_Intensity = 1f;
+		public float intensity { get { return m_Intensity; } set { m_Intensity = value; } }
 		public Color color = Color.white;
 		public LightShadows shadows;
 		public LightShadowResolution shadowResolution;

@@ -34,6 +34,47 @@ public class EndlessRunTest : GameTest
 	}
 
 	[Fact]
+	public void ObstaclesStopTheSwipesIntoThemAndTheTallOneTheGuardsSight()
+	{
+		Play();
+		for (int i = 0; i < 4; i++) Swipe(-300, 0);
+		while (Z < FirstSpawnedZ + GameContent.Cases.LowObstacleZ) Swipe(0, 300);
+		Swipe(300, 0);
+		Assert.Equal(-4, (int)PlayerControl.CachedGridCase.x);
+
+		// Behind the tall obstacle, on the guard's lane, past the end of its patrol.
+		while (Z < FirstSpawnedZ + GameContent.Cases.ObstacleZ + 1) Swipe(0, 300);
+		Swipe(300, 0);
+		Swipe(0, -300);
+		Assert.Equal(new Vector3(-3, 0, FirstSpawnedZ + GameContent.Cases.ObstacleZ + 1), PlayerControl.CachedGridCase);
+		Host.Run(12f);
+		Assert.False(GameManager.Instance.GameIsOver);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheTransitionSectionFadesToTheNextTiersTheme()
+	{
+		GameConstants.SectionCountEASY = 0;
+		try
+		{
+			Play();
+			Assert.StartsWith("Transition to MEDIUM", FirstSpawned.name);
+			Assert.Equal(MapThemes.NIGHT, MapManager.Instance.EntireMap[MapManager.Instance.FirstSections.Count + 1].m_SectionTheme);
+			Light day = ThemeManager.Instance.m_Suns[0], night = ThemeManager.Instance.m_Suns[1];
+			Assert.Equal(0f, night.intensity);
+
+			while (Z < FirstSpawnedZ + 10) Swipe(0, 300);
+			Assert.Equal(0.625f, day.intensity);
+			Assert.Equal(0.625f, night.intensity);
+			while (Z < FirstSpawnedZ + 20) Swipe(0, 300);
+			Assert.Equal(0f, day.intensity);
+			Assert.Equal(1.25f, night.intensity);
+		}
+		finally { GameConstants.SectionCountEASY = 10; }
+	}
+
+	[Fact]
 	public void SwipesPastTheEdgeStopOnTheLastCase()
 	{
 		Play();

@@ -100,7 +100,7 @@ public class GuardsTest : GameTest
 	{
 		Play();
 		Enemy guard = Guard;
-		Vector3 near = guard.CurrentGridCase + new Vector3(0, 0, -4);
+		Vector3 near = guard.CurrentGridCase + new Vector3(-1, 0, -4);
 		GridSound.MakeSound(SoundLoudness.LOW, near);
 		Assert.Equal(EnemyState.NORMAL, guard.CurrentState);
 

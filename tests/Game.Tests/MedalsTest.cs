@@ -31,6 +31,23 @@ public class MedalsTest : GameTest
 	}
 
 	[Fact]
+	public void AStolenValuableScoresAndCountsForTheThiefMedals()
+	{
+		StartRun();
+		for (int i = 0; i < GameContent.Pickups.ValuableX; i++) Swipe(300, 0);
+		while (PlayerControl.CachedGridCase.z < FirstSpawnedZ + GameContent.Pickups.ValuableZ) Swipe(0, 300);
+		Host.Run(1f);
+
+		Assert.Single(GameManager.Instance.CurrentSession.StolenItems);
+		Assert.Equal((int)PlayerControl.CachedGridCase.z - 3 + 100, GameManager.Instance.CurrentScore);
+		Assert.Equal(1, MedalsManager.Instance.runningMedals.OfType<M_StealXValuables>().Single().nbStolenValuables);
+		// The theft started "Where is The Loot ?" over: 90 points more do not earn it.
+		GameManager.Instance.AddScore(90);
+		Assert.DoesNotContain("Where is The Loot ?", earned);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AChallengeWonOnTheSameEventHidesItFromNoMedal()
 	{
 		Boot(true);

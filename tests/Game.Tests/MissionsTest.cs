@@ -23,7 +23,9 @@ public class MissionsTest : GameTest
 		Assert.Equal(GameContent.Scenes.Mission, Application.loadedLevelName);
 		Assert.Equal(Id, MapManager.Instance.CurrentMission.MissionUniqueID);
 		GameManager.Instance.StartSession();
-		for (int i = 0; i < 16; i++) Swipe(0, 300);
+		for (int i = 0; i < 8; i++) Swipe(0, 300);
+		Assert.Equal(Toolbox.GetStringFromTime(GameManager.Instance.CurrentSession.TotalTime), Object.FindObjectOfType<TimerWidget>().GetComponent<UnityEngine.UI.Text>().text);
+		for (int i = 0; i < 8; i++) Swipe(0, 300);
 		Host.Run(0.5f);
 
 		Assert.Equal((int)PanelName.MissionSuccess, UIGameplayController.Instance.CurrentlyDisplayedScreen);
