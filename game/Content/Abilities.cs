@@ -3,8 +3,8 @@ using UnityEngine;
 namespace GameContent
 {
 	/// <summary>
-	/// The player's special ability: the scene's player holds the bush morph. The other abilities are
-	/// built the same way, on the player, for whoever switches PlayerControl.m_SpecialAbility.
+	/// The player's special ability, the editor's PlayerControl.m_SpecialAbility: the setting
+	/// GAME_SPECIAL_ABILITY names it (MorphBush, the default, MorphEnemy, SlowTime, Teleport or ThrowBomb).
 	/// </summary>
 	public static class Abilities
 	{
@@ -15,7 +15,19 @@ namespace GameContent
 
 		public static void Equip(PlayerControl player)
 		{
-			player.m_SpecialAbility = MorphBush(player);
+			string name = System.Environment.GetEnvironmentVariable("GAME_SPECIAL_ABILITY");
+			switch (name)
+			{
+				case "MorphEnemy": player.m_SpecialAbility = MorphEnemy(player); break;
+				case "SlowTime": player.m_SpecialAbility = SlowTime(player); break;
+				case "Teleport": player.m_SpecialAbility = Teleport(player); break;
+				case "ThrowBomb": player.m_SpecialAbility = ThrowBomb(player); break;
+				default:
+					if (!string.IsNullOrEmpty(name) && name != "MorphBush")
+						Debug.LogWarning("GAME_SPECIAL_ABILITY=" + name + " is no special ability: the player holds MorphBush");
+					player.m_SpecialAbility = MorphBush(player);
+					break;
+			}
 		}
 
 		/// <summary>An ability object on the player, inactive until the ability runs.</summary>

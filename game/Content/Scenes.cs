@@ -88,6 +88,7 @@ namespace GameContent
 			{
 				f.gameObject.tag = "MainCamera";
 				f.gameObject.AddComponent<Camera>();
+				f.transform.rotation = Quaternion.Euler(40, 0, 0); // looking down at the player, who shows just below the middle
 				f.FollowZ = true;
 				f.CurrentlyFollowedMovable = player;
 			});
