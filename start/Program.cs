@@ -71,7 +71,7 @@ public static class Program
 	{
 		string[] typeAndObject = component.Split('@');
 		component = typeAndObject[0];
-		Type type = typeof(GameManager).Assembly.GetType(component) ?? typeof(Host).Assembly.GetType(component);
+		Type type = typeof(GameManager).Assembly.GetType(component) ?? typeof(Host).Assembly.GetTypes().FirstOrDefault(t => t.FullName == component || t.Name == component);
 		if (type == null) throw new ArgumentException("no component type " + component);
 		UnityEngine.Object target = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault(c => typeAndObject.Length == 1 || c.name.Replace(" ", "") == typeAndObject[1]);
 		if (target == null) throw new ArgumentException("no live " + component);
