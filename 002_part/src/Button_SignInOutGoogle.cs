@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Google sign-in button: reads "Sign out" while the player is signed in, else "Log in", in the
-/// current language. Signing out keeps the game from signing in at its next start.
+/// current language. Signing out signs the player out now and keeps the game from signing in at its
+/// next start.
 /// </summary>
 public class Button_SignInOutGoogle : MonoBehaviour
 {
@@ -34,6 +35,7 @@ public class Button_SignInOutGoogle : MonoBehaviour
 		if (SocialManager.IsReady)
 		{
 			PlayerPrefs.SetInt("GooglePlayGames_Connection", 0);
+			GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 		}
 		else
 		{

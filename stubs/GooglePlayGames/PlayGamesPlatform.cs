@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plug-in: once activated it is the Social platform, the local
-// platform of the stand-in engine (the player signs in; scores and achievements kept in memory).
+// platform of the stand-in engine (the player signs in and out; scores and achievements kept in memory).
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -30,6 +30,9 @@ namespace GooglePlayGames
 		}
 
 		public bool IsAuthenticated() { return localUser.authenticated; }
+
+		/// <summary>Signs the player out at once; the next sign-in signs them in again.</summary>
+		public void SignOut() { SignOutLocalUser(); }
 	}
 }
 

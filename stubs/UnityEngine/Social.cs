@@ -48,7 +48,7 @@ namespace UnityEngine.SocialPlatforms
 	{
 		class User : ILocalUser
 		{
-			public bool authenticated { get; private set; }
+			public bool authenticated { get; set; }
 			public void Authenticate(Action<bool> callback) { authenticated = true; if (callback != null) callback(true); }
 		}
 		class Achievement : IAchievement { public string id { get; set; } public double percentCompleted { get; set; } }
@@ -72,6 +72,9 @@ namespace UnityEngine.SocialPlatforms
 		readonly Dictionary<string, Score> m_Scores = new Dictionary<string, Score>();
 
 		public ILocalUser localUser { get { return m_User; } }
+
+		/// <summary>Signs the local player out (a platform that has a sign-out calls it).</summary>
+		protected void SignOutLocalUser() { m_User.authenticated = false; }
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{

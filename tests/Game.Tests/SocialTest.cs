@@ -33,7 +33,7 @@ public class SocialTest : GameTest
 	}
 
 	[Fact]
-	public void SignedOutNothingIsReportedUntilTheSignInButton()
+	public void SignedOutNothingIsReportedUntilTheSignInButtonAndItSignsOutAgain()
 	{
 		PlayerPrefs.SetInt("GooglePlayGames_Connection", 0);
 		Boot(true);
@@ -58,7 +58,10 @@ public class SocialTest : GameTest
 		Assert.True(SocialManager.IsReady);
 		Assert.Equal(LanguageManager.LocalizedText_Deconnexion, button.m_Text.text);
 		button.OnClick();
+		Host.Step();
 		Assert.Equal(0, PlayerPrefs.GetInt("GooglePlayGames_Connection"));
+		Assert.False(SocialManager.IsReady);
+		Assert.Equal(LanguageManager.LocalizedText_Connexion, button.m_Text.text);
 	}
 
 	[Fact]
