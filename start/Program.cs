@@ -11,7 +11,8 @@ using UnityEngine;
 ///   Escape | P | LeftShift+UpArrow   keys pressed during the next frame
 ///   wait S [FPS]                     run S seconds of game time (at FPS frames a second, default 30)
 ///   call Component Method [args]     what a button does: call a public method of the live component
-///                                    (Component@Object: the one on the object of that name, spaces left out)
+///                                    (Component@Object: the one on the object of that name, spaces left out;
+///                                    what only the store may call is refused)
 /// At the end of input the game quits (focus lost, then OnApplicationQuit).
 /// </summary>
 public static class Program
@@ -47,7 +48,7 @@ public static class Program
 		for (float t = 0; t < seconds - 1e-4f; t += dt) Host.Step(dt);
 	}
 
-	static void Run(string[] words)
+	public static void Run(string[] words)
 	{
 		switch (words[0])
 		{
@@ -69,6 +70,9 @@ public static class Program
 	/// </summary>
 	static void Call(string component, string method, string arg)
 	{
+		// A purchase is the store's to fulfil, after the payment: no typed line may do it.
+		if (new[] { "UnlockContent", "ProcessPurchase", "OnPurchaseFailed", "OnInitialized", "OnInitializeFailed" }.Contains(method))
+			throw new ArgumentException("only the store calls " + method);
 		string[] typeAndObject = component.Split('@');
 		component = typeAndObject[0];
 		Type type = typeof(GameManager).Assembly.GetType(component) ?? typeof(Host).Assembly.GetTypes().FirstOrDefault(t => t.FullName == component || t.Name == component);

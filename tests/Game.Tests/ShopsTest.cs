@@ -85,6 +85,20 @@ public class ShopsTest : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void TheStartRefusesWhatOnlyTheStoreCallsAndItsBuyingFailsUnpaid()
+	{
+		Boot(true);
+		foreach (string line in new[] { "call StoreManager UnlockContent orb_smallpack", "call StoreManager OnInitializeFailed PurchasingUnavailable" })
+			Assert.Equal("only the store calls " + line.Split(' ')[2], Assert.Throws<ArgumentException>(() => Program.Run(line.Split(' '))).Message);
+		Program.Run("call StoreManager BuyConsumable orb_smallpack".Split(' '));
+		Host.Run(0.5f);
+
+		Assert.Contains("Product: 'orb_smallpack', PurchaseFailureReason: PaymentDeclined", Output);
+		Assert.Equal(0, UserCollection.Instance.CurrentMoney);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void PaidPurchaseStillFailsTheReceiptCheck()
 	{
 		Boot(true);
