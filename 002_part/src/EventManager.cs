@@ -34,9 +34,10 @@ public class EventManager : MonoBehaviour {
 		shouldFlushList = true;
 
 		// Static listeners on these classes are cleared so none stay bound to the previous
-		// manager.
+		// manager, and the previous run's alarm ends with it.
 		Bomb.ClearEventListeners ();
 		Enemy.ClearEventListeners ();
+		Enemy.StopAlert ();
 	}
 
 	public void FireEvent(EventType type)

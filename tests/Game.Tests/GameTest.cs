@@ -21,7 +21,6 @@ public abstract class GameTest : IDisposable
 		LongRunProgression.ProgressionLoaded = false;
 		GameConstants.InTutorial = false;
 		GameConstants.MissionToLaunch = -1;
-		Enemy.StopAlert();
 		Time.timeScale = 1f;
 		GameContent.Scenes.Register();
 		Console.SetOut(output);

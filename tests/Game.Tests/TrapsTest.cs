@@ -22,6 +22,21 @@ public class TrapsTest : RunTest
 	}
 
 	[Fact]
+	public void TheAlarmEndsWithTheRunThatTookIt()
+	{
+		StartRun();
+		WalkTo(Traps.Lane, Traps.AlertZ);
+		Assert.True(Enemy.OnAlert);
+		Player.Detected();
+		Host.Run(1.5f);
+		PanelContinue.Instance.RefuseContinue();
+		Object.FindObjectOfType<PanelGameOver>().Retry();
+		Host.Run(3f);
+		Assert.Equal((int)PanelName.Main, UIGameplayController.Instance.CurrentlyDisplayedScreen);
+		Assert.False(Enemy.OnAlert);
+	}
+
+	[Fact]
 	public void ConfusionSwapsLeftAndRightUntilFivePointsAreScored()
 	{
 		StartRun();
