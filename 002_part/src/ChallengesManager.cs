@@ -156,12 +156,15 @@ public class ChallengesManager : MonoBehaviour {
 	/// </summary>
 	public void DeleteExpiredChallenges() {
 		if(m_Daily1 != null && m_Daily1.ExpirationDate < DateTime.Now) {
+			Forget(m_Daily1);
 			m_Daily1 = null;
 		}
 		if (m_Daily2 != null && m_Daily2.ExpirationDate < DateTime.Now) {
+			Forget(m_Daily2);
 			m_Daily2 = null;
 		}
 		if (m_Weekly != null && m_Weekly.ExpirationDate < DateTime.Now) {
+			Forget(m_Weekly);
 			m_Weekly = null;
 		}
 	}

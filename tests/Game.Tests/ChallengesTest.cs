@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -94,6 +96,7 @@ public class ChallengesTest : GameTest
 		float before = weekly.GetProgression();
 		Progress(weekly.type);
 		float step = weekly.GetProgression() - before;
+		ChallengeType[] replaced = { manager.Daily1.type, manager.Daily2.type };
 		manager.Daily1.SetDates(DateTime.Now.AddHours(-5), TimeSpan.FromHours(4));
 		manager.Daily2.SetDates(DateTime.Now.AddHours(-5), TimeSpan.FromHours(4));
 		Host.PressKey(KeyCode.S);
@@ -107,6 +110,10 @@ public class ChallengesTest : GameTest
 		Assert.Equal(before + step, manager.Weekly.GetProgression(), 4);
 		Progress(manager.Weekly.type);
 		Assert.Equal(before + 2 * step, manager.Weekly.GetProgression(), 4);
+		// The replaced dailies count no more: their events win only the live challenges.
+		for (int i = 0; i < 200; i++) foreach (ChallengeType type in replaced) Progress(type);
+		int won = new[] { manager.Daily1, manager.Daily2, manager.Weekly }.Count(c => c.IsWon);
+		Assert.Equal(won, Regex.Matches(Output, @"\[Challenge\] Won: ").Count);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 }
