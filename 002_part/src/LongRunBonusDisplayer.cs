@@ -250,7 +250,7 @@ public class LongRunBonusDisplayer : MonoBehaviour, IBeginDragHandler, IPointerD
 
             // This tick completes the level, so the level-up animation plays and the hold stops;
             // the next level needs a new press.
-            if (alreadyinvested_and_orbs_to_add >= NextLevelAmount) {
+            if (alreadyInvestedAmount - cumulatedPreviousLevels + realamount >= NextLevelAmount) {
                 LongRunManager.AddToInvestedAmount(DisplayedBonusType, realamount);
 
                 alreadyInvestedAmount = LongRunProgression.GetInvestedAmount(DisplayedBonusType);

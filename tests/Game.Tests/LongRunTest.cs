@@ -52,6 +52,19 @@ public class LongRunTest : GameTest
 	}
 
 	[Fact]
+	public void OrbsRunningOutShortOfTheLevelLevelNothingUp()
+	{
+		PlayerPrefs.SetInt("Money", 60);
+		Boot(true);
+		LongRunBonusDisplayer tile = OpenShop(LongRunBonusType.SPEED_BOOST);
+		tile.OnPointerDown(null);
+		for (int i = 0; i < 300 && UserCollection.Instance.CurrentMoney > 0; i++) Host.Step();
+		Assert.Equal("60/100", tile.ProgressText.text);
+		Assert.True(tile.IsActive);
+		Assert.False(tile.LEVELUP.activeSelf);
+	}
+
+	[Fact]
 	public void MaxedBonusesActInTheRunAndTakeNoMoreOrbs()
 	{
 		PlayerPrefs.SetInt("Money", 4000);
