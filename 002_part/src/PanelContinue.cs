@@ -45,8 +45,13 @@ public class PanelContinue : Panel
 		SEC_AdManager.Instance.ShowAdForContinue();
 	}
 
+	/// <summary>
+	/// Refuses once: the game over's screen then takes the continue screen's place.
+	/// </summary>
 	public void RefuseContinue()
 	{
+		if (UIGameplayController.Instance.CurrentlyDisplayedScreen != (int)PanelName.Continue)
+			return;
 		CancelInvoke("CountDown");
 		GameManager.Instance.GameOver(true);
 	}

@@ -51,10 +51,12 @@ public class GameOverTest : GameTest
 		PlayUntilSeen();
 
 		Host.Run(PanelContinue.Instance.CountDownDuration + 0.5f);
+		PanelContinue.Instance.RefuseContinue(); // refused already
 
 		Assert.Equal((int)PanelName.GameOver, Screen);
 		Assert.False(GameManager.Instance.IsContinuing);
 		Assert.Equal(100, PlayerPrefs.GetInt("HighScore"));
+		Assert.Equal(1, PlayerPrefs.GetInt("EndlessRunCount"));
 		Assert.Equal("BEST : 100", GameManager.Instance.highScoreText.text);
 		Assert.True(GameManager.Instance.NoHighScoreBannerGO.activeSelf);
 		Assert.Contains("RefusedContinue=True", Output);
