@@ -25,7 +25,7 @@ namespace GameContent
 					for (int end = 0; end <= 1; end++)
 					{
 						SectionType t = type; int s = start, e = end;
-						Host.RegisterResource("SECTIONS/" + RegularName(t, s, e), () => Section(RegularName(t, s, e), t, s, e, RunContent.Populate).gameObject);
+						Host.RegisterResource("SECTIONS/" + RegularName(t, s, e), () => Section(RegularName(t, s, e), t, s, e, RunContent.Populate(t)).gameObject);
 					}
 				SectionType d = type;
 				Host.RegisterResource("SECTIONS/SPECIAL SECTIONS/Shop " + d, () => Section("Shop " + d, d, 0, 0, Shops.Populate).gameObject);

@@ -1,10 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// Job 3: the guards of the run. The first spawned section has a guard walking x -3 between its rows
-/// 3 and 7, seeing two cases ahead.
+/// 3 and 7, seeing two cases ahead; the MEDIUM, HARD and EXTREME sections hold the other kinds.
 /// </summary>
 public class GuardsTest : GameTest
 {
@@ -81,21 +84,6 @@ public class GuardsTest : GameTest
 	}
 
 	[Fact]
-	public void ArmourStopsABackstabButNotABomb()
-	{
-		Play();
-		Enemy guard = Guard;
-		guard.m_EnemyType = EnemyType.ARMORED;
-		Assert.False(guard.TryKill());
-
-		GameObject bomb = (GameObject)Object.Instantiate(Resources.Load("Bomb"), guard.transform.position + new Vector3(0, 0, 18), Quaternion.identity);
-		bomb.GetComponent<Bomb>().Detonate();
-
-		Assert.Equal(EnemyState.DEAD, guard.CurrentState);
-		Assert.Equal(EnemyState.NORMAL, MapManager.Instance.EntireMap[MapManager.Instance.FirstSections.Count + 1].GetComponentInChildren<Enemy>().CurrentState);
-	}
-
-	[Fact]
 	public void AGuardHearsASoundWithinItsLoudnessAndGoesToLook()
 	{
 		Play();
@@ -111,5 +99,157 @@ public class GuardsTest : GameTest
 		Host.Run(8f);
 		Assert.DoesNotContain(guard.PatrolSteps, s => s.RemoveStepOnArrivel);
 		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	/// <summary>
+	/// A run whose tiers come early (easy, medium, hard sections before each transition): the first
+	/// transition on z 20, the tier after it from z 30 on; rivers run wherever they may.
+	/// </summary>
+	void PlayTiers(int easy, int medium, int hard, Action play)
+	{
+		int[] counts = { GameConstants.SectionCountEASY, GameConstants.SectionCountMEDIUM, GameConstants.SectionCountHARD };
+		float river = MapSectionCollection.StartRiverPercentage;
+		GameConstants.SectionCountEASY = easy; GameConstants.SectionCountMEDIUM = medium; GameConstants.SectionCountHARD = hard;
+		MapSectionCollection.StartRiverPercentage = 100;
+		try
+		{
+			Play();
+			play();
+		}
+		finally
+		{
+			GameConstants.SectionCountEASY = counts[0]; GameConstants.SectionCountMEDIUM = counts[1]; GameConstants.SectionCountHARD = counts[2];
+			MapSectionCollection.StartRiverPercentage = river;
+		}
+	}
+
+	static MapSection SectionOn(int z) { return MapManager.Instance.GetMapSectionForZ(z); }
+
+	static T Kind<T>(int z) where T : Enemy { return SectionOn(z).GetComponentInChildren<T>(true); }
+
+	static Enemy Armoured(int z) { return SectionOn(z).GetComponentsInChildren<Enemy>(true).Single(e => e.m_EnemyType == EnemyType.ARMORED); }
+
+	static bool Sees(Enemy guard) { return guard.m_FieldOfDetection.GetComponentsInChildren<DetectionFieldCase>(true).Any(c => c.gameObject.activeInHierarchy); }
+
+	/// <summary>Runs seconds of frames, calling check after each.</summary>
+	static void Watch(float seconds, Action check)
+	{
+		for (int i = 0; i < seconds * 30; i++) { Host.Step(); check(); }
+	}
+
+	[Fact]
+	public void EachTierHoldsItsKindsOfGuardAndNoneSeesTheShopsLane()
+	{
+		// Transition, MEDIUM (z 30), transition, HARD (z 50), transition, EXTREME (z 70), walked along x -2.
+		PlayTiers(0, 2, 2, () =>
+		{
+			Swipe(-300, 0); Swipe(-300, 0);
+			for (int i = 0; i < 80 && PlayerControl.CachedGridCase.z < 80; i++) Swipe(0, 300);
+
+			Assert.Equal(new[] { SectionType.MEDIUM, SectionType.HARD, SectionType.EXTREME }, new[] { 30, 50, 70 }.Select(z => SectionOn(z).m_SectionType));
+			Assert.Equal(new[] { "EnemyArmadillo", "EnemyNarcoleptic", "EnemyChest", "EnemyWater" }, SectionOn(30).GetComponentsInChildren<Enemy>(true).Select(e => e.GetType().Name));
+			Assert.Equal(new[] { "Enemy", "EnemyShinobi", "EnemyStatue", "EnemyWater" }, SectionOn(50).GetComponentsInChildren<Enemy>(true).Select(e => e.GetType().Name));
+			Assert.Equal(new[] { "Enemy", "EnemyCrow", "EnemyWatchtower" }, SectionOn(70).GetComponentsInChildren<Enemy>(true).Select(e => e.GetType().Name));
+			Assert.False(GameManager.Instance.GameIsOver);
+			Assert.Equal(0, Host.ExceptionCount);
+		});
+	}
+
+	[Fact]
+	public void MediumsGuardsSeeOnlyStandingAwakeOrOpen()
+	{
+		PlayTiers(0, 15, 15, () =>
+		{
+			EnemyArmadillo armadillo = Kind<EnemyArmadillo>(30);
+			EnemyNarcoleptic narcoleptic = Kind<EnemyNarcoleptic>(30);
+			EnemyChest chest = Kind<EnemyChest>(30);
+			for (int i = 0; i < 5; i++) Swipe(0, 300);
+			bool rolled = false, lookedStanding = false, napped = false;
+			Watch(20f, () =>
+			{
+				Assert.NotEqual(armadillo.bodyRolled.activeSelf, armadillo.bodyStanding.activeSelf);
+				if (Sees(armadillo)) { Assert.True(armadillo.bodyStanding.activeSelf); lookedStanding = true; }
+				rolled |= armadillo.bodyRolled.activeSelf;
+				if (narcoleptic.Sleeping) { Assert.False(Sees(narcoleptic)); napped = true; }
+				Assert.False(Sees(chest));
+			});
+			Assert.True(rolled && lookedStanding && napped);
+
+			for (int i = 0; i < 40 && PlayerControl.CachedGridCase.z < 34; i++) Swipe(0, 300);
+			Host.Run(1f);
+			Assert.True(Sees(chest));
+			Assert.Equal(0, Host.ExceptionCount);
+		});
+	}
+
+	[Fact]
+	public void HardsGuardsMoveTheirOwnWay()
+	{
+		PlayTiers(0, 0, 15, () =>
+		{
+			EnemyStatue statue = Kind<EnemyStatue>(30);
+			EnemyShinobi shinobi = Kind<EnemyShinobi>(30);
+			EnemyWater water = Kind<EnemyWater>(30);
+			for (int i = 0; i < 6; i++) Swipe(0, 300);
+			Vector3 statueOn = statue.CurrentGridCase;
+			bool shinobiAway = false, inWater = false, onGround = false;
+			Watch(12f, () =>
+			{
+				Assert.Equal(statueOn, statue.CurrentGridCase);
+				Assert.Contains((int)shinobi.CurrentGridCase.z, new[] { 31, 36 });
+				shinobiAway |= shinobi.CurrentGridCase.z == 36;
+				CaseType under = MapManager.Instance.GetCaseType(water.CurrentGridCase);
+				Assert.Contains(under, new[] { CaseType.FREE, CaseType.WATER });
+				inWater |= under == CaseType.WATER;
+				onGround |= under == CaseType.FREE;
+			});
+			Assert.True(shinobiAway && inWater && onGround);
+
+			int steps = 0;
+			for (int i = 0; i < 8; i++)
+			{
+				float z = statue.CurrentGridCase.z;
+				Swipe(0, 300);
+				Assert.InRange(Mathf.Abs(statue.CurrentGridCase.z - z), 0, 1);
+				steps += (int)Mathf.Abs(statue.CurrentGridCase.z - z);
+			}
+			Assert.True(steps >= 4);
+			Assert.Equal(0, Host.ExceptionCount);
+		});
+	}
+
+	[Fact]
+	public void ExtremesGuardsSurviveAStabAndOnlyTheCrowABomb()
+	{
+		PlayTiers(0, 0, 0, () =>
+		{
+			Enemy armoured = Armoured(30);
+			EnemyCrow crow = Kind<EnemyCrow>(30);
+			EnemyWatchtower watchtower = Kind<EnemyWatchtower>(30);
+			for (int i = 0; i < 6; i++) Swipe(0, 300);
+			var crowWalked = new HashSet<CaseType>();
+			var headTurned = new HashSet<int>();
+			Watch(15f, () =>
+			{
+				crowWalked.Add(MapManager.Instance.GetCaseType(crow.CurrentGridCase));
+				headTurned.Add(Mathf.RoundToInt(watchtower.head.transform.eulerAngles.y) % 360);
+			});
+			Assert.Superset(new HashSet<CaseType> { CaseType.FREE, CaseType.HIDING_SPOT, CaseType.WATER, CaseType.BREAKABLE }, crowWalked);
+			Assert.Superset(new HashSet<int> { 0, 180 }, headTurned);
+
+			Assert.False(armoured.TryKill());
+			Assert.False(crow.TryKill());
+			Assert.False(watchtower.TryKill());
+			GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Bomb"), watchtower.transform.position, Quaternion.identity);
+			bomb.GetComponent<Bomb>().BlastRadius = 20;
+			bomb.GetComponent<Bomb>().Detonate();
+
+			Assert.Equal(EnemyState.DEAD, armoured.CurrentState);
+			Assert.Equal(EnemyState.DEAD, watchtower.CurrentState);
+			Assert.False(watchtower.m_rotationTargetGO.activeSelf);
+			Assert.Equal(EnemyState.NORMAL, crow.CurrentState);
+			Assert.Contains("Crows can't be killed", Output);
+			Assert.Equal(0, Host.ExceptionCount);
+		});
 	}
 }
