@@ -1919,7 +1919,8 @@ public class MovableObject : Interactable
             LeanTween.moveLocalY(m_Body, YOffsetWhenHidden, 0.1f).setEase(LeanTweenType.easeInOutCubic);
         }
 		SoundManager.Instance.Play(m_Diving);
-        EventManager.Instance.FireEvent(EventType.UNDERWATER);
+        if (this is PlayerControl)
+            EventManager.Instance.FireEvent(EventType.UNDERWATER);
 
         StartIdle();
     }

@@ -190,6 +190,8 @@ public class GuardsTest : GameTest
 			EnemyStatue statue = Kind<EnemyStatue>(30);
 			EnemyShinobi shinobi = Kind<EnemyShinobi>(30);
 			EnemyWater water = Kind<EnemyWater>(30);
+			int dives = 0;
+			EventManager.Instance.Listen(EventType.UNDERWATER, e => dives++);
 			for (int i = 0; i < 6; i++) Swipe(0, 300);
 			Vector3 statueOn = statue.CurrentGridCase;
 			bool shinobiAway = false, inWater = false, onGround = false;
@@ -204,6 +206,7 @@ public class GuardsTest : GameTest
 				onGround |= under == CaseType.FREE;
 			});
 			Assert.True(shinobiAway && inWater && onGround);
+			Assert.Equal(0, dives);
 
 			int steps = 0;
 			for (int i = 0; i < 8; i++)
