@@ -7,7 +7,7 @@ using UnityEngine;
 public class C_FrightenXBirds : Challenge
 {
     [System.NonSerialized]
-    static ChallengeLocalizedDescription m_DescriptionLocalized = new ChallengeLocalizedDescription("Frighten X birds", "Effraie X oiseaux", "asustar X pájaros", "Spaventare X uccelli", "erschrecken x vögel");
+    static ChallengeLocalizedDescription m_DescriptionLocalized = new ChallengeLocalizedDescription("Frighten X birds", "Effraie X oiseaux", "asustar X pájaros", "Spaventare X uccelli", "erschrecken X vögel");
 
     private int nbBirdToWin;
     private int nbBirdFrightened;
@@ -48,8 +48,6 @@ public class C_FrightenXBirds : Challenge
     public override string Description {
         get {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            // Replaces only an uppercase "X"; text that uses a lowercase "x" is returned without
-            // the number.
             var result = description.Replace("X", nbBirdToWin.ToString());
             return result;
         }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class C_KillXEnemiesFromHidingSpot : Challenge
 {
     [System.NonSerialized]
-    static ChallengeLocalizedDescription m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies from bushes", "Attaque X ennemis depuis les buissons", "atacar X enemigos de arbustos", "Attaccare X nemici da cespugli", "Angriff x feinde von buschen");
+    static ChallengeLocalizedDescription m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies from bushes", "Attaque X ennemis depuis les buissons", "atacar X enemigos de arbustos", "Attaccare X nemici da cespugli", "Angriff X feinde von buschen");
 
     int nbEnemiesToKillHiding;
     int enemyKilled;

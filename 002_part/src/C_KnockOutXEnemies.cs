@@ -7,7 +7,7 @@ using UnityEngine;
 public class C_KnockOutXEnemies : Challenge
 {
     [System.NonSerialized]
-    static ChallengeLocalizedDescription m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies", "Attaque X ennemis", "atacar X enemigos", "Attaccare X nemici", "Angriff x feinde");
+    static ChallengeLocalizedDescription m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies", "Attaque X ennemis", "atacar X enemigos", "Attaccare X nemici", "Angriff X feinde");
 
     int nbEnemiesTokill;
     int nbKilledEnemy;
@@ -49,7 +49,6 @@ public class C_KnockOutXEnemies : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            // The German string uses a lowercase "x", so this Replace leaves it unchanged.
             var result = description.Replace("X", nbEnemiesTokill.ToString());
             return result;
         }

@@ -104,6 +104,9 @@ public class SettingsTest : GameTest, IDisposable
 		{
 			Live<ToggleLanguage>().Action();
 			Assert.Equal(expected, GameObject.Find("Resume").GetComponent<Text>().text);
+			// Each challenge's text shows its target, in German too.
+			foreach (ChallengeType type in new[] { ChallengeType.KnockOutXEnemies, ChallengeType.FrightenXBirds, ChallengeType.KillXEnemiesFromHidingSpot })
+				Assert.Matches(" [0-9]+ ", ChallengeFactory.CreateNewChallenge(type).Description);
 		}
 		Assert.Equal(0, PlayerPrefs.GetInt("SelectedLanguage"));
 		Assert.Equal(0, Host.ExceptionCount);
