@@ -175,13 +175,13 @@ public class AWSManager : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Callback gets the object as a string, or null when no response stream exists.
+	/// Callback gets the object as a string, or null when the request fails or no response stream exists.
 	/// </summary>
 	public void GetObjectFromS3 (string fileName, Action<string> Callback) {	
 		ClientS3.GetObjectAsync (this.S3Bucket, fileName, (responseObj) => {
 			string data = null;
 			var response = responseObj.Response;
-			if (response.ResponseStream != null)
+			if (responseObj.Exception == null && response.ResponseStream != null)
 			{
 				using (var reader = new StreamReader(response.ResponseStream))
 				{

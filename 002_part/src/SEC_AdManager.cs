@@ -146,15 +146,16 @@ public class SEC_AdManager : MonoBehaviour
 
     public void ShowAdForVirtualMoney(System.Action _callback)
     {
-        // Stored before showing and run only after a completed view. If no ad is ready, it stays
-        // stored until a later reward fires it.
-        m_FinishedCallback = _callback;
+        // Stored once the ad is asked for and run only after a completed view; the next request
+        // drops it.
         ShowAdForVirtualMoney();
+        m_FinishedCallback = _callback;
     }
 
     public void ShowAdForVirtualMoney()
     {
         m_CurrentReward = Reward.VIRTUALMONEY;
+        m_FinishedCallback = null;
 
         // If neither network is ready, nothing is shown and no callback runs.
         if (UnityEngine.Advertisements.Advertisement.IsReady())
@@ -173,6 +174,7 @@ public class SEC_AdManager : MonoBehaviour
     {
         m_RewardCallback = reward;
         m_CurrentReward = Reward.ACTION;
+        m_FinishedCallback = null;
 
         if (UnityEngine.Advertisements.Advertisement.IsReady())
         {
@@ -189,6 +191,7 @@ public class SEC_AdManager : MonoBehaviour
     public void ShowAdForContinue()
     {
         m_CurrentReward = Reward.RETRY;
+        m_FinishedCallback = null;
 		
         if (UnityEngine.Advertisements.Advertisement.IsReady())
         {
