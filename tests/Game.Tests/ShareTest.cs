@@ -27,6 +27,7 @@ public class ShareTest : GameTest
 		byte[] bytes = File.ReadAllBytes(png);
 		Assert.Equal(0x89, bytes[0]);
 		Assert.Equal(1024, bytes[18] << 8 | bytes[19]);
+		Assert.Contains("setType(\"image/png\")", Output);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 
