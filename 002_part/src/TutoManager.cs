@@ -57,6 +57,7 @@ public class TutoManager : MonoBehaviour {
 		pictoBanner.SetActive (false);
 		fingerSprite.SetActive (false);
 		fingerSplash.SetActive (false);
+		fingerTrail.SetActive (false);
 		CancelInvoke ("DashAnimation");
 		// Without this, a tween chain already running could reactivate the splash after hiding.
 		LeanTween.cancel (fingerSprite.gameObject);

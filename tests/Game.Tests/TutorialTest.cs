@@ -28,9 +28,13 @@ public class TutorialTest : GameTest
 		WalkTo(10);
 		Assert.True(TutoManager.Instance.gameObject.activeSelf);
 		Assert.Equal(LanguageManager.LocalizedText_TutoMessage1, TutoManager.Instance.feedbackText.text);
+		// Hint 3 (what a zone of index 3 shows) leaves the trail up until the next hint.
+		TutoManager.Instance.DisplayTuto(3);
+		Assert.True(TutoManager.Instance.fingerTrail.activeSelf);
 		WalkTo(15);
 		Assert.Equal(LanguageManager.LocalizedText_TutoMessage5, TutoManager.Instance.feedbackText.text);
 		Assert.True(TutoManager.Instance.pictoDash.activeSelf);
+		Assert.False(TutoManager.Instance.fingerTrail.activeSelf);
 
 		WalkTo(19);
 		Host.Run(2f);
