@@ -50,16 +50,17 @@ public class SoundManager : MonoBehaviour
         MenuSoundAudioSource = GetComponent<AudioSource>();
     }
 
+    float m_Pitch = 1f;
     public void SetPitch(float p){
-        MenuSoundAudioSource.pitch = p;
+        m_Pitch = p;
     }
 
     /// <summary>
-    /// Pitch follows Time.timeScale every frame, so slow motion also lowers the pitch and any
-    /// SetPitch value lasts only until the next frame.
+    /// Pitch follows Time.timeScale every frame, times the SetPitch value, so slow motion also
+    /// lowers the pitch.
     /// </summary>
     void Update(){
-        MenuSoundAudioSource.pitch = Time.timeScale;
+        MenuSoundAudioSource.pitch = Time.timeScale * m_Pitch;
     }
 
     public void Play(AudioClip clip)
@@ -103,16 +104,10 @@ public class SoundManager : MonoBehaviour
         if(!UserConfig.SoundFX)
             return;
 
-        // The volume is put back right after PlayOneShot is called.
-        float prevVol = MenuSoundAudioSource.volume;
-        MenuSoundAudioSource.volume = volume;
-
         if (MenuSoundAudioSource != null && clip != null)
         {
-            MenuSoundAudioSource.PlayOneShot(clip);
+            MenuSoundAudioSource.PlayOneShot(clip, volume);
         }
-
-        MenuSoundAudioSource.volume = prevVol;
     }
 
 }
