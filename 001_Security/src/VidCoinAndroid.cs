@@ -10,16 +10,16 @@ public class VidCoinAndroid : MonoBehaviour {
 	public static void StartWithGameId(string GameId){
 		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			using AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			if(activity == null)
 				Debug.LogError("[VidCoin][ERROR] ACTIVITY INSTANCE IS NULL");
 			using (AndroidJavaClass vidcoinSDK = new AndroidJavaClass("com.vidcoin.sdkandroid.extensions.VidCoin")){
-				AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
+				using AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
 				using(AndroidJavaClass vcUnityBridgeClass = new AndroidJavaClass("com.vidcoin.unitybridge.VCUnityBridge")){
 					// The bridge is initialized and its INSTANCE read before init, so it can be
 					// registered as the callback right after init.
 					vcUnityBridgeClass.CallStatic("InitializeInstance");
-					AndroidJavaObject vcUnityBridge = vcUnityBridgeClass.GetStatic<AndroidJavaObject>("INSTANCE");
+					using AndroidJavaObject vcUnityBridge = vcUnityBridgeClass.GetStatic<AndroidJavaObject>("INSTANCE");
 					vidcoin.Call("init", activity, GameId);
 					vidcoin.Call("setVidCoinCallBack", vcUnityBridge);
 				}
@@ -30,7 +30,7 @@ public class VidCoinAndroid : MonoBehaviour {
 	public static bool VideoIsAvailableForPlacement(string placementCode){
 		bool available = false;
 		using (AndroidJavaClass vidcoinSDK = new AndroidJavaClass("com.vidcoin.sdkandroid.extensions.VidCoin")){
-			AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
+			using AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
 			available = vidcoin.Call<bool>("videoIsAvailableForPlacement", placementCode);
 			return available;
 		}
@@ -42,9 +42,9 @@ public class VidCoinAndroid : MonoBehaviour {
 	public static void PlayAdForPlacementCode(string placementCode, int animation){
 		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			using AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			using (AndroidJavaClass vidcoinSDK = new AndroidJavaClass("com.vidcoin.sdkandroid.extensions.VidCoin")){
-				AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
+				using AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
 				vidcoin.Call("playAdForPlacement", activity, placementCode, animation);
 			}
 		}
@@ -54,7 +54,7 @@ public class VidCoinAndroid : MonoBehaviour {
 		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
 			using (AndroidJavaClass vidcoinSDK = new AndroidJavaClass("com.vidcoin.sdkandroid.extensions.VidCoin")){
-				AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
+				using AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
 				vidcoin.Call("setVerboseTag", verbose);
 			}
 		}
