@@ -97,12 +97,14 @@ public class MapSectionCollection : ScriptableObject {
 
 	/// <summary>
 	/// Rebuilds the per-difficulty lists from Sections, skipping null entries, and restarts the
-	/// section count.
+	/// section count and the shop and orb spacing.
 	/// </summary>
 	public void InitSpawnPattern()
 	{
 		spawnedSections = 0;
 		lastSpawned = null;
+		lastShopSection = 0;
+		lastOrbSection = 0;
 		EASY.Clear ();
 		MEDIUM.Clear ();
 		HARD.Clear ();

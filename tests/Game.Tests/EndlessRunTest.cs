@@ -112,4 +112,26 @@ public class EndlessRunTest : GameTest
 		Assert.Equal(CaseType.FREE, MapManager.Instance.GetCaseType(0, 0, 12));
 		Assert.Equal(0f, MapManager.Instance.GetCaseHeight(0, 0, 12));
 	}
+
+	[Fact]
+	public void ASecondRunSpawnsItsFirstShopAsEarlyAsTheFirstRun()
+	{
+		int shop = GameConstants.ShopPercentage;
+		GameConstants.ShopPercentage = 100;
+		try
+		{
+			Play();
+			MapManager.Instance.SpawnMultipleSections(); // as the teleport shop does
+			GameManager.Instance.GameOver(true);
+			Host.Run(1f);
+			Object.FindObjectOfType<PanelGameOver>().Retry();
+			Host.Run(3f);
+			GameManager.Instance.StartSession();
+			Host.Run(1f);
+			MapManager.Instance.SpawnMultipleSections();
+
+			Assert.StartsWith("Shop EASY", MapManager.Instance.EntireMap[MapManager.Instance.FirstSections.Count + 6].name);
+		}
+		finally { GameConstants.ShopPercentage = shop; }
+	}
 }
