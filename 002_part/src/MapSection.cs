@@ -252,11 +252,10 @@ public class MapSection : Snappable {
             foreach (Vector3 o in c.OccupiedCases)
             {
                 // OccupiedCases are in global z, so the section offset (in cases) is subtracted to
-                // get local z. Only the upper bounds are checked here; a negative local z is not
-                // filtered.
+                // get local z.
                 v = new Vector3(o.x, o.y, o.z - GlobalMapOffset);
 
-                if (v.x < -AmplitudeX /2 || v.x > AmplitudeX / 2 || v.z >= SectionLength)
+                if (v.x < -AmplitudeX /2 || v.x > AmplitudeX / 2 || v.z < 0 || v.z >= SectionLength)
                 {
                     continue;
                 }
@@ -288,7 +287,7 @@ public class MapSection : Snappable {
             v = b.CurrentGridCase;
             v.z -= GlobalMapOffset;
 
-            if (v.x < -AmplitudeX / 2 || v.x > AmplitudeX / 2 || v.z >= SectionLength)
+            if (v.x < -AmplitudeX / 2 || v.x > AmplitudeX / 2 || v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -351,7 +350,7 @@ public class MapSection : Snappable {
                 continue;
             }
 
-            if (v.z >= SectionLength)
+            if (v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -384,7 +383,7 @@ public class MapSection : Snappable {
                 continue;
             }
 
-            if (v.z >= SectionLength)
+            if (v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -406,7 +405,7 @@ public class MapSection : Snappable {
                 continue;
             }
 
-            if (v.z >= SectionLength)
+            if (v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
