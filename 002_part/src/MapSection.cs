@@ -483,7 +483,8 @@ public class MapSection : Snappable {
         // Build GROUND
         int rows = m_GroundLayoutToBuild.rows.Length;
         // Section length is taken from the first row; rows that are longer are still built from
-        // their own length, but the m_GroundLayoutDone array is sized from that first row.
+        // their own length, but only the cells within the first row's length are recorded in
+        // m_GroundLayoutDone.
         int columns = m_GroundLayoutToBuild.rows[0].cells.Length;
         SectionLength = columns;
        
@@ -525,7 +526,10 @@ public class MapSection : Snappable {
                             g.transform.parent = GROUND;
                         }
 
-                        m_GroundLayoutDone[i, j] = g;
+                        if (j < m_GroundLayoutDone.GetLength(1))
+                        {
+                            m_GroundLayoutDone[i, j] = g;
+                        }
 
                         break;
                     case GroundType.X:
