@@ -522,8 +522,8 @@ public class MapSection : Snappable {
                         // Add undergrounds
                         if (i == rows - 1)
                         {
-                            g = (GameObject)Instantiate(Resources.Load(GetUndergroundGroundBlockNameFromTheme(m_SectionTheme)), v, Quaternion.identity);
-                            g.transform.parent = GROUND;
+                            GameObject underground = (GameObject)Instantiate(Resources.Load(GetUndergroundGroundBlockNameFromTheme(m_SectionTheme)), v, Quaternion.identity);
+                            underground.transform.parent = GROUND;
                         }
 
                         if (j < m_GroundLayoutDone.GetLength(1))
