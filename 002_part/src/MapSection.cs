@@ -761,12 +761,12 @@ public class MapSection : Snappable {
                 else
                 {
                     // We know then check if we can use current square
-                    if (nextSquareSize > 0)
+                    if (currentSquareSize > 0)
                     {
                         toBeOptimized.Add(m_GroundLayoutDone[x, z]);
                         availbleToOptimize.Remove(m_GroundLayoutDone[x, z]);
 
-                        ApplyGroundOptimization(nextSquareSize, x, z, toBeOptimized);
+                        ApplyGroundOptimization(currentSquareSize, x, z, toBeOptimized);
                     }
                     else
                     {
