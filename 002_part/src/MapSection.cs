@@ -684,6 +684,7 @@ public class MapSection : Snappable {
         {
             for(int z = 0; z < columns; z++)
             {
+                toBeOptimized.Clear();
                 TryOptimizeSquare(0, x, z, availables, toBeOptimized);
             }
         }
