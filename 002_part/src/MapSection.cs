@@ -252,11 +252,10 @@ public class MapSection : Snappable {
             foreach (Vector3 o in c.OccupiedCases)
             {
                 // OccupiedCases are in global z, so the section offset (in cases) is subtracted to
-                // get local z. Only the upper bounds are checked here; a negative local z is not
-                // filtered.
+                // get local z.
                 v = new Vector3(o.x, o.y, o.z - GlobalMapOffset);
 
-                if (v.x < -AmplitudeX /2 || v.x > AmplitudeX / 2 || v.z >= SectionLength)
+                if (v.x < -AmplitudeX /2 || v.x > AmplitudeX / 2 || v.z < 0 || v.z >= SectionLength)
                 {
                     continue;
                 }
@@ -288,7 +287,7 @@ public class MapSection : Snappable {
             v = b.CurrentGridCase;
             v.z -= GlobalMapOffset;
 
-            if (v.x < -AmplitudeX / 2 || v.x > AmplitudeX / 2 || v.z >= SectionLength)
+            if (v.x < -AmplitudeX / 2 || v.x > AmplitudeX / 2 || v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -351,7 +350,7 @@ public class MapSection : Snappable {
                 continue;
             }
 
-            if (v.z >= SectionLength)
+            if (v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -384,7 +383,7 @@ public class MapSection : Snappable {
                 continue;
             }
 
-            if (v.z >= SectionLength)
+            if (v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -406,7 +405,7 @@ public class MapSection : Snappable {
                 continue;
             }
 
-            if (v.z >= SectionLength)
+            if (v.z < 0 || v.z >= SectionLength)
             {
                 continue;
             }
@@ -484,7 +483,8 @@ public class MapSection : Snappable {
         // Build GROUND
         int rows = m_GroundLayoutToBuild.rows.Length;
         // Section length is taken from the first row; rows that are longer are still built from
-        // their own length, but the m_GroundLayoutDone array is sized from that first row.
+        // their own length, but only the cells within the first row's length are recorded in
+        // m_GroundLayoutDone.
         int columns = m_GroundLayoutToBuild.rows[0].cells.Length;
         SectionLength = columns;
        
@@ -522,11 +522,14 @@ public class MapSection : Snappable {
                         // Add undergrounds
                         if (i == rows - 1)
                         {
-                            g = (GameObject)Instantiate(Resources.Load(GetUndergroundGroundBlockNameFromTheme(m_SectionTheme)), v, Quaternion.identity);
-                            g.transform.parent = GROUND;
+                            GameObject underground = (GameObject)Instantiate(Resources.Load(GetUndergroundGroundBlockNameFromTheme(m_SectionTheme)), v, Quaternion.identity);
+                            underground.transform.parent = GROUND;
                         }
 
-                        m_GroundLayoutDone[i, j] = g;
+                        if (j < m_GroundLayoutDone.GetLength(1))
+                        {
+                            m_GroundLayoutDone[i, j] = g;
+                        }
 
                         break;
                     case GroundType.X:
@@ -681,6 +684,7 @@ public class MapSection : Snappable {
         {
             for(int z = 0; z < columns; z++)
             {
+                toBeOptimized.Clear();
                 TryOptimizeSquare(0, x, z, availables, toBeOptimized);
             }
         }
@@ -758,12 +762,12 @@ public class MapSection : Snappable {
                 else
                 {
                     // We know then check if we can use current square
-                    if (nextSquareSize > 0)
+                    if (currentSquareSize > 0)
                     {
                         toBeOptimized.Add(m_GroundLayoutDone[x, z]);
                         availbleToOptimize.Remove(m_GroundLayoutDone[x, z]);
 
-                        ApplyGroundOptimization(nextSquareSize, x, z, toBeOptimized);
+                        ApplyGroundOptimization(currentSquareSize, x, z, toBeOptimized);
                     }
                     else
                     {
