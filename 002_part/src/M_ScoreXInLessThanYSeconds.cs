@@ -56,19 +56,17 @@ public class M_ScoreXInLessThanYSeconds : Medal {
 	}
 
 	/// <summary>
-	/// Drops at most one expired entry per score event, so old points can remain counted after a
-	/// long gap.
+	/// Drops every expired entry: they are the oldest, so each Dequeue takes the one checked, and
+	/// the loop runs over a copy of the queue.
 	/// </summary>
 	public void CheckScore(float currentTime)
 	{
-		foreach(KeyValuePair<float, int> kvp in scoresWindow)
+		foreach(KeyValuePair<float, int> kvp in scoresWindow.ToArray())
 		{
 			if(currentTime - kvp.Key > timeOffset)
 			{
 				sum -= kvp.Value;
-				// The loop returns right after Dequeue, before the enumerator moves on again.
 				scoresWindow.Dequeue();
-				return;
 			}
 		}
 	}

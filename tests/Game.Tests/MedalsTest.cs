@@ -31,6 +31,18 @@ public class MedalsTest : GameTest
 	}
 
 	[Fact]
+	public void SpeedScorrerForgetsEveryPointOlderThanFiveSeconds()
+	{
+		StartRun();
+		for (int i = 0; i < 4; i++) { Host.PressKey(KeyCode.V); Host.Step(); }
+		Host.Run(6f);
+		GameManager.Instance.AddScore(20); // 20 points in the last 5 s, not 50
+
+		Assert.DoesNotContain("Speed Scorrer", earned);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AStolenValuableScoresAndCountsForTheThiefMedals()
 	{
 		StartRun();
