@@ -55,6 +55,7 @@ public class TimeManager : MonoBehaviour
             if(Time.realtimeSinceStartup > m_TemporaryEndTime)
             {
                 m_TargetTimeScale = 1f;
+                m_TransitionStartTime = Time.realtimeSinceStartup;
                 m_TemporarySlowDown = false;
 
                 FXManager.Instance.HideVignetteKill();

@@ -90,6 +90,23 @@ public class AbilitiesTest : RunTest
 	}
 
 	[Fact]
+	public void TheSlowMotionOfABrokenWallEasesBackToNormalSpeed()
+	{
+		StartRun();
+		WalkTo(Cases.Lane, Cases.BreakableZ - 1);
+		Host.Touch(540, 900); Host.Step();
+		Host.Drag(540, 1200); Host.Step();
+		Host.Release();
+		for (int i = 0; i < 30 && Time.timeScale == 1f; i++) Host.Step(); // the wall breaks
+
+		Host.Run(1.1f); // the slowdown lasts 1 s of real time
+		Assert.InRange(Time.timeScale, TimeManager.Instance.SlowedTimeScale, 0.9f);
+		Host.Run(0.5f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AnUnknownSettingKeepsTheBush()
 	{
 		try
