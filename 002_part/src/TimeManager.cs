@@ -116,12 +116,14 @@ public class TimeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears any timed slowdown so its expiry check cannot put the speed back to 1 while the
-    /// toggle is on.
+    /// Clears any timed slowdown, hiding its vignette, so its expiry check cannot put the speed
+    /// back to 1 while the toggle is on.
     /// </summary>
     public void EnableSlowMo(){
         forceToggle = true;
 
+        if (m_TemporarySlowDown)
+            FXManager.Instance.HideVignetteKill();
         m_TemporarySlowDown = false;
         m_TransitionDuration = DefaultTransitionDuration;
         m_TransitionStartTime = Time.realtimeSinceStartup;
@@ -133,8 +135,8 @@ public class TimeManager : MonoBehaviour
 
     }
     /// <summary>
-    /// m_TemporarySlowDown is not touched here, and the vignette is only hidden when a timed
-    /// slowdown expires.
+    /// m_TemporarySlowDown is not touched here, and the vignette is hidden when a timed slowdown
+    /// expires or EnableSlowMo clears it.
     /// </summary>
     public void DisableSlowMo(){
         forceToggle = false;
