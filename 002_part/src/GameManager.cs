@@ -223,10 +223,10 @@ public class GameManager : MonoBehaviour {
 			// Strictly greater, so tying the stored high score shows the no-high-score banner.
 			if (highScore < CurrentSession.Score) {
 				PlayerPrefs.SetInt("HighScore", CurrentSession.Score);
+				SoundManager.Instance.Play(HighScoreSound);
 				HighScoreBannerGO.SetActive(true);
 			} else {
 				highScoreText.text = "BEST : " + highScore.ToString();
-				SoundManager.Instance.Play(HighScoreSound);
 				NoHighScoreBannerGO.SetActive(true);
 			}
 
