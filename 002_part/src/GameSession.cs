@@ -41,16 +41,14 @@ public class GameSession  {
 	//Is the session in progress
 	public bool IsInProgress {
 		get { 
-			// Uses StartTime > 0, so a session started at exactly time 0 counts as neither running
-			// nor ended.
-			return StartTime > 0 && EndTime < 0; 
+			return StartTime >= 0 && EndTime < 0; 
 		}
 	}
 
 	//Has the session ended 
 	public bool HasEnded {
 		get { 
-			return StartTime > 0 && EndTime > 0; 
+			return StartTime >= 0 && EndTime > 0; 
 		}
 	}
 
