@@ -54,9 +54,10 @@ public class GameSession  {
 
 	//start the session
 	public void StartSession () {
-		// Resets counters but not ItemsStolen or StolenItems, which persist across sessions on the
-		// same object.
+		// Clears the end time and resets counters but not ItemsStolen or StolenItems, which persist
+		// across sessions on the same object.
 		StartTime = Time.time;
+		EndTime = -1f;
 		EnemiesKilled = 0;
 		Score = 0;
 		Money = 0;
