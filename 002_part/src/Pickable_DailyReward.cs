@@ -201,6 +201,7 @@ public class Pickable_DailyReward : Pickable
         {
             saved = false;
             msg = "Unable to serialize Daily Reward: " + e.ToString();
+            Debug.Log(msg);
         }
 
         saveFile.Close();
