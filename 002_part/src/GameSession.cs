@@ -41,24 +41,23 @@ public class GameSession  {
 	//Is the session in progress
 	public bool IsInProgress {
 		get { 
-			// Uses StartTime > 0, so a session started at exactly time 0 counts as neither running
-			// nor ended.
-			return StartTime > 0 && EndTime < 0; 
+			return StartTime >= 0 && EndTime < 0; 
 		}
 	}
 
 	//Has the session ended 
 	public bool HasEnded {
 		get { 
-			return StartTime > 0 && EndTime > 0; 
+			return StartTime >= 0 && EndTime > 0; 
 		}
 	}
 
 	//start the session
 	public void StartSession () {
-		// Resets counters but not ItemsStolen or StolenItems, which persist across sessions on the
-		// same object.
+		// Clears the end time and resets counters but not ItemsStolen or StolenItems, which persist
+		// across sessions on the same object.
 		StartTime = Time.time;
+		EndTime = -1f;
 		EnemiesKilled = 0;
 		Score = 0;
 		Money = 0;
