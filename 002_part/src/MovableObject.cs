@@ -606,13 +606,15 @@ public class MovableObject : Interactable
 
     public void TreatRepeatCommand()
     {
-        // Confusion swaps left and right only. Forward and backward are unchanged.
+        // Confusion swaps left and right only. Forward and backward are unchanged. The swap is
+        // made on a copy, so a direction held over several frames is not swapped back each frame.
+        int command = repeat;
         if (IsConfused)
         {
-            switch (repeat)
+            switch (command)
             {
-                case 1: repeat = 2; break;
-                case 2: repeat = 1; break;
+                case 1: command = 2; break;
+                case 2: command = 1; break;
                 default: break;
             }
         }
@@ -623,10 +625,10 @@ public class MovableObject : Interactable
             {
                 // The dash aim rotates only when the direction changes, so the rotate tween is not
                 // restarted every frame.
-                if (lastRepeat != repeat)
+                if (lastRepeat != command)
                 {
-	                lastRepeat = repeat;
-                    switch (repeat)
+	                lastRepeat = command;
+                    switch (command)
                     {
                         case -1: break;
                         case 1:
@@ -661,9 +663,9 @@ public class MovableObject : Interactable
                 // forward.
                 EventManager.Instance.FireEvent(EventType.DASH);
 
-                Debug.Log("DASHING WITH Repeat : " + repeat);
+                Debug.Log("DASHING WITH Repeat : " + command);
 
-                switch (repeat)
+                switch (command)
                 {
 					case -1: DashForward(); break;
                     case 1: DashLeft(); break;
@@ -679,7 +681,7 @@ public class MovableObject : Interactable
         }
         else
         {
-            switch (repeat)
+            switch (command)
             {
                 case -1: break;
                 case 1: MoveLeft(); break;

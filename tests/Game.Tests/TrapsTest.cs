@@ -51,6 +51,17 @@ public class TrapsTest : RunTest
 	}
 
 	[Fact]
+	public void AConfusedSwipeHeldKeepsGoingTheSwappedWay()
+	{
+		StartRun();
+		WalkTo(Traps.Lane, Traps.ConfusionZ);
+		Host.Touch(540, 900); Host.Step();
+		Host.Drag(240, 900); Host.Run(0.1f); // swiped left and held: right, and right again
+		Host.Release(); Host.Run(0.5f);
+		Assert.Equal(Traps.Lane + 2, (int)Player.CurrentGridCase.x);
+	}
+
+	[Fact]
 	public void BurningStopsAfterFivePointsAndActsAgainWhenSteppedOnAgain()
 	{
 		StartRun();
