@@ -409,6 +409,7 @@ public class MovableObject : Interactable
 					r = true;
                     DashPreapareParticleSystem.Stop();
                     m_DashPrepare = false;
+                    LeanTween.cancel(LT_DashRotateId);
 					LT_CrouchingId = LeanTween.scaleY(m_Body, 1f, 0.1f).id;
 
 					movement = movement.normalized;
@@ -451,9 +452,14 @@ public class MovableObject : Interactable
             {
 				DashReadyParticleSystem.Stop();
 				DashPreapareParticleSystem.Stop();
+				// The dash preparation's turn stops too: the step below would else wait behind it
+				// and be lost.
+				LeanTween.cancel(LT_DashRotateId);
 
                 if (!hasMoved)
                 {
+                    // The whole touch is measured, from where it began, so a slow swipe is a swipe.
+                    movement = Input.touches[0].position - touchBeginPosition;
                     // PRIORITY IS GIVEN TO THE MOVEMENT OVER THE DASH
                     if (Mathf.Abs(movement.x) > MobileDeadZone || Mathf.Abs(movement.y) > MobileDeadZone)
                     {

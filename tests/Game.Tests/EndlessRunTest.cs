@@ -34,6 +34,20 @@ public class EndlessRunTest : GameTest
 	}
 
 	[Fact]
+	public void SlowSwipesAndLongTapsStepTheirWay()
+	{
+		Play();
+		for (int swipe = 0; swipe < 2; swipe++)
+		{
+			Host.Touch(540, 900); Host.Step();
+			for (int i = 1; i <= 8; i++) { Host.Drag(540 - 30 * i, 900); Host.Step(); } // 30 px a frame
+			Host.Release(); Host.Run(0.5f);
+		}
+		for (int tap = 0; tap < 2; tap++) { Host.Touch(540, 900); Host.Run(0.2f); Host.Release(); Host.Run(0.5f); }
+		Assert.Equal(new Vector3(-2, 0, 5), PlayerControl.CachedGridCase);
+	}
+
+	[Fact]
 	public void ObstaclesStopTheSwipesIntoThemAndTheTallOneTheGuardsSight()
 	{
 		Play();
