@@ -16,8 +16,8 @@ public class MovementTimer {
 			m_CallbackOnEnd = actionOnEnd;
 		}
 		RemainingMovements = duration;
-		// Each Init subscribes again; calling it twice without reaching the end doubles the
-		// decrement per move.
+		// Unsubscribed first, so an Init before the end keeps one subscription: one count a move.
+		PlayerControl.Instance.OnMovableAboutToMove -= PlayerControl_Instance_OnMovableAboutToMove;
 		PlayerControl.Instance.OnMovableAboutToMove += PlayerControl_Instance_OnMovableAboutToMove;
 	}
 

@@ -33,8 +33,12 @@ public class PU_Camo : PowerUp
 
         public void UpdateTimerDisplay()
     {
-        // The remaining move count is shown minus one.
+        // The remaining move count is shown minus one; once it has run out, the display stops.
         PowerUpTimer.Instance.DisplayTime(CurrentChrono.RemainingMovements - 1, true);
+        if (CurrentChrono.RemainingMovements <= 0)
+        {
+            CancelInvoke("UpdateTimerDisplay");
+        }
     }
 
     public void CancelPowerUp()

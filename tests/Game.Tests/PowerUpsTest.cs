@@ -14,11 +14,17 @@ public class PowerUpsTest : RunTest
 		StartRun();
 		EventManager.Instance.Listen(EventType.PICKUP_POWERUP, e => picked++);
 		EventManager.Instance.Listen(EventType.USE_POWER_UP, e => used++);
-		PowerUpPlaceHolder spot = Object.FindObjectsOfType<PowerUpPlaceHolder>().OrderBy(p => p.transform.position.z).First();
-		Object.DestroyImmediate(spot.GetComponent<PowerUp>());
-		spot.ReplaceWithPowerUp(type, 12);
+		Place(0, type);
 		WalkTo(Pickups.Lane, Pickups.PowerUpZ);
 		Host.Run(1f);
+	}
+
+	/// <summary>Puts the given power-up on the n-th spot along the run (0: the first spawned section's).</summary>
+	static void Place(int n, PowerUpType type)
+	{
+		PowerUpPlaceHolder spot = Object.FindObjectsOfType<PowerUpPlaceHolder>().OrderBy(p => p.transform.position.z).ElementAt(n);
+		Object.DestroyImmediate(spot.GetComponent<PowerUp>());
+		spot.ReplaceWithPowerUp(type, 12);
 	}
 
 	bool Use()
@@ -61,6 +67,35 @@ public class PowerUpsTest : RunTest
 		Walk(0, 9);
 		Assert.False(Player.IsHidden());
 		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void ASecondCamoBeforeTheFirstEndsCountsEachMoveOnce()
+	{
+		PickUp(PowerUpType.PU_CAMO);
+		Place(1, PowerUpType.PU_CAMO);
+		Assert.True(Use());
+		Walk(0, 10); // to the next section's spot, two moves before the end
+		Host.Run(1f);
+		Assert.True(Use());
+		Walk(0, 7);
+		Assert.True(Player.IsHidden());
+		Assert.Equal("4", PowerUpTimer.Instance.m_Text.text);
+		Walk(0, 5);
+		Assert.False(Player.IsHidden());
+	}
+
+	[Fact]
+	public void AnEndedCamoLeavesTheTimerToTheNextPowerUp()
+	{
+		PickUp(PowerUpType.PU_CAMO);
+		Place(1, PowerUpType.PU_SPEED);
+		Assert.True(Use());
+		Walk(0, 12); // the speed picked up on the way
+		Assert.False(Player.IsHidden());
+		Assert.True(Use());
+		Host.Run(2f);
+		for (int i = 0; i < 30; i++) { Host.Step(); Assert.True(PowerUpTimer.Instance.transform.localScale.x >= 1f); } // shown, not shrunk
 	}
 
 	[Fact]
