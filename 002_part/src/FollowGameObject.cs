@@ -59,7 +59,7 @@ public class FollowGameObject : MonoBehaviour {
 
 		// When a tween is interrupted, the new one runs longer by the catch-up multiplier.
 		// Example: 0.25 × 2 × 1.5 gives 0.75 s instead of 0.5 s.
-		if (selfTweenId != -1)
+		if (LeanTween.isTweening(selfTweenId))
 		{
 			LeanTween.cancel(selfTweenId);
 			selfTweenId = LeanTween.move(gameObject, newPos, duration * FollowDurationMultiplier * FollowRunningCatchupMultiplier).setEase(FollowEase).id;

@@ -48,6 +48,20 @@ public class EndlessRunTest : GameTest
 	}
 
 	[Fact]
+	public void TheCameraCatchesUpWithEachStepInTwiceItsTime()
+	{
+		Play();
+		Transform camera = FollowGameObject.Instance.transform, player = PlayerControl.Instance.transform;
+		float behind = player.position.z - camera.position.z;
+		for (int i = 0; i < 3; i++)
+		{
+			Host.Touch(540, 900); Host.Step(); Host.Drag(540, 1200); Host.Step(); Host.Release();
+			Host.Run(0.45f); // a step takes 0.2 s
+			Assert.Equal(behind, player.position.z - camera.position.z, 3);
+		}
+	}
+
+	[Fact]
 	public void ObstaclesStopTheSwipesIntoThemAndTheTallOneTheGuardsSight()
 	{
 		Play();
