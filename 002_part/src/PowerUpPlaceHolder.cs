@@ -44,8 +44,8 @@ public class PowerUpPlaceHolder : Snappable
         }
         else
         {
-            // The int Range upper bound is exclusive, so only values 0 to 3 can be picked here.
-            PowerUpType type = (PowerUpType)UnityEngine.Random.Range(0, 4);
+            // The int Range upper bound is exclusive, so values 0 to 4 can be picked: each type.
+            PowerUpType type = (PowerUpType)UnityEngine.Random.Range(0, 5);
             ReplaceWithPowerUp(type, 12);
         }
     }
