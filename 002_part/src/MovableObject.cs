@@ -1080,9 +1080,9 @@ public class MovableObject : Interactable
     {
         FOVisOff = state;
 
-		// Turning the forced-off flag off also hides the current field. It reappears on the next
-		// UpdateFOV.
-		if (!state)
+		// Forcing the field off hides it, as UpdateFOV then leaves it alone. Turned back on, it
+		// reappears on the next UpdateFOV.
+		if (state)
 		{
 			HideFOV();
 		}
