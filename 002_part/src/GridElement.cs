@@ -66,7 +66,7 @@ public class GridElement : NetworkBehaviour {
 		get 
 		{
 			currentPos = transform.position;
-			return new Vector3 ((int)(currentPos.x * CaseScaleInv.x) * (int)CaseScale.x, (int)(currentPos.y * CaseScaleInv.y) * (int)CaseScale.y, (int)(currentPos.z * CaseScaleInv.z) * (int)CaseScale.z);
+			return new Vector3 (Mathf.RoundToInt(currentPos.x * CaseScaleInv.x) * (int)CaseScale.x, Mathf.RoundToInt(currentPos.y * CaseScaleInv.y) * (int)CaseScale.y, Mathf.RoundToInt(currentPos.z * CaseScaleInv.z) * (int)CaseScale.z);
 		}
 	}
 

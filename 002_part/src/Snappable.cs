@@ -7,11 +7,11 @@ public class Snappable : GridElement
     public void SnapToGrid()
     {
         currentPos = transform.position;
-        // Each axis is divided by the cell size, truncated toward zero, then multiplied back; with
-        // a cell of 2, x 5.3 gives 4 and x -1.5 gives 0.
-        transform.position = new Vector3((int)(currentPos.x * CaseScaleInv.x) * (int)CaseScale.x,
-                                         (int)(currentPos.y * CaseScaleInv.y) * (int)CaseScale.y,
-                                         (int)(currentPos.z * CaseScaleInv.z) * (int)CaseScale.z);
+        // Each axis is divided by the cell size, rounded to the nearest cell as CurrentGridCase is,
+        // then multiplied back; with a cell of 9, x 5 gives 9 and x -5 gives -9.
+        transform.position = new Vector3(Mathf.RoundToInt(currentPos.x * CaseScaleInv.x) * (int)CaseScale.x,
+                                         Mathf.RoundToInt(currentPos.y * CaseScaleInv.y) * (int)CaseScale.y,
+                                         Mathf.RoundToInt(currentPos.z * CaseScaleInv.z) * (int)CaseScale.z);
     }
 
     void UNetVersion()
