@@ -56,7 +56,7 @@ public class EndlessRunTest : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			Host.Touch(540, 900); Host.Step(); Host.Drag(540, 1200); Host.Step(); Host.Release();
-			Host.Run(0.45f); // a step takes 0.2 s
+			Host.Run(0.45f); // a step of 0.2 s, followed in 0.4 s
 			Assert.Equal(behind, player.position.z - camera.position.z, 3);
 		}
 	}
