@@ -409,6 +409,7 @@ public class MovableObject : Interactable
 					r = true;
                     DashPreapareParticleSystem.Stop();
                     m_DashPrepare = false;
+                    LeanTween.cancel(LT_DashRotateId);
 					LT_CrouchingId = LeanTween.scaleY(m_Body, 1f, 0.1f).id;
 
 					movement = movement.normalized;
@@ -451,9 +452,14 @@ public class MovableObject : Interactable
             {
 				DashReadyParticleSystem.Stop();
 				DashPreapareParticleSystem.Stop();
+				// The dash preparation's turn stops too: the step below would else wait behind it
+				// and be lost.
+				LeanTween.cancel(LT_DashRotateId);
 
                 if (!hasMoved)
                 {
+                    // The whole touch is measured, from where it began, so a slow swipe is a swipe.
+                    movement = Input.touches[0].position - touchBeginPosition;
                     // PRIORITY IS GIVEN TO THE MOVEMENT OVER THE DASH
                     if (Mathf.Abs(movement.x) > MobileDeadZone || Mathf.Abs(movement.y) > MobileDeadZone)
                     {
@@ -606,13 +612,15 @@ public class MovableObject : Interactable
 
     public void TreatRepeatCommand()
     {
-        // Confusion swaps left and right only. Forward and backward are unchanged.
+        // Confusion swaps left and right only. Forward and backward are unchanged. The swap is
+        // made on a copy, so a direction held over several frames is not swapped back each frame.
+        int command = repeat;
         if (IsConfused)
         {
-            switch (repeat)
+            switch (command)
             {
-                case 1: repeat = 2; break;
-                case 2: repeat = 1; break;
+                case 1: command = 2; break;
+                case 2: command = 1; break;
                 default: break;
             }
         }
@@ -623,10 +631,10 @@ public class MovableObject : Interactable
             {
                 // The dash aim rotates only when the direction changes, so the rotate tween is not
                 // restarted every frame.
-                if (lastRepeat != repeat)
+                if (lastRepeat != command)
                 {
-	                lastRepeat = repeat;
-                    switch (repeat)
+	                lastRepeat = command;
+                    switch (command)
                     {
                         case -1: break;
                         case 1:
@@ -661,9 +669,9 @@ public class MovableObject : Interactable
                 // forward.
                 EventManager.Instance.FireEvent(EventType.DASH);
 
-                Debug.Log("DASHING WITH Repeat : " + repeat);
+                Debug.Log("DASHING WITH Repeat : " + command);
 
-                switch (repeat)
+                switch (command)
                 {
 					case -1: DashForward(); break;
                     case 1: DashLeft(); break;
@@ -679,7 +687,7 @@ public class MovableObject : Interactable
         }
         else
         {
-            switch (repeat)
+            switch (command)
             {
                 case -1: break;
                 case 1: MoveLeft(); break;
@@ -1072,9 +1080,9 @@ public class MovableObject : Interactable
     {
         FOVisOff = state;
 
-		// Turning the forced-off flag off also hides the current field. It reappears on the next
-		// UpdateFOV.
-		if (!state)
+		// Forcing the field off hides it, as UpdateFOV then leaves it alone. Turned back on, it
+		// reappears on the next UpdateFOV.
+		if (state)
 		{
 			HideFOV();
 		}

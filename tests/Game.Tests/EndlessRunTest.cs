@@ -34,6 +34,34 @@ public class EndlessRunTest : GameTest
 	}
 
 	[Fact]
+	public void SlowSwipesAndLongTapsStepTheirWay()
+	{
+		Play();
+		for (int swipe = 0; swipe < 2; swipe++)
+		{
+			Host.Touch(540, 900); Host.Step();
+			for (int i = 1; i <= 8; i++) { Host.Drag(540 - 30 * i, 900); Host.Step(); } // 30 px a frame
+			Host.Release(); Host.Run(0.5f);
+		}
+		for (int tap = 0; tap < 2; tap++) { Host.Touch(540, 900); Host.Run(0.2f); Host.Release(); Host.Run(0.5f); }
+		Assert.Equal(new Vector3(-2, 0, 5), PlayerControl.CachedGridCase);
+	}
+
+	[Fact]
+	public void TheCameraCatchesUpWithEachStepInTwiceItsTime()
+	{
+		Play();
+		Transform camera = FollowGameObject.Instance.transform, player = PlayerControl.Instance.transform;
+		float behind = player.position.z - camera.position.z;
+		for (int i = 0; i < 3; i++)
+		{
+			Host.Touch(540, 900); Host.Step(); Host.Drag(540, 1200); Host.Step(); Host.Release();
+			Host.Run(0.45f); // a step of 0.2 s, followed in 0.4 s
+			Assert.Equal(behind, player.position.z - camera.position.z, 3);
+		}
+	}
+
+	[Fact]
 	public void ObstaclesStopTheSwipesIntoThemAndTheTallOneTheGuardsSight()
 	{
 		Play();
