@@ -119,6 +119,7 @@ public class UIGameplayController : MonoBehaviour {
 				// Pops nbPrevious entries and shows only the last one popped.
 				i = LastDisplayedScreens.Pop();
 			}
+			lastPreviousTime = Time.time;
 			// Slides the opposite way and does not push, so going back does not grow the stack.
 			ShowScreen(i, false, false, callback);
 		}

@@ -42,6 +42,7 @@ public class DebugToolsTest : GameTest
 		Host.Run(1f);
 
 		Press(KeyCode.Escape);
+		Press(KeyCode.Escape); // a second press during the slide back is ignored
 		Assert.Equal((int)PanelName.InGame, UIGameplayController.Instance.CurrentlyDisplayedScreen);
 		Host.Run(1f);
 		Press(KeyCode.Escape);
