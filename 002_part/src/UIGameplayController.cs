@@ -177,8 +177,9 @@ public class UIGameplayController : MonoBehaviour {
 
         }
 
-		// A first screen of -1 is never pushed, so the stack holds only real screens.
-		if (addToScreenStack && CurrentlyDisplayedScreen != -1)
+		// A first screen of -1 is never pushed, nor the loading screen that a scene opens on, so
+		// the stack holds only real screens to go back to.
+		if (addToScreenStack && CurrentlyDisplayedScreen != -1 && CurrentlyDisplayedScreen != (int)PanelName.Loading)
         {
 			LastDisplayedScreens.Push (CurrentlyDisplayedScreen);
         }
@@ -290,7 +291,7 @@ public class UIGameplayController : MonoBehaviour {
 			});
 		}
 
-		if (addToScreenStack && CurrentlyDisplayedScreen != -1)
+		if (addToScreenStack && CurrentlyDisplayedScreen != -1 && CurrentlyDisplayedScreen != (int)PanelName.Loading)
 		{
 			LastDisplayedScreens.Push (CurrentlyDisplayedScreen);
 		}

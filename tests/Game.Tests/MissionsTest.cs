@@ -22,6 +22,9 @@ public class MissionsTest : GameTest
 		Host.Run(2f);
 		Assert.Equal(GameContent.Scenes.Mission, Application.loadedLevelName);
 		Assert.Equal(Id, MapManager.Instance.CurrentMission.MissionUniqueID);
+		UIGameplayController.Instance.ShowPreviousScreen(); // back from the first screen: no loading screen to go back to
+		Host.Run(0.5f);
+		Assert.Equal((int)PanelName.Main, UIGameplayController.Instance.CurrentlyDisplayedScreen);
 		GameManager.Instance.StartSession();
 		for (int i = 0; i < 8; i++) Swipe(0, 300);
 		Assert.Equal(Toolbox.GetStringFromTime(GameManager.Instance.CurrentSession.TotalTime), Object.FindObjectOfType<TimerWidget>().GetComponent<UnityEngine.UI.Text>().text);
