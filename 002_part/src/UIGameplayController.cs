@@ -33,7 +33,6 @@ public class UIGameplayController : MonoBehaviour {
 	float lastPreviousTime = -1.0f;
 
 	public int CurrentlyDisplayedScreen = -1;
-    int disabledScreenIndex = -1;
 
     /// <summary>
     /// True on every screen except Main, InGame and PreGame.
@@ -236,13 +235,14 @@ public class UIGameplayController : MonoBehaviour {
 		ScreenSpecialActions (n);
 		if (CurrentlyDisplayedScreen >= 0 && CurrentlyDisplayedScreen < m_Screens.Count)
         {
-	        // Stored in a field so that the completion callback disables this screen even after
-	        // CurrentlyDisplayedScreen changes.
-	        disabledScreenIndex = CurrentlyDisplayedScreen;
+	        // Kept for this slide alone, so that its completion callback disables this screen even
+	        // after CurrentlyDisplayedScreen or a later slide changes, unless it is shown again.
+	        int disabledScreenIndex = CurrentlyDisplayedScreen;
 	        LeanTween.moveLocal(m_Screens[CurrentlyDisplayedScreen].gameObject, new Vector2(UICanvasWidth * direction,0.0f), AnimationDuration).setEase(m_PanelEaseOnShow).setOnComplete(
 	          (object w) => {
 
-	        	m_Screens[disabledScreenIndex].gameObject.SetActive(false);
+	        	if (disabledScreenIndex != CurrentlyDisplayedScreen)
+	        		m_Screens[disabledScreenIndex].gameObject.SetActive(false);
 	            
 			});
         }

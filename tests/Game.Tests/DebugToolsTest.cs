@@ -54,6 +54,24 @@ public class DebugToolsTest : GameTest
 	}
 
 	[Fact]
+	public void ScreensLeftDuringASlideAreHiddenAndOneShownAgainStays()
+	{
+		Boot(true);
+		List<Panel> screens = UIGameplayController.Instance.m_Screens;
+		GameManager.Instance.StartSession();
+		GameManager.Instance.Pause(); // before the slide to the in-game screen ends
+		Host.Run(1f);
+		Assert.False(screens[(int)PanelName.Main].gameObject.activeSelf);
+		Assert.False(screens[(int)PanelName.InGame].gameObject.activeSelf);
+
+		GameManager.Instance.Resume();
+		GameManager.Instance.Pause();
+		Host.Run(1f);
+		Assert.True(screens[(int)PanelName.PauseMenu].gameObject.activeSelf);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void PCapturesNumberedScreenshotsAndVidCoinHasNoVideo()
 	{
 		Boot(true);
