@@ -36,6 +36,7 @@ public class LongRunBonusDisplayer : MonoBehaviour, IBeginDragHandler, IPointerD
     private int addedOrbs;
     private int realamount;
     private int ltid = -1;
+    private float restLocalY;
     
     public Material maxedOutMaterial;
 
@@ -204,7 +205,8 @@ public class LongRunBonusDisplayer : MonoBehaviour, IBeginDragHandler, IPointerD
         // level fills.
         AddSound.time = ProgressSlider.value * AddSound.clip.length;
         AddSound.Play();
-        ltid = LeanTween.moveLocalY(gameObject, this.transform.localPosition.y + 5f, OrbAddFrequency).setLoopPingPong().id;
+        restLocalY = this.transform.localPosition.y;
+        ltid = LeanTween.moveLocalY(gameObject, restLocalY + 5f, OrbAddFrequency).setLoopPingPong().id;
         InvokeRepeating("AddOrbToBonus", 0f, OrbAddFrequency);
 
     }
@@ -213,6 +215,9 @@ public class LongRunBonusDisplayer : MonoBehaviour, IBeginDragHandler, IPointerD
     {
         CancelInvoke ("StartAddingOrbs");
         CancelInvoke ("AddOrbToBonus");
+        // A hold stopped mid-bob puts the tile back where its bobbing started.
+        if (LeanTween.isTweening(ltid))
+            transform.localPosition = new Vector3(transform.localPosition.x, restLocalY, transform.localPosition.z);
         LeanTween.cancel(ltid);
 
         AddSound.Stop();

@@ -30,6 +30,7 @@ public class LongRunTest : GameTest
 		Boot(true);
 		LongRunBonusDisplayer tile = OpenShop(LongRunBonusType.SPEED_BOOST);
 		Assert.Equal("LVL.0", tile.LevelText.text);
+		float restY = tile.transform.localPosition.y;
 
 		Hold(tile, 2f);
 		Assert.Equal("LVL.1", tile.LevelText.text);
@@ -43,6 +44,7 @@ public class LongRunTest : GameTest
 		Assert.Equal(150, LongRunProgression.GetInvestedAmount(LongRunBonusType.SPEED_BOOST));
 		Assert.Equal(0, UserCollection.Instance.CurrentMoney);
 		Assert.Equal("50/250", tile.ProgressText.text);
+		Assert.Equal(restY, tile.transform.localPosition.y); // the tile bobs while held, and rests again on release
 
 		Restart();
 		Assert.Equal(150, LongRunProgression.GetInvestedAmount(LongRunBonusType.SPEED_BOOST));
