@@ -117,9 +117,9 @@ public class Carousel : MonoBehaviour
 		{
 			SoundManager.Instance.Play(SoundManager.Instance.CarouselClickSound);
 			snappable = false;
-			// A zero or negative horizontal velocity snaps to the next element and a positive one
-			// to the previous, unless SnapToClosest is set.
-			if (SnapToClosest)
+			// A negative horizontal velocity snaps to the next element and a positive one to the
+			// previous; no velocity, or SnapToClosest set, snaps to the closest.
+			if (SnapToClosest || velocity == 0)
 				SnapToClosestValue();
 			else if (velocity <= 0)
 				SnapToNext();
@@ -137,8 +137,8 @@ public class Carousel : MonoBehaviour
 		m_ScrollRect.velocity = Vector2.zero;
 		float currentValue = m_ScrollRect.horizontalNormalizedPosition;
 		// Distance between neighbouring elements in normalized space. With 5 elements this is
-		// 0.25; with one element the division gives infinity.
-		float UnitValue = 1.0f/(m_ElementsInCarousel.Count - 1);
+		// 0.25; a single element takes the whole scroll, 1.
+		float UnitValue = 1.0f/Mathf.Max(1, m_ElementsInCarousel.Count - 1);
 
 		int RoundedValue = (int)(currentValue / UnitValue);
 		float ccwVal = RoundedValue * UnitValue;
@@ -161,7 +161,7 @@ public class Carousel : MonoBehaviour
 		LeanTween.cancel(SnapLTid);
 		m_ScrollRect.velocity = Vector2.zero;
 		float currentValue = m_ScrollRect.horizontalNormalizedPosition;
-		float UnitValue = 1.0f/(m_ElementsInCarousel.Count - 1);
+		float UnitValue = 1.0f/Mathf.Max(1, m_ElementsInCarousel.Count - 1);
 
 		int RoundedValue = (int)(currentValue / UnitValue);
 		float ccwVal = RoundedValue * UnitValue;
@@ -174,10 +174,11 @@ public class Carousel : MonoBehaviour
 		LeanTween.cancel(SnapLTid);
 		m_ScrollRect.velocity = Vector2.zero;
 		float currentValue = m_ScrollRect.horizontalNormalizedPosition;
-		float UnitValue = 1.0f/(m_ElementsInCarousel.Count - 1);
+		float UnitValue = 1.0f/Mathf.Max(1, m_ElementsInCarousel.Count - 1);
 
 		int RoundedValue = (int)(currentValue / UnitValue);
-		float cwVal = (RoundedValue + 1) * UnitValue;
+		// The last element has no next one: the scroll stays at its end, 1.
+		float cwVal = Mathf.Min((RoundedValue + 1) * UnitValue, 1f);
 		
 		SnapLTid = LeanTween.value(gameObject, setScroll, currentValue, cwVal, SnapDuration).id;
 	}

@@ -25,6 +25,12 @@ public class CostumesTest : GameTest
 		Assert.True(carousel.m_ElementsInCarousel[1].GetComponent<CarouselCharacterCostume>().LockedGo.activeSelf);
 		Assert.False(carousel.m_ElementsInCarousel[2].GetComponent<CarouselCharacterCostume>().LockedGo.activeSelf);
 
+		carousel.setScroll(1f); // on the last costume, the next is none: the scroll stays at its end
+		carousel.SnapToNext();
+		Host.Run(1f);
+		Assert.Equal(1f, carousel.m_ScrollRect.horizontalNormalizedPosition);
+		carousel.setScroll(0f);
+
 		carousel.SnapToNext();
 		Host.Run(1f);
 		PanelCharacterSelect.Instance.SelectCostume();
