@@ -73,6 +73,7 @@ public class FXManager : MonoBehaviour {
 	public Text OrbBonusText;
 	public ParticleSystem orbBonusParticles;
 	private int prevVal = -1;
+	int LTorbBonusid;
 	#endregion
 
 	#region Vignette
@@ -336,9 +337,12 @@ public class FXManager : MonoBehaviour {
 	}
 	float dur;
 	public void ShowOrbBonus (int n, float duration) {
-		// Cancels a pending hide from an earlier bonus and resets the scale that HideOrbBonus
-		// shrank to zero.
+		// Cancels an earlier bonus's pending start, count and hide, and resets the scale that
+		// HideOrbBonus shrank to zero.
 		CancelInvoke ("HideOrbBonus");
+		CancelInvoke ("StartDecrementOrbBonus");
+		LeanTween.cancel (LTorbBonusid);
+		LeanTween.cancel (OrbBonusWidget);
 		OrbBonusWidget.transform.localScale = Vector3.one;
 		OrbBonusWidget.SetActive (true);
 		nUpdate = (float)n;
@@ -349,9 +353,9 @@ public class FXManager : MonoBehaviour {
 		Invoke ("StartDecrementOrbBonus", 1.0f);
 	}
 	void StartDecrementOrbBonus() {
-		// This tween is not cancelled anywhere, so overlapping bonuses can run at the same time.
-		LeanTween.value (this.gameObject, UpdateOrbText, nUpdate, 0f, dur)
-			.setOnComplete (HideOrbBonus);
+		// A new bonus cancels this count, so overlapping bonuses never run at the same time.
+		LTorbBonusid = LeanTween.value (this.gameObject, UpdateOrbText, nUpdate, 0f, dur)
+			.setOnComplete (HideOrbBonus).id;
 		orbBonusParticles.Play ();
 	}
 

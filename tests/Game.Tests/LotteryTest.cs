@@ -75,6 +75,21 @@ public class LotteryTest : GameTest
 	}
 
 	[Fact]
+	public void AnOrbBonusShownOverAnEarlierOneCountsDownInFull()
+	{
+		Boot(true);
+		PanelLottery lottery = OpenLottery();
+		lottery.OpenReward(new Reward(50)); // shown for 1 s, then counted down over 3 s
+		Host.Run(2f);
+		lottery.OpenReward(new Reward(30));
+		Host.Run(0.5f);
+		Assert.Equal("+ 30", FXManager.Instance.OrbBonusText.text);
+		Host.Run(2f); // past the end of the earlier count
+		Assert.True(FXManager.Instance.OrbBonusWidget.activeSelf);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AColourSchemeIsShownOnItsCostume()
 	{
 		Boot(true);
