@@ -61,8 +61,13 @@ public class PanelCostumeReward : MonoBehaviour
 
         DisplayButtonRewardingShare();
 
-        // Re-applies the last colour material; nothing here assigns it, so it stays null unless
-        // set elsewhere.
+        // The won colour is the lottery's unlockable of that ID; a costume's own ID names none,
+        // and the costume keeps its look.
+        currentDisplayedCharacterColor = null;
+        foreach (Unlockable unlockable in LotteryManager.Instance.unlockables) {
+            if (unlockable.ItemRealId == colorSchemeId)
+                currentDisplayedCharacterColor = unlockable as CharacterColor;
+        }
         if (currentDisplayedCharacterColor != null) {
             currentDisplayedCostume.uiCostume.ApplyMaterialToBodyRenderers(currentDisplayedCharacterColor.material);
         }

@@ -101,4 +101,22 @@ public class LotteryTest : GameTest
 		Assert.True(UserCollection.Instance.IsItemUnlocked("ninja_colorscheme_1"));
 		Assert.Equal(0, Host.ExceptionCount);
 	}
+
+	[Fact]
+	public void AColourWonAfterItsCostumeIsPutOnTheCostumesModel()
+	{
+		Boot(true);
+		CharacterColor colour = GameContent.Build.Add<CharacterColor>("hood_colorScheme_1", null, c => c.ItemUniqueId = "hood_colorScheme_1");
+		LotteryManager.Instance.unlockables.Add(colour);
+		PanelLottery lottery = OpenLottery();
+		CharacterCostume model = lottery.costumePanel.costumes.Single(c => c.linkedCostume.ItemUniqueId == "hood").uiCostume;
+		MeshRenderer body = GameContent.Build.Add<MeshRenderer>("Body", model.transform);
+		lottery.ShowParchment(new Reward(new UnlockableInCollection("hood")));
+		TapOpen(lottery);
+		lottery.ShowParchment(new Reward(new UnlockableInCollection(colour.ItemRealId)));
+		TapOpen(lottery);
+		Assert.Equal("New color for:\nhood", lottery.costumePanel.costumeNameText.text);
+		Assert.Same(colour.material, body.sharedMaterial);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
 }
