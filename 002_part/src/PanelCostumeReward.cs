@@ -62,7 +62,7 @@ public class PanelCostumeReward : MonoBehaviour
         DisplayButtonRewardingShare();
 
         // The won colour is the lottery's unlockable of that ID; a costume's own ID names none,
-        // and the costume keeps its look.
+        // and no colour is applied.
         currentDisplayedCharacterColor = null;
         foreach (Unlockable unlockable in LotteryManager.Instance.unlockables) {
             if (unlockable.ItemRealId == colorSchemeId)
