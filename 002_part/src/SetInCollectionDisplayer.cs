@@ -11,8 +11,12 @@ public class SetInCollectionDisplayer : MonoBehaviour {
 	public Unlockable RewardForFirstCompletion;
 
 	void Start() {
-		// The handler subscribes to a static event in Start and is never removed.
+		// The handler subscribes to a static event in Start and is removed when destroyed.
 		UserCollection.OnCollectionUpdateLate += UserCollection_OnCollectionUpdateLate;
+	}
+
+	void OnDestroy() {
+		UserCollection.OnCollectionUpdateLate -= UserCollection_OnCollectionUpdateLate;
 	}
 
 	private void UserCollection_OnCollectionUpdateLate()
