@@ -30,6 +30,7 @@ public class ParchmentAnimation : MonoBehaviour {
 	public float ShakeDuration = 0.05f;
 	public float intensity = 10f;
 	private Vector3 defaultPos;
+	private float defaultIntensity;
 
 	private GameObject m_SelfGameObject;
 
@@ -38,6 +39,7 @@ public class ParchmentAnimation : MonoBehaviour {
 		m_SelfGameObject = this.gameObject;
 		// Last instance to wake becomes the shared Instance.
 		Instance = this;
+		defaultIntensity = intensity;
 	}
 
 	void Start()
@@ -73,7 +75,7 @@ public class ParchmentAnimation : MonoBehaviour {
             {
                 LeanTween.moveLocal(gameObject, defaultPos, ShakeDuration);
             }).id;
-        // Each shake grows stronger, so offsets increase by 0.5 per hit.
+        // Each shake of a parchment grows stronger, so offsets increase by 0.5 per hit.
         intensity += 0.5f;
 
     }
@@ -141,11 +143,13 @@ public class ParchmentAnimation : MonoBehaviour {
     }
 
     /// <summary>
-    /// The hits count given here replaces any count left from an earlier parchment.
+    /// The hits count given here replaces any count left from an earlier parchment, and the
+    /// shakes start again from the first intensity.
     /// </summary>
     public void ShowNewParchment(int hits)
     {
 		HitsToBreak = hits;
+		intensity = defaultIntensity;
         SoundManager.Instance.Play(ShowParchmentSound);
 
 		LeanTween.scale(m_SelfGameObject, Vector3.one, 0.5f).setOnComplete((w)=>
