@@ -33,7 +33,6 @@ public class UIGameplayController : MonoBehaviour {
 	float lastPreviousTime = -1.0f;
 
 	public int CurrentlyDisplayedScreen = -1;
-    int disabledScreenIndex = -1;
 
     /// <summary>
     /// True on every screen except Main, InGame and PreGame.
@@ -119,6 +118,7 @@ public class UIGameplayController : MonoBehaviour {
 				// Pops nbPrevious entries and shows only the last one popped.
 				i = LastDisplayedScreens.Pop();
 			}
+			lastPreviousTime = Time.time;
 			// Slides the opposite way and does not push, so going back does not grow the stack.
 			ShowScreen(i, false, false, callback);
 		}
@@ -176,8 +176,9 @@ public class UIGameplayController : MonoBehaviour {
 
         }
 
-		// A first screen of -1 is never pushed, so the stack holds only real screens.
-		if (addToScreenStack && CurrentlyDisplayedScreen != -1)
+		// A first screen of -1 is never pushed, nor the loading screen that a scene opens on, so
+		// the stack holds only real screens to go back to.
+		if (addToScreenStack && CurrentlyDisplayedScreen != -1 && CurrentlyDisplayedScreen != (int)PanelName.Loading)
         {
 			LastDisplayedScreens.Push (CurrentlyDisplayedScreen);
         }
@@ -234,13 +235,14 @@ public class UIGameplayController : MonoBehaviour {
 		ScreenSpecialActions (n);
 		if (CurrentlyDisplayedScreen >= 0 && CurrentlyDisplayedScreen < m_Screens.Count)
         {
-	        // Stored in a field so that the completion callback disables this screen even after
-	        // CurrentlyDisplayedScreen changes.
-	        disabledScreenIndex = CurrentlyDisplayedScreen;
+	        // Kept for this slide alone, so that its completion callback disables this screen even
+	        // after CurrentlyDisplayedScreen or a later slide changes, unless it is shown again.
+	        int disabledScreenIndex = CurrentlyDisplayedScreen;
 	        LeanTween.moveLocal(m_Screens[CurrentlyDisplayedScreen].gameObject, new Vector2(UICanvasWidth * direction,0.0f), AnimationDuration).setEase(m_PanelEaseOnShow).setOnComplete(
 	          (object w) => {
 
-	        	m_Screens[disabledScreenIndex].gameObject.SetActive(false);
+	        	if (disabledScreenIndex != CurrentlyDisplayedScreen)
+	        		m_Screens[disabledScreenIndex].gameObject.SetActive(false);
 	            
 			});
         }
@@ -289,7 +291,7 @@ public class UIGameplayController : MonoBehaviour {
 			});
 		}
 
-		if (addToScreenStack && CurrentlyDisplayedScreen != -1)
+		if (addToScreenStack && CurrentlyDisplayedScreen != -1 && CurrentlyDisplayedScreen != (int)PanelName.Loading)
 		{
 			LastDisplayedScreens.Push (CurrentlyDisplayedScreen);
 		}

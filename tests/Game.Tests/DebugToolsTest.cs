@@ -42,6 +42,7 @@ public class DebugToolsTest : GameTest
 		Host.Run(1f);
 
 		Press(KeyCode.Escape);
+		Press(KeyCode.Escape); // a second press during the slide back is ignored
 		Assert.Equal((int)PanelName.InGame, UIGameplayController.Instance.CurrentlyDisplayedScreen);
 		Host.Run(1f);
 		Press(KeyCode.Escape);
@@ -49,6 +50,24 @@ public class DebugToolsTest : GameTest
 		Press(KeyCode.Escape);
 
 		Assert.Equal((int)PanelName.Main, UIGameplayController.Instance.CurrentlyDisplayedScreen);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void ScreensLeftDuringASlideAreHiddenAndOneShownAgainStays()
+	{
+		Boot(true);
+		List<Panel> screens = UIGameplayController.Instance.m_Screens;
+		GameManager.Instance.StartSession();
+		GameManager.Instance.Pause(); // before the slide to the in-game screen ends
+		Host.Run(1f);
+		Assert.False(screens[(int)PanelName.Main].gameObject.activeSelf);
+		Assert.False(screens[(int)PanelName.InGame].gameObject.activeSelf);
+
+		GameManager.Instance.Resume();
+		GameManager.Instance.Pause();
+		Host.Run(1f);
+		Assert.True(screens[(int)PanelName.PauseMenu].gameObject.activeSelf);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 

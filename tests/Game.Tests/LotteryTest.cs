@@ -75,6 +75,21 @@ public class LotteryTest : GameTest
 	}
 
 	[Fact]
+	public void AnOrbBonusShownOverAnEarlierOneCountsDownInFull()
+	{
+		Boot(true);
+		PanelLottery lottery = OpenLottery();
+		lottery.OpenReward(new Reward(50)); // shown for 1 s, then counted down over 3 s
+		Host.Run(2f);
+		lottery.OpenReward(new Reward(30));
+		Host.Run(0.5f);
+		Assert.Equal("+ 30", FXManager.Instance.OrbBonusText.text);
+		Host.Run(2f); // past the end of the earlier count
+		Assert.True(FXManager.Instance.OrbBonusWidget.activeSelf);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AColourSchemeIsShownOnItsCostume()
 	{
 		Boot(true);
@@ -84,6 +99,24 @@ public class LotteryTest : GameTest
 		TapOpen(lottery);
 		Assert.Equal("New color for:\nninja", lottery.costumePanel.costumeNameText.text);
 		Assert.True(UserCollection.Instance.IsItemUnlocked("ninja_colorscheme_1"));
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void AColourWonAfterItsCostumeIsPutOnTheCostumesModel()
+	{
+		Boot(true);
+		CharacterColor colour = GameContent.Build.Add<CharacterColor>("hood_colorScheme_1", null, c => c.ItemUniqueId = "hood_colorScheme_1");
+		LotteryManager.Instance.unlockables.Add(colour);
+		PanelLottery lottery = OpenLottery();
+		CharacterCostume model = lottery.costumePanel.costumes.Single(c => c.linkedCostume.ItemUniqueId == "hood").uiCostume;
+		MeshRenderer body = GameContent.Build.Add<MeshRenderer>("Body", model.transform);
+		lottery.ShowParchment(new Reward(new UnlockableInCollection("hood")));
+		TapOpen(lottery);
+		lottery.ShowParchment(new Reward(new UnlockableInCollection(colour.ItemRealId)));
+		TapOpen(lottery);
+		Assert.Equal("New color for:\nhood", lottery.costumePanel.costumeNameText.text);
+		Assert.Same(colour.material, body.sharedMaterial);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 }
