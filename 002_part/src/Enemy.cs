@@ -435,7 +435,7 @@ using UnityEngine.Networking;
 			}			
 			if(interaction.ActorType == ActorType.PLAYER_CONTROL)
 			{
-				TryKill();
+				interaction.GetComponent<PlayerControl>().Detected();
 			}
 		}
 		
@@ -447,7 +447,7 @@ using UnityEngine.Networking;
 			}
 			if(interaction.ActorType == ActorType.PLAYER_CONTROL)
 			{
-				TryKill();
+				interaction.GetComponent<PlayerControl>().Detected();
 			}
 		}
 		

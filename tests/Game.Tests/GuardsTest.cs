@@ -84,6 +84,26 @@ public class GuardsTest : GameTest
 	}
 
 	[Fact]
+	public void AGuardWalkingOntoAHiddenPlayerCatchesIt()
+	{
+		Play();
+		int z = FirstSpawnedZ + 6;
+		Swipe(-300, 0); Swipe(-300, 0);
+		while (PlayerControl.CachedGridCase.z < z) Swipe(0, 300);
+		for (int i = 0; i < 600 && !(Guard.CurrentGridCase.z == z + 1 && Guard.transform.eulerAngles.y == 0); i++) Host.Step();
+		// Morphed into a bush, the player steps onto the lane behind the guard, which turns and walks into it.
+		PlayerControl.Instance.TriggerSpecialAbility();
+		Swipe(-300, 0);
+		Host.Run(4f);
+
+		Assert.True(GameManager.Instance.GameIsOver);
+		Assert.NotNull(detected);
+		Assert.Equal(EnemyState.NORMAL, Guard.CurrentState);
+		Assert.Equal(0, PlayerPrefs.GetInt("TotalGuardKiled", 0));
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AGuardHearsASoundWithinItsLoudnessAndGoesToLook()
 	{
 		Play();
