@@ -76,15 +76,15 @@ public class DetectionField : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Snaps the yaw to four directions: under 45 is up, under 135 right, under 225 down, the rest
-	/// left. Because 315-360 falls under left, facing 350 degrees counts as left rather than up.
+	/// Snaps the yaw to four directions: under 45 or from 315 on is up, under 135 right, under 225
+	/// down, the rest left.
 	/// </summary>
 	protected void UpdateCurrentOrientation()
 	{
 		//Get y (sign)
 		float y = transform.eulerAngles.y;
 
-		if(y < 45) //up
+		if(y < 45 || y >= 315) //up
 		{
 			CurrentOrientation = Vector2.up;
 		}

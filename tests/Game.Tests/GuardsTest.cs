@@ -104,6 +104,27 @@ public class GuardsTest : GameTest
 	}
 
 	[Fact]
+	public void AGuardTurningRoundStillSeesTheCaseInFrontOfIt()
+	{
+		Play();
+		int z = FirstSpawnedZ + 5;
+		Swipe(-300, 0); Swipe(-300, 0);
+		while (PlayerControl.CachedGridCase.z < z + 1) Swipe(0, 300);
+		for (int i = 0; i < 600 && !(Guard.CurrentGridCase.z == z && Guard.transform.eulerAngles.y == 0 && !LeanTween.isTweening(Guard.gameObject)); i++) Host.Step();
+		// A step left, in front of the guard: as it lands, the guard starts turning round to a sound behind it.
+		Host.Touch(540, 900); Host.Step();
+		Host.Drag(240, 900); Host.Step(1f / 300);
+		Host.Release();
+		for (int i = 0; i < 100 && PlayerControl.Instance.transform.position.x > GridElement.GetRealWorldPositionFromGridCase(-3, 0, z).x; i++) Host.Step(1f / 300);
+		GridSound.MakeSound(SoundLoudness.MEDIUM, Guard.CurrentGridCase + new Vector3(0, 0, -2));
+		for (int i = 0; i < 30; i++) Host.Step(1f / 300);
+
+		Assert.Equal(new Vector3(-3, 0, z + 1), PlayerControl.CachedGridCase);
+		Assert.True(GameManager.Instance.GameIsOver);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AGuardHearsASoundWithinItsLoudnessAndGoesToLook()
 	{
 		Play();
