@@ -810,6 +810,7 @@ using UnityEngine.Networking;
 			if (_ps != null)
 			{
 				CancelInvoke("MoveToNextPathStep");
+				CancelInvoke("ArrivedAtCurrentDestination");
 				// Both inserts use the same index, so the sound step comes first and the return
 				// step after it.
 				PatrolSteps.Insert(currentPathStepIndex, _ps);

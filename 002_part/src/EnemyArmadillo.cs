@@ -206,6 +206,7 @@ public class EnemyArmadillo : Enemy
 		if (newStep != null)
 		{
 			CancelInvoke("MoveToNextPathStep");
+			CancelInvoke("ArrivedAtCurrentDestination");
 
 			// Inserted at the current index, so the new step becomes the immediate destination and
 			// the old one follows it.

@@ -139,6 +139,14 @@ public class GuardsTest : GameTest
 		Assert.Contains(guard.PatrolSteps, s => s.RemoveStepOnArrivel && s.CurrentGridCase == near);
 		Host.Run(8f);
 		Assert.DoesNotContain(guard.PatrolSteps, s => s.RemoveStepOnArrivel);
+
+		// Heard while the guard waits on a step of its patrol, a sound still sends it there.
+		for (int i = 0; i < 600 && !guard.IsInvoking("ArrivedAtCurrentDestination"); i++) Host.Step();
+		near = guard.CurrentGridCase + new Vector3(-1, 0, -2);
+		GridSound.MakeSound(SoundLoudness.MEDIUM, near);
+		bool reached = false;
+		Watch(8f, () => reached |= guard.CurrentGridCase == near);
+		Assert.True(reached);
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 
