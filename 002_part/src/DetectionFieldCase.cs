@@ -92,6 +92,11 @@ public class DetectionFieldCase : GridElement {
 		PlayerControl.OnPlayerMovement += TryDetectPlayer;
 	}
 
+	private void OnDestroy()
+	{
+		PlayerControl.OnPlayerMovement -= TryDetectPlayer;
+	}
+
 	/// <summary>
 	/// Stores the root field and this case's offset from it in whole tiles. Example: a local
 	/// position of (18, 0, -9) with a scale of 9 gives an offset of (2, -1).

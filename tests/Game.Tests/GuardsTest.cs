@@ -150,6 +150,21 @@ public class GuardsTest : GameTest
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 
+	[Fact]
+	public void AClearedSectionsSightNoLongerWatchesThePlayer()
+	{
+		Play();
+		DetectionFieldCase[] sight = Guard.m_FieldOfDetection.GetComponentsInChildren<DetectionFieldCase>(true);
+		int end = FirstSpawnedZ + 50;
+		while (PlayerControl.CachedGridCase.z < end) Swipe(0, 300);
+		Host.Run(3f);
+
+		Assert.All(sight, c => Assert.True(c == null));
+		Delegate moved = (Delegate)typeof(PlayerControl).GetField("OnPlayerMovement", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.DoesNotContain(moved.GetInvocationList(), d => sight.Any(c => ReferenceEquals(c, d.Target)));
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
 	/// <summary>
 	/// A run whose tiers come early (easy, medium, hard sections before each transition): the first
 	/// transition on z 20, the tier after it from z 30 on; rivers run wherever they may.
