@@ -140,7 +140,7 @@ public class EnemyArmadillo : Enemy
 
 	void Update ()
 	{
-		if (Input.GetKeyDown(KeyCode.Space))
+		if (IsAlive && Input.GetKeyDown(KeyCode.Space))
 		{
 			MoveToNextPathStep();
 		}

@@ -114,12 +114,12 @@ public class EnemyChest : Enemy
 
 	void Update ()
 	{
-		if (Input.GetKeyDown(KeyCode.O))
+		if (IsAlive && Input.GetKeyDown(KeyCode.O))
 		{
 			OpenLid();
 		}
 
-		if (Input.GetKeyDown(KeyCode.C))
+		if (IsAlive && Input.GetKeyDown(KeyCode.C))
 		{
 			CloseLid();
 		}

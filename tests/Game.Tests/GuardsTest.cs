@@ -247,6 +247,33 @@ public class GuardsTest : GameTest
 	}
 
 	[Fact]
+	public void DeadGuardsStayDownWhateverTheKeys()
+	{
+		PlayTiers(0, 15, 15, () =>
+		{
+			EnemyArmadillo armadillo = Kind<EnemyArmadillo>(30);
+			EnemyChest chest = Kind<EnemyChest>(30);
+			while (PlayerControl.CachedGridCase.z < 33) Swipe(0, 300);
+			GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Bomb"), PlayerControl.Instance.transform.position, Quaternion.identity);
+			bomb.GetComponent<Bomb>().BlastRadius = 20;
+			bomb.GetComponent<Bomb>().Detonate();
+			Host.Run(1f);
+			Assert.Equal(EnemyState.DEAD, armadillo.CurrentState);
+			Assert.Equal(EnemyState.DEAD, chest.CurrentState);
+
+			bool standing = armadillo.bodyStanding.activeSelf;
+			Host.PressKey(KeyCode.Space);
+			Host.PressKey(KeyCode.O);
+			Watch(10f, () =>
+			{
+				Assert.Equal(standing, armadillo.bodyStanding.activeSelf);
+				Assert.False(Sees(chest));
+			});
+			Assert.Equal(0, Host.ExceptionCount);
+		});
+	}
+
+	[Fact]
 	public void HardsGuardsMoveTheirOwnWay()
 	{
 		PlayTiers(0, 0, 15, () =>
