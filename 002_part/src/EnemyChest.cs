@@ -128,6 +128,7 @@ public class EnemyChest : Enemy
 	public void OpenLid ()
 	{
 		LidOpen = true;
+		LeanTween.cancel(m_ChestLidGO);
 
 		// Shut the lid fully first, then swap heads and swing it open to -60; the FOV only turns
 		// back on once the lid is up.
@@ -162,6 +163,7 @@ public class EnemyChest : Enemy
 	{
 		// Clear the flag at once so a player stepping back in range can reopen mid-close.
 		LidOpen = false;
+		LeanTween.cancel(m_ChestLidGO);
 
 		LeanTween.scaleY(m_Open_Head, 0, 0.2f);
 

@@ -246,6 +246,41 @@ public class GuardsTest : GameTest
 		});
 	}
 
+	/// <summary>Two steps, the second swiped as soon as the first is lifted.</summary>
+	static void TwoQuickSteps(float dy1, float dy2)
+	{
+		Host.Touch(540, 900); Host.Step(); Host.Drag(540, 900 + dy1); Host.Step(); Host.Release(); Host.Step();
+		Host.Touch(540, 900); Host.Step(); Host.Drag(540, 900 + dy2); Host.Step(); Host.Release();
+	}
+
+	[Fact]
+	public void TheMimicChestLooksOpenOnlyWhileItSeesThoughThePlayerStepsOutAndBackQuickly()
+	{
+		Environment.SetEnvironmentVariable("GAME_SPECIAL_ABILITY", "SlowTime");
+		try
+		{
+			PlayTiers(0, 15, 15, () =>
+			{
+				EnemyChest chest = Kind<EnemyChest>(30);
+				while (PlayerControl.CachedGridCase.z < 33) Swipe(0, 300);
+				// In slow time the player's steps out of the chest's range (z 32) and back come within its lid's turns.
+				PlayerControl.Instance.TriggerSpecialAbility();
+				Host.Run(0.5f);
+				TwoQuickSteps(-300, 300);
+				Host.Run(1f);
+				Assert.True(Sees(chest) && chest.m_Open_Head.activeSelf && !chest.m_Ajar_Head.activeSelf);
+
+				Swipe(0, -300);
+				Host.Run(0.5f);
+				TwoQuickSteps(300, -300);
+				Host.Run(2f);
+				Assert.False(Sees(chest) || chest.m_Open_Head.activeSelf || !chest.m_Ajar_Head.activeSelf);
+				Assert.Equal(0, Host.ExceptionCount);
+			});
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_SPECIAL_ABILITY", null); }
+	}
+
 	[Fact]
 	public void DeadGuardsStayDownWhateverTheKeys()
 	{
