@@ -75,8 +75,9 @@ public class DetectionFieldCase : GridElement {
 		// Draws one of four values; 3 leaves the rotation unchanged, so each of the four facings
 		// has a one in four chance.
 		var randomDirections = UnityEngine.Random.Range(0, 4);
-		// The seed is replaced after the draw, so it only affects later random calls.
-		UnityEngine.Random.seed = (int)DateTime.Now.Ticks;
+		// The seed is replaced after the draw, so it only affects later random calls; the id keeps
+		// cases that awake in the same tick apart.
+		UnityEngine.Random.seed = (int)DateTime.Now.Ticks + GetInstanceID();
 
 		if (randomDirections == 0) // init -90
 			transform.localEulerAngles = new Vector3(0.0f, -90, 0.0f);
