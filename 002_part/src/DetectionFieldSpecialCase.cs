@@ -19,6 +19,7 @@ public class DetectionFieldSpecialCase : DetectionFieldCase {
 			m_AffectedCase.Blindsided = true;
 			if (DEBUG_ShowLog) 
 				Debug.Log(gameObject.name + " is being disabled 5");
+			m_SelfGameObject.SetActive(false);
 			m_CaseActive = false;
 		}
 		else

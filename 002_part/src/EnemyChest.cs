@@ -224,6 +224,7 @@ public class EnemyChest : Enemy
 		}
 		else
 		{
+			m_Ajar_Head.SetActive(false);
 			m_Open_Head.SetActive(false);
 			m_DeadBodyGO.SetActive(true);
 			
