@@ -435,7 +435,7 @@ using UnityEngine.Networking;
 			}			
 			if(interaction.ActorType == ActorType.PLAYER_CONTROL)
 			{
-				TryKill();
+				interaction.GetComponent<PlayerControl>().Detected();
 			}
 		}
 		
@@ -447,7 +447,7 @@ using UnityEngine.Networking;
 			}
 			if(interaction.ActorType == ActorType.PLAYER_CONTROL)
 			{
-				TryKill();
+				interaction.GetComponent<PlayerControl>().Detected();
 			}
 		}
 		
@@ -810,6 +810,7 @@ using UnityEngine.Networking;
 			if (_ps != null)
 			{
 				CancelInvoke("MoveToNextPathStep");
+				CancelInvoke("ArrivedAtCurrentDestination");
 				// Both inserts use the same index, so the sound step comes first and the return
 				// step after it.
 				PatrolSteps.Insert(currentPathStepIndex, _ps);

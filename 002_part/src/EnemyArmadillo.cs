@@ -140,7 +140,7 @@ public class EnemyArmadillo : Enemy
 
 	void Update ()
 	{
-		if (Input.GetKeyDown(KeyCode.Space))
+		if (IsAlive && Input.GetKeyDown(KeyCode.Space))
 		{
 			MoveToNextPathStep();
 		}
@@ -206,6 +206,7 @@ public class EnemyArmadillo : Enemy
 		if (newStep != null)
 		{
 			CancelInvoke("MoveToNextPathStep");
+			CancelInvoke("ArrivedAtCurrentDestination");
 
 			// Inserted at the current index, so the new step becomes the immediate destination and
 			// the old one follows it.

@@ -84,6 +84,47 @@ public class GuardsTest : GameTest
 	}
 
 	[Fact]
+	public void AGuardWalkingOntoAHiddenPlayerCatchesIt()
+	{
+		Play();
+		int z = FirstSpawnedZ + 6;
+		Swipe(-300, 0); Swipe(-300, 0);
+		while (PlayerControl.CachedGridCase.z < z) Swipe(0, 300);
+		for (int i = 0; i < 600 && !(Guard.CurrentGridCase.z == z + 1 && Guard.transform.eulerAngles.y == 0); i++) Host.Step();
+		// Morphed into a bush, the player steps onto the lane behind the guard, which turns and walks into it.
+		PlayerControl.Instance.TriggerSpecialAbility();
+		Swipe(-300, 0);
+		Host.Run(4f);
+
+		Assert.True(GameManager.Instance.GameIsOver);
+		Assert.NotNull(detected);
+		Assert.Equal(EnemyState.NORMAL, Guard.CurrentState);
+		Assert.Equal(0, PlayerPrefs.GetInt("TotalGuardKiled", 0));
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void AGuardTurningRoundStillSeesTheCaseInFrontOfIt()
+	{
+		Play();
+		int z = FirstSpawnedZ + 5;
+		Swipe(-300, 0); Swipe(-300, 0);
+		while (PlayerControl.CachedGridCase.z < z + 1) Swipe(0, 300);
+		for (int i = 0; i < 600 && !(Guard.CurrentGridCase.z == z && Guard.transform.eulerAngles.y == 0 && !LeanTween.isTweening(Guard.gameObject)); i++) Host.Step();
+		// A step left, in front of the guard: as it lands, the guard starts turning round to a sound behind it.
+		Host.Touch(540, 900); Host.Step();
+		Host.Drag(240, 900); Host.Step(1f / 300);
+		Host.Release();
+		for (int i = 0; i < 100 && PlayerControl.Instance.transform.position.x > GridElement.GetRealWorldPositionFromGridCase(-3, 0, z).x; i++) Host.Step(1f / 300);
+		GridSound.MakeSound(SoundLoudness.MEDIUM, Guard.CurrentGridCase + new Vector3(0, 0, -2));
+		for (int i = 0; i < 30; i++) Host.Step(1f / 300);
+
+		Assert.Equal(new Vector3(-3, 0, z + 1), PlayerControl.CachedGridCase);
+		Assert.True(GameManager.Instance.GameIsOver);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
 	public void AGuardHearsASoundWithinItsLoudnessAndGoesToLook()
 	{
 		Play();
@@ -98,6 +139,29 @@ public class GuardsTest : GameTest
 		Assert.Contains(guard.PatrolSteps, s => s.RemoveStepOnArrivel && s.CurrentGridCase == near);
 		Host.Run(8f);
 		Assert.DoesNotContain(guard.PatrolSteps, s => s.RemoveStepOnArrivel);
+
+		// Heard while the guard waits on a step of its patrol, a sound still sends it there.
+		for (int i = 0; i < 600 && !guard.IsInvoking("ArrivedAtCurrentDestination"); i++) Host.Step();
+		near = guard.CurrentGridCase + new Vector3(-1, 0, -2);
+		GridSound.MakeSound(SoundLoudness.MEDIUM, near);
+		bool reached = false;
+		Watch(8f, () => reached |= guard.CurrentGridCase == near);
+		Assert.True(reached);
+		Assert.Equal(0, Host.ExceptionCount);
+	}
+
+	[Fact]
+	public void AClearedSectionsSightNoLongerWatchesThePlayer()
+	{
+		Play();
+		DetectionFieldCase[] sight = Guard.m_FieldOfDetection.GetComponentsInChildren<DetectionFieldCase>(true);
+		int end = FirstSpawnedZ + 50;
+		while (PlayerControl.CachedGridCase.z < end) Swipe(0, 300);
+		Host.Run(3f);
+
+		Assert.All(sight, c => Assert.True(c == null));
+		Delegate moved = (Delegate)typeof(PlayerControl).GetField("OnPlayerMovement", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.DoesNotContain(moved.GetInvocationList(), d => sight.Any(c => ReferenceEquals(c, d.Target)));
 		Assert.Equal(0, Host.ExceptionCount);
 	}
 
@@ -178,6 +242,68 @@ public class GuardsTest : GameTest
 			for (int i = 0; i < 40 && PlayerControl.CachedGridCase.z < 34; i++) Swipe(0, 300);
 			Host.Run(1f);
 			Assert.True(Sees(chest));
+			Assert.Equal(0, Host.ExceptionCount);
+		});
+	}
+
+	/// <summary>Two steps, the second swiped as soon as the first is lifted.</summary>
+	static void TwoQuickSteps(float dy1, float dy2)
+	{
+		Host.Touch(540, 900); Host.Step(); Host.Drag(540, 900 + dy1); Host.Step(); Host.Release(); Host.Step();
+		Host.Touch(540, 900); Host.Step(); Host.Drag(540, 900 + dy2); Host.Step(); Host.Release();
+	}
+
+	[Fact]
+	public void TheMimicChestLooksOpenOnlyWhileItSeesThoughThePlayerStepsOutAndBackQuickly()
+	{
+		Environment.SetEnvironmentVariable("GAME_SPECIAL_ABILITY", "SlowTime");
+		try
+		{
+			PlayTiers(0, 15, 15, () =>
+			{
+				EnemyChest chest = Kind<EnemyChest>(30);
+				while (PlayerControl.CachedGridCase.z < 33) Swipe(0, 300);
+				// In slow time the player's steps out of the chest's range (z 32) and back come within its lid's turns.
+				PlayerControl.Instance.TriggerSpecialAbility();
+				Host.Run(0.5f);
+				TwoQuickSteps(-300, 300);
+				Host.Run(1f);
+				Assert.True(Sees(chest) && chest.m_Open_Head.activeSelf && !chest.m_Ajar_Head.activeSelf);
+
+				Swipe(0, -300);
+				Host.Run(0.5f);
+				TwoQuickSteps(300, -300);
+				Host.Run(2f);
+				Assert.False(Sees(chest) || chest.m_Open_Head.activeSelf || !chest.m_Ajar_Head.activeSelf);
+				Assert.Equal(0, Host.ExceptionCount);
+			});
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_SPECIAL_ABILITY", null); }
+	}
+
+	[Fact]
+	public void DeadGuardsStayDownWhateverTheKeys()
+	{
+		PlayTiers(0, 15, 15, () =>
+		{
+			EnemyArmadillo armadillo = Kind<EnemyArmadillo>(30);
+			EnemyChest chest = Kind<EnemyChest>(30);
+			while (PlayerControl.CachedGridCase.z < 33) Swipe(0, 300);
+			GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Bomb"), PlayerControl.Instance.transform.position, Quaternion.identity);
+			bomb.GetComponent<Bomb>().BlastRadius = 20;
+			bomb.GetComponent<Bomb>().Detonate();
+			Host.Run(1f);
+			Assert.Equal(EnemyState.DEAD, armadillo.CurrentState);
+			Assert.Equal(EnemyState.DEAD, chest.CurrentState);
+
+			bool standing = armadillo.bodyStanding.activeSelf;
+			Host.PressKey(KeyCode.Space);
+			Host.PressKey(KeyCode.O);
+			Watch(10f, () =>
+			{
+				Assert.Equal(standing, armadillo.bodyStanding.activeSelf);
+				Assert.False(Sees(chest));
+			});
 			Assert.Equal(0, Host.ExceptionCount);
 		});
 	}
