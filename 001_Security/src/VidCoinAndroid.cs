@@ -28,11 +28,9 @@ public class VidCoinAndroid : MonoBehaviour {
 	}
 	
 	public static bool VideoIsAvailableForPlacement(string placementCode){
-		bool available = false;
 		using (AndroidJavaClass vidcoinSDK = new AndroidJavaClass("com.vidcoin.sdkandroid.extensions.VidCoin")){
 			using AndroidJavaObject vidcoin = vidcoinSDK.CallStatic<AndroidJavaObject>("getInstance");
-			available = vidcoin.Call<bool>("videoIsAvailableForPlacement", placementCode);
-			return available;
+			return vidcoin.Call<bool>("videoIsAvailableForPlacement", placementCode);
 		}
 	}
 	
