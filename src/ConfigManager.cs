@@ -47,16 +47,16 @@ public class ConfigManager : MonoBehaviour {
         }
     }
 
-    private Config aco;
+    private Config _config;
 
     public Config config
     {
         get
         {
-            return aco;
+            return _config;
         }
 
-        private set { aco = value; }
+        private set { _config = value; }
     }
 
     public void FetchConfigFile(Action<Config> Callback)
