@@ -49,8 +49,8 @@ public class C_KillXEnemiesFromHidingSpot : Challenge
     private void OnEnemyKilled(TrackingEvent evt)
     {
         // Every kill event must be a TE_EnemyKilledEvent, otherwise the cast throws.
-        TE_EnemyKilledEvent lvlEvent = (TE_EnemyKilledEvent)evt;
-        bool hidden = lvlEvent.GetHiddenStatus();
+        TE_EnemyKilledEvent killEvent = (TE_EnemyKilledEvent)evt;
+        bool hidden = killEvent.GetHiddenStatus();
 
         // Kills made while not hidden leave the count unchanged.
         if (hidden)

@@ -32,8 +32,8 @@ public class C_KillXEnemiesWithDash : Challenge
     private void OnEnemyKilled(TrackingEvent evt)
     {
         // Every kill event must be a TE_EnemyKilledEvent, otherwise the cast throws.
-        TE_EnemyKilledEvent lvlEvent = (TE_EnemyKilledEvent)evt;
-        bool isDashing = lvlEvent.GetDashingStatus();
+        TE_EnemyKilledEvent killEvent = (TE_EnemyKilledEvent)evt;
+        bool isDashing = killEvent.GetDashingStatus();
 
         if (isDashing) {
             enemyKilled++;

@@ -32,9 +32,9 @@ public class C_RunXCasesOnWater : Challenge
 
     private void OnMove(TrackingEvent evt)
     {
-        TE_PlayerMovesEvent lvlEvent = (TE_PlayerMovesEvent)evt;
+        TE_PlayerMovesEvent moveEvent = (TE_PlayerMovesEvent)evt;
         // Each move event must be a TE_PlayerMovesEvent, otherwise the cast throws.
-        CaseType typeDestination = lvlEvent.GetDestinationCaseType();
+        CaseType typeDestination = moveEvent.GetDestinationCaseType();
 
         // Both water square types count; moves onto any other square leave the count unchanged.
         if (typeDestination == CaseType.WATER || typeDestination == CaseType.WATER_HIDING_SPOT)
