@@ -30,7 +30,7 @@ public class CarouselCharacterCostume : MonoBehaviour
 
 			// Clones the gameplay costume prefab so the carousel shows its own copy; a null
 			// linkedCostume throws here before the warning below is reached.
-			var go = (GameObject)GameObject.Instantiate(linkedCostume.gameObject);
+			var go = GameObject.Instantiate(linkedCostume.gameObject);
 			
 			go.SetActive(true);
 			
