@@ -176,7 +176,7 @@ public class ChallengesManager : MonoBehaviour {
 		DateTime dt = DateTime.Now;
 
 		// Daily challenges fields
-		int dt_hour_day = ((int)(dt.Hour / 4)) * 4;
+		int dt_hour_day = (dt.Hour / 4) * 4;
 
 		// Week challenge fields
 		TimeSpan span;
