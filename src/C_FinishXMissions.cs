@@ -52,8 +52,7 @@ public class C_FinishXMissions : Challenge
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
             // Every "X" in the localized text becomes the target, for example "Finish 5 missions".
-            var result = description.Replace("X", objective.ToString());
-            return result;
+            return description.Replace("X", objective.ToString());
         }
     }
 }

@@ -48,8 +48,7 @@ public class C_FrightenXBirds : Challenge
     public override string Description {
         get {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", nbBirdToWin.ToString());
-            return result;
+            return description.Replace("X", nbBirdToWin.ToString());
         }
     }
 }

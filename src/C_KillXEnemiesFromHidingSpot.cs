@@ -41,8 +41,7 @@ public class C_KillXEnemiesFromHidingSpot : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", nbEnemiesToKillHiding.ToString());
-            return result;
+            return description.Replace("X", nbEnemiesToKillHiding.ToString());
         }
     }
 

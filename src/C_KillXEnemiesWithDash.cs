@@ -57,8 +57,7 @@ public class C_KillXEnemiesWithDash : Challenge
             // Some of the localized strings differ in wording but still contain the "X"
             // placeholder.
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", nbEnemiesToKillDashing.ToString());
-            return result;
+            return description.Replace("X", nbEnemiesToKillDashing.ToString());
         }
     }
 }

@@ -86,8 +86,7 @@ public class C_KillXEnnemiesInLessThanTSeconds : Challenge
             description = description.Replace("X", nbEnemiesToKillToWin.ToString());
             // Y uses the float's default ToString, so 2.5 is shown as "2.5".
             description = description.Replace("Y", timeOffset.ToString());
-            var result = description;
-            return result;
+            return description;
         }
     }
 }

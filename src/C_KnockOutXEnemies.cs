@@ -49,8 +49,7 @@ public class C_KnockOutXEnemies : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", nbEnemiesTokill.ToString());
-            return result;
+            return description.Replace("X", nbEnemiesTokill.ToString());
         }
     }
 }

@@ -51,8 +51,7 @@ public class C_PickupXChests : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", objective.ToString());
-            return result;
+            return description.Replace("X", objective.ToString());
         }
     }
 }

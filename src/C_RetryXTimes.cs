@@ -51,8 +51,7 @@ public class C_RetryXTimes : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", nbRetriesToWin.ToString());
-            return result;
+            return description.Replace("X", nbRetriesToWin.ToString());
         }
     }
 }

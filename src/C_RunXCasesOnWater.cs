@@ -59,8 +59,7 @@ public class C_RunXCasesOnWater : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", nbCasesOnWaterToWin.ToString());
-            return result;
+            return description.Replace("X", nbCasesOnWaterToWin.ToString());
         }
     }
 }

@@ -51,8 +51,7 @@ public class C_ScoreXPoints : Challenge
         get
         {
             var description = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            var result = description.Replace("X", pointsToWin.ToString());
-            return result;
+            return description.Replace("X", pointsToWin.ToString());
         }
     }
 }

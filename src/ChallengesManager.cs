@@ -304,8 +304,7 @@ public class ChallengesManager : MonoBehaviour {
 	public Challenge GenerateNewDailyChallenge(int level) {
 		int n = UnityEngine.Random.Range(0, challengeTypeList.Count);
 		ChallengeType ct = challengeTypeList[n];
-		Challenge challenge = ChallengeFactory.CreateNewChallenge(ct, level);
-		return challenge;
+		return ChallengeFactory.CreateNewChallenge(ct, level);
 	}
 
 	/// <summary>
