@@ -253,13 +253,13 @@ public class DetectionFieldCase : GridElement {
 	/// </summary>
 	public virtual void TryDetectPlayer()
 	{
-		var tmp = PlayerControl.Instance.CurrentGridCase;
+		var playerGridCase = PlayerControl.Instance.CurrentGridCase;
 
 		if (DEBUG_ShowLog)
 			Debug.Log(gameObject.name + " Trying to detect on " + OPTIM_CurrentGridCaseX + " " + OPTIM_CurrentGridCaseZ+ 
-		          " and player is " + PlayerControl.Instance.CurrentGridCase + " with CACHED :" + tmp + " and case active : " + m_CaseActive);
+		          " and player is " + PlayerControl.Instance.CurrentGridCase + " with CACHED :" + playerGridCase + " and case active : " + m_CaseActive);
 
-		if ((int)tmp.x == OPTIM_CurrentGridCaseX && (int)tmp.z == OPTIM_CurrentGridCaseZ && m_CaseActive && PlayerControl.Instance.WaterState != MovableState.HIDDEN)
+		if ((int)playerGridCase.x == OPTIM_CurrentGridCaseX && (int)playerGridCase.z == OPTIM_CurrentGridCaseZ && m_CaseActive && PlayerControl.Instance.WaterState != MovableState.HIDDEN)
 			if (PlayerControl.Instance.BushState != MovableState.HIDDEN
 			    || PlayerControl.Instance.BushState == MovableState.HIDDEN && PlayerControl.Instance.IsMoving())
 				if (PlayerControl.Instance.CamouflageState != MovableState.HIDDEN)
@@ -273,14 +273,14 @@ public class DetectionFieldCase : GridElement {
 	/// </summary>
 	public void DoubleCheckDetection ()
 	{
-		var tmp = PlayerControl.Instance.CurrentGridCase;
+		var playerGridCase = PlayerControl.Instance.CurrentGridCase;
 
 		if (DEBUG_ShowLog)
 			Debug.Log(gameObject.name + " Trying to detect on " + OPTIM_CurrentGridCaseX + " " + OPTIM_CurrentGridCaseZ+ 
-		          " and player is " + PlayerControl.Instance.CurrentGridCase + " with CACHED :" + tmp + " and case active : " + m_CaseActive);
+		          " and player is " + PlayerControl.Instance.CurrentGridCase + " with CACHED :" + playerGridCase + " and case active : " + m_CaseActive);
 
-		if ((int)tmp.x == (int)CurrentGridCase.x)
-			if ((int)tmp.z == (int)CurrentGridCase.z && m_CaseActive && PlayerControl.Instance.WaterState != MovableState.HIDDEN)
+		if ((int)playerGridCase.x == (int)CurrentGridCase.x)
+			if ((int)playerGridCase.z == (int)CurrentGridCase.z && m_CaseActive && PlayerControl.Instance.WaterState != MovableState.HIDDEN)
 				if (PlayerControl.Instance.BushState != MovableState.HIDDEN
 				    || PlayerControl.Instance.BushState == MovableState.HIDDEN && PlayerControl.Instance.IsMoving())
 					if (PlayerControl.Instance.CamouflageState != MovableState.HIDDEN && !PlayerControl.Instance.IsDashing())

@@ -8,7 +8,7 @@ public class DetectionFieldCaseWater : DetectionFieldCase {
 	public override void TryDetectPlayer()
 	{
 		// Reads the static cached grid case instead of the live transform.
-		var tmp = PlayerControl.CachedGridCase;
+		var playerGridCase = PlayerControl.CachedGridCase;
 
 		if (DEBUG_ShowLog)
 			Debug.Log(gameObject.name + " Player has moved. Trying to detect on " + OPTIM_CurrentGridCaseX + " " + OPTIM_CurrentGridCaseZ + 
@@ -16,7 +16,7 @@ public class DetectionFieldCaseWater : DetectionFieldCase {
 
 		// The water hiding check is left out here, so a player hidden in water can still be seen
 		// by this case.
-		if ((int)tmp.x == OPTIM_CurrentGridCaseX && (int)tmp.z == OPTIM_CurrentGridCaseZ && m_CaseActive)
+		if ((int)playerGridCase.x == OPTIM_CurrentGridCaseX && (int)playerGridCase.z == OPTIM_CurrentGridCaseZ && m_CaseActive)
 			if (PlayerControl.Instance.BushState != MovableState.HIDDEN
 			    || PlayerControl.Instance.BushState == MovableState.HIDDEN && PlayerControl.Instance.IsMoving())
 				if (PlayerControl.Instance.CamouflageState != MovableState.HIDDEN)
