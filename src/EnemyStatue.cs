@@ -166,8 +166,7 @@ public class EnemyStatue : Enemy
 	/// </summary>
 	public override int RotateTowards(bool slowly, int x, int y, int z)
 	{
-		int res = -1;
-		return res;
+		return -1;
 	}
 
 	private void UNetVersion()

@@ -13,9 +13,7 @@ public class EnemyWatchtower : Enemy
 	public override bool IsCaseCompatible(CaseType _caseType)
 	{
 		// Accepts every cell type.
-		bool res = true;
-
-		return res;
+		return true;
 	}
 
 	void Update()
