@@ -303,12 +303,12 @@ using UnityEngine.Networking;
 			TimeManager.Instance.StartSlowMoEffect(0.25f, 1);
 
 			// kills progress
-			int totalEnemies = PlayerPrefs.GetInt ("TotalGuardKiled", 0);
+			int totalKills = PlayerPrefs.GetInt ("TotalGuardKiled", 0);
 			// The count read is the one before this kill, so the 25th kill reports 96, and 100
 			// only from the 26th kill on; Clamp caps it above.
-			float progress = Mathf.Clamp (totalEnemies / 25f * 100, 0, 100);
+			float progress = Mathf.Clamp (totalKills / 25f * 100, 0, 100);
 			Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", progress, null);
-			PlayerPrefs.SetInt ("TotalGuardKiled", totalEnemies + 1);
+			PlayerPrefs.SetInt ("TotalGuardKiled", totalKills + 1);
 
 			//critical hit
 			var percentCritical = (int)LongRunManager.Instance.GetCurrentRewardFromType(LongRunBonusType.CRITICAL_HIT);
