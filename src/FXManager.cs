@@ -318,7 +318,7 @@ public class FXManager : MonoBehaviour {
 
 
 	#region Orb Bonus update
-	float nUpdate;
+	float orbBonusAmount;
 	float lastSoundPlay;
 	void UpdateOrbText (float val, float ratio) {
 		// The count tweens as a float, so a sound plays and the text updates only when the whole
@@ -345,8 +345,8 @@ public class FXManager : MonoBehaviour {
 		LeanTween.cancel (OrbBonusWidget);
 		OrbBonusWidget.transform.localScale = Vector3.one;
 		OrbBonusWidget.SetActive (true);
-		nUpdate = (float)n;
-		OrbBonusText.text = "+ "+(nUpdate).ToString();
+		orbBonusAmount = (float)n;
+		OrbBonusText.text = "+ "+(orbBonusAmount).ToString();
 		dur = duration;
 		// The full amount shows for 1 s, then counts down to 0 over the given duration before
 		// hiding.
@@ -354,7 +354,7 @@ public class FXManager : MonoBehaviour {
 	}
 	void StartDecrementOrbBonus() {
 		// A new bonus cancels this count, so overlapping bonuses never run at the same time.
-		LTorbBonusid = LeanTween.value (this.gameObject, UpdateOrbText, nUpdate, 0f, dur)
+		LTorbBonusid = LeanTween.value (this.gameObject, UpdateOrbText, orbBonusAmount, 0f, dur)
 			.setOnComplete (HideOrbBonus).id;
 		orbBonusParticles.Play ();
 	}
