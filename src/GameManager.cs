@@ -128,10 +128,10 @@ public class GameManager : MonoBehaviour {
 		CurrentSession.EndSession();
 		
 		// The no-kill medal is earned only when the session recorded zero kills.
-		bool killsBonus = true;
+		bool noKillBonus = true;
 
 		if (CurrentSession.EnemiesKilled > 0 ) {
-			killsBonus = false;	
+			noKillBonus = false;	
 		}
 
 		Mission mission = MapManager.Instance.CurrentMission;
@@ -139,7 +139,7 @@ public class GameManager : MonoBehaviour {
 		MissionResult clearResult = new MissionResult(mission.MissionUniqueID);
 
 		clearResult.Completed = true;
-		clearResult.CompletedNoKill = killsBonus;
+		clearResult.CompletedNoKill = noKillBonus;
 		clearResult.CompletionTime = CurrentSession.TotalTime;
 
 		UIGameplayController.Instance.ShowScreen((int)PanelName.MissionSuccess);
@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour {
 		                      {
 			{ "MissionId", mission.MissionUniqueID },
 			{ "Medal_Completed", true },
-			{ "Medal_NoKill", killsBonus },
+			{ "Medal_NoKill", noKillBonus },
 			{ "CompletionTime", CurrentSession.TotalTime },
 			{ "Costume", PlayerControl.Instance.m_Costume.ItemRealId },
 			{ "MissionNumber", mission.MissionNumber }
