@@ -368,8 +368,8 @@ public class GameManager : MonoBehaviour {
 
 		// A fresh GameObject carries the camo power-up that protects the player for the standard
 		// power-up duration.
-		GameObject gameObject = new GameObject();
-		PU_Camo powerUpCamo = gameObject.AddComponent<PU_Camo>();
+		GameObject powerUpGO = new GameObject();
+		PU_Camo powerUpCamo = powerUpGO.AddComponent<PU_Camo>();
 		powerUpCamo.Duration = GameConstants.PowerUpDuration;
 		powerUpCamo.TriggerPowerUp();
 		FXManager.Instance.PlayFeedbackText("Second chance!");
