@@ -37,11 +37,11 @@ public class GridElement : NetworkBehaviour {
 		return new Vector3 (x * (int)CaseScale.x, y * (int)CaseScale.y, z * (int)CaseScale.z);
 	}
 
-	public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 gridCase)
+	public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 realWorldPosition)
 	{
 		// Truncates toward zero, unlike CurrentGridCase which rounds. Example: x = 13 gives 1 here
 		// but 1.44 rounds to 1 too, while 14 gives 1 here and 2 when rounded.
-		return new Vector3 ((int)(gridCase.x * CaseScaleInv.x), (int)(gridCase.y * CaseScaleInv.y), (int)(gridCase.z * CaseScaleInv.z));
+		return new Vector3 ((int)(realWorldPosition.x * CaseScaleInv.x), (int)(realWorldPosition.y * CaseScaleInv.y), (int)(realWorldPosition.z * CaseScaleInv.z));
 	}
 
 	/// <summary>
