@@ -27,11 +27,11 @@ public class HidingPlace : SpecialCase
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool warn = false;
+        bool dirty = false;
         // Any dirty flag reported by the base is passed back, so the base state still syncs.
-        warn |= base.OnSerialize(writer, forceAll);
+        dirty |= base.OnSerialize(writer, forceAll);
 
-        return warn;
+        return dirty;
 
     }
     public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -59,10 +59,10 @@ public class HidingPlaceWater : SpecialCase
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool warn = false;
-        warn |= base.OnSerialize(writer, forceAll);
+        bool dirty = false;
+        dirty |= base.OnSerialize(writer, forceAll);
 
-        return warn;
+        return dirty;
 
     }
     public override void OnDeserialize(NetworkReader reader, bool initialState)
