@@ -205,7 +205,7 @@ public class MapManager : NetworkBehaviour
         {
             // The step is +1 or -1, the sign of the delta, so the loop walks toward the end case
             // and stops on it.
-            for (int k = 0; k != valueX; k += (int)valueX / Mathf.Abs((int)valueX))
+            for (int k = 0; k != valueX; k += valueX / Mathf.Abs(valueX))
             {
                 v = startOrigin + new Vector3(k, 0, 0);
 
@@ -221,7 +221,7 @@ public class MapManager : NetworkBehaviour
         }
         else if (valueZ != 0)
         {
-            for (int k = 0; k != valueZ; k += (int)valueZ / Mathf.Abs((int)valueZ))
+            for (int k = 0; k != valueZ; k += valueZ / Mathf.Abs(valueZ))
             {
                 v = startOrigin + new Vector3(0, 0, k);
 
