@@ -569,7 +569,7 @@ public class MapManager : NetworkBehaviour
         if (Resources.Load(sectionPath) == null) return;
 
         GameObject routeObject = (GameObject)Instantiate(Resources.Load(sectionPath), spawnOrigin, Quaternion.identity);
-        MapSection m_DefaultElements = routeObject.GetComponent<MapSection>();
+        MapSection spawnedSection = routeObject.GetComponent<MapSection>();
         routeObject.transform.parent = transform.Find("SECTIONS");
 
         if(Random.Range(0,100) < 50)
@@ -608,7 +608,7 @@ public class MapManager : NetworkBehaviour
         
         // Registered last, after the prefab is in the scene, so the offset write lands on the live
         // instance.
-        AddSectionToMap(m_DefaultElements);
+        AddSectionToMap(spawnedSection);
     }
 
     public void BuildGroundForAllSections()
