@@ -83,8 +83,7 @@ public class LotteryManager : MonoBehaviour
         InitRewardList();
         // Throws if the pool is empty; callers check RewardCount before buying.
         int randomIndex = UnityEngine.Random.Range(0, rewardList.Count);
-        Reward reward = rewardList[randomIndex];
-        return reward;
+        return rewardList[randomIndex];
     }
 
     public void ObtainReward(Reward reward) {
