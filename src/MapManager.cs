@@ -205,7 +205,7 @@ public class MapManager : NetworkBehaviour
         {
             // The step is +1 or -1, the sign of the delta, so the loop walks toward the end case
             // and stops on it.
-            for (int k = 0; k != valueX; k += (int)valueX / Mathf.Abs((int)valueX))
+            for (int k = 0; k != valueX; k += valueX / Mathf.Abs(valueX))
             {
                 v = startOrigin + new Vector3(k, 0, 0);
 
@@ -221,7 +221,7 @@ public class MapManager : NetworkBehaviour
         }
         else if (valueZ != 0)
         {
-            for (int k = 0; k != valueZ; k += (int)valueZ / Mathf.Abs((int)valueZ))
+            for (int k = 0; k != valueZ; k += valueZ / Mathf.Abs(valueZ))
             {
                 v = startOrigin + new Vector3(0, 0, k);
 
@@ -569,7 +569,7 @@ public class MapManager : NetworkBehaviour
         if (Resources.Load(sectionPath) == null) return;
 
         GameObject routeObject = (GameObject)Instantiate(Resources.Load(sectionPath), spawnOrigin, Quaternion.identity);
-        MapSection m_DefaultElements = routeObject.GetComponent<MapSection>();
+        MapSection spawnedSection = routeObject.GetComponent<MapSection>();
         routeObject.transform.parent = transform.Find("SECTIONS");
 
         if(Random.Range(0,100) < 50)
@@ -608,7 +608,7 @@ public class MapManager : NetworkBehaviour
         
         // Registered last, after the prefab is in the scene, so the offset write lands on the live
         // instance.
-        AddSectionToMap(m_DefaultElements);
+        AddSectionToMap(spawnedSection);
     }
 
     public void BuildGroundForAllSections()
