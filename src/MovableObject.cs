@@ -849,7 +849,7 @@ public class MovableObject : Interactable
 
 			// The step is the sign of x, +1 or -1, so the loop walks toward x in either direction.
 			// It only terminates because x is a whole number.
-			for (int i = 0; i != x; i += (int)(x / Mathf.Abs(x)))
+			for (int i = 0; i != x; i += x / Mathf.Abs(x))
 			{
 				case2check = mcc + new Vector3(i, 0f, 0f);
 				ct2check = MapManager.Instance.GetCaseType(case2check);
@@ -881,7 +881,7 @@ public class MovableObject : Interactable
 			CaseType ct2check;
 			Vector3 mcc = CurrentGridCase;
 
-			for (int i = 0; i != z; i += (int)(z / Mathf.Abs(z)))
+			for (int i = 0; i != z; i += z / Mathf.Abs(z))
 			{
 				case2check = mcc + new Vector3(0f, 0f, i);
 				ct2check = MapManager.Instance.GetCaseType(case2check);
