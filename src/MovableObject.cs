@@ -351,8 +351,8 @@ public class MovableObject : Interactable
 		#region NON GAMEPAD MODE
 		if (Input.touchCount > 0)
         {
-            // r is reset each frame and set only when a swipe passes a dead zone this frame.
-            r = false;
+            // swipedThisFrame is reset each frame and set only when a swipe passes a dead zone this frame.
+            swipedThisFrame = false;
             //detection of touch phase
             if (Input.touches[0].phase == TouchPhase.Began)
             {
@@ -406,7 +406,7 @@ public class MovableObject : Interactable
 				// PRIORITY IS GIVEN TO THE MOVEMENT OVER THE DASH
 				if (Mathf.Abs(movement.x) > RunningDeadZone || Mathf.Abs(movement.y) > RunningDeadZone)
                 {
-					r = true;
+					swipedThisFrame = true;
                     DashPreapareParticleSystem.Stop();
                     m_DashPrepare = false;
                     LeanTween.cancel(LT_DashRotateId);
@@ -463,7 +463,7 @@ public class MovableObject : Interactable
                     // PRIORITY IS GIVEN TO THE MOVEMENT OVER THE DASH
                     if (Mathf.Abs(movement.x) > MobileDeadZone || Mathf.Abs(movement.y) > MobileDeadZone)
                     {
-						r = true;
+						swipedThisFrame = true;
 
                         DashPreapareParticleSystem.Stop();
                         m_DashPrepare = false;
@@ -525,7 +525,7 @@ public class MovableObject : Interactable
             }
             DashReadyParticleSystem.Stop();
             DashPreapareParticleSystem.Stop();
-			r = false;
+			swipedThisFrame = false;
 		}
 
 		TreatRepeatCommand();
@@ -2234,7 +2234,7 @@ public class MovableObject : Interactable
 
     #region Private and Misc attributes
 
-    private bool r = false;
+    private bool swipedThisFrame = false;
     #endregion
 
     #region Legacy or unused things ( FOR NOW )
