@@ -1493,7 +1493,7 @@ public class MovableObject : Interactable
         UpdateFOV(false);
     }
 
-	Vector3 c;
+	Vector3 fovGridCase;
 
     public void UpdateFOV(bool forceUpdate)
     {
@@ -1504,25 +1504,25 @@ public class MovableObject : Interactable
 
         if (m_FieldOfDetection != null && m_FieldOfDetection.enabled)
         {
-			c = CurrentGridCase;
+			fovGridCase = CurrentGridCase;
 
             if (forceUpdate)
             {
-                m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)c.x, (int)c.y, (int)c.z);
+                m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)fovGridCase.x, (int)fovGridCase.y, (int)fovGridCase.z);
             }
             else
             {
                 // The detection field is shown only for movers less than
                 // MAXIMUM_DEPTH_OF_FIELD_CASES ahead of the player in Z, unless forced.
-                if (c.z < PlayerControl.CachedGridCase.z + MapManager.MAXIMUM_DEPTH_OF_FIELD_CASES)
+                if (fovGridCase.z < PlayerControl.CachedGridCase.z + MapManager.MAXIMUM_DEPTH_OF_FIELD_CASES)
                 {
-                    m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)c.x, (int)c.y, (int)c.z);
+                    m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)fovGridCase.x, (int)fovGridCase.y, (int)fovGridCase.z);
                 }
             }
 
 			// Once the player is more than 50 cases past this mover, it stops its tweens, idle,
 			// path stepping and FOV subscriptions. Nothing here re-enables them.
-			if (PlayerControl.CachedGridCase.z > c.z + 50f)
+			if (PlayerControl.CachedGridCase.z > fovGridCase.z + 50f)
 			{
                 LeanTween.cancel(m_SelfGameObject);
 				LeanTween.cancel(m_Body);
