@@ -1354,11 +1354,11 @@ public class MovableObject : Interactable
         m_NextMovement = Vector3.zero;
 
         // The Y here is MovementJumpHeight taken as an absolute world height, not the case height.
-        float destinationCaseHeight = MovementJumpHeight;
+        float bumpHeight = MovementJumpHeight;
         // The bump target is the midpoint between the current and the blocked case. The ping-pong
         // then returns the mover to the start.
         Vector3 realWorldDestination = (GridElement.GetRealWorldPositionFromGridCase(CurrentGridCase) + GridElement.GetRealWorldPositionFromGridCase(destinationGridCase))/ 2;
-        realWorldDestination.y = destinationCaseHeight;
+        realWorldDestination.y = bumpHeight;
 
         // The half duration runs out and back, so the whole bump lasts one
         // MovementAnimationDuration × MovementMultiplier.
