@@ -14,8 +14,7 @@ public class MoneyWidget : MonoBehaviour {
             // Computed once on first read. Later moves or resizes of the widget are not reflected.
             if (!wp_cached)
             {
-                Vector3 pos = GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
-                m_WorldPosition = pos;
+                m_WorldPosition = GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
                 wp_cached = true;
             }
             return m_WorldPosition;
