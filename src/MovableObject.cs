@@ -351,8 +351,8 @@ public class MovableObject : Interactable
 		#region NON GAMEPAD MODE
 		if (Input.touchCount > 0)
         {
-            // r is reset each frame and set only when a swipe passes a dead zone this frame.
-            r = false;
+            // swipedThisFrame is reset each frame and set only when a swipe passes a dead zone this frame.
+            swipedThisFrame = false;
             //detection of touch phase
             if (Input.touches[0].phase == TouchPhase.Began)
             {
@@ -406,7 +406,7 @@ public class MovableObject : Interactable
 				// PRIORITY IS GIVEN TO THE MOVEMENT OVER THE DASH
 				if (Mathf.Abs(movement.x) > RunningDeadZone || Mathf.Abs(movement.y) > RunningDeadZone)
                 {
-					r = true;
+					swipedThisFrame = true;
                     DashPreapareParticleSystem.Stop();
                     m_DashPrepare = false;
                     LeanTween.cancel(LT_DashRotateId);
@@ -463,7 +463,7 @@ public class MovableObject : Interactable
                     // PRIORITY IS GIVEN TO THE MOVEMENT OVER THE DASH
                     if (Mathf.Abs(movement.x) > MobileDeadZone || Mathf.Abs(movement.y) > MobileDeadZone)
                     {
-						r = true;
+						swipedThisFrame = true;
 
                         DashPreapareParticleSystem.Stop();
                         m_DashPrepare = false;
@@ -525,7 +525,7 @@ public class MovableObject : Interactable
             }
             DashReadyParticleSystem.Stop();
             DashPreapareParticleSystem.Stop();
-			r = false;
+			swipedThisFrame = false;
 		}
 
 		TreatRepeatCommand();
@@ -849,7 +849,7 @@ public class MovableObject : Interactable
 
 			// The step is the sign of x, +1 or -1, so the loop walks toward x in either direction.
 			// It only terminates because x is a whole number.
-			for (int i = 0; i != x; i += (int)(x / Mathf.Abs(x)))
+			for (int i = 0; i != x; i += x / Mathf.Abs(x))
 			{
 				case2check = mcc + new Vector3(i, 0f, 0f);
 				ct2check = MapManager.Instance.GetCaseType(case2check);
@@ -881,7 +881,7 @@ public class MovableObject : Interactable
 			CaseType ct2check;
 			Vector3 mcc = CurrentGridCase;
 
-			for (int i = 0; i != z; i += (int)(z / Mathf.Abs(z)))
+			for (int i = 0; i != z; i += z / Mathf.Abs(z))
 			{
 				case2check = mcc + new Vector3(0f, 0f, i);
 				ct2check = MapManager.Instance.GetCaseType(case2check);
@@ -1354,11 +1354,11 @@ public class MovableObject : Interactable
         m_NextMovement = Vector3.zero;
 
         // The Y here is MovementJumpHeight taken as an absolute world height, not the case height.
-        float destinationCaseHeight = MovementJumpHeight;
+        float bumpHeight = MovementJumpHeight;
         // The bump target is the midpoint between the current and the blocked case. The ping-pong
         // then returns the mover to the start.
         Vector3 realWorldDestination = (GridElement.GetRealWorldPositionFromGridCase(CurrentGridCase) + GridElement.GetRealWorldPositionFromGridCase(destinationGridCase))/ 2;
-        realWorldDestination.y = destinationCaseHeight;
+        realWorldDestination.y = bumpHeight;
 
         // The half duration runs out and back, so the whole bump lasts one
         // MovementAnimationDuration × MovementMultiplier.
@@ -1493,7 +1493,7 @@ public class MovableObject : Interactable
         UpdateFOV(false);
     }
 
-	Vector3 c;
+	Vector3 fovGridCase;
 
     public void UpdateFOV(bool forceUpdate)
     {
@@ -1504,25 +1504,25 @@ public class MovableObject : Interactable
 
         if (m_FieldOfDetection != null && m_FieldOfDetection.enabled)
         {
-			c = CurrentGridCase;
+			fovGridCase = CurrentGridCase;
 
             if (forceUpdate)
             {
-                m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)c.x, (int)c.y, (int)c.z);
+                m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)fovGridCase.x, (int)fovGridCase.y, (int)fovGridCase.z);
             }
             else
             {
                 // The detection field is shown only for movers less than
                 // MAXIMUM_DEPTH_OF_FIELD_CASES ahead of the player in Z, unless forced.
-                if (c.z < PlayerControl.CachedGridCase.z + MapManager.MAXIMUM_DEPTH_OF_FIELD_CASES)
+                if (fovGridCase.z < PlayerControl.CachedGridCase.z + MapManager.MAXIMUM_DEPTH_OF_FIELD_CASES)
                 {
-                    m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)c.x, (int)c.y, (int)c.z);
+                    m_FieldOfDetection.TryShowSelfAndChildren(transform.position.y, (int)fovGridCase.x, (int)fovGridCase.y, (int)fovGridCase.z);
                 }
             }
 
 			// Once the player is more than 50 cases past this mover, it stops its tweens, idle,
 			// path stepping and FOV subscriptions. Nothing here re-enables them.
-			if (PlayerControl.CachedGridCase.z > c.z + 50f)
+			if (PlayerControl.CachedGridCase.z > fovGridCase.z + 50f)
 			{
                 LeanTween.cancel(m_SelfGameObject);
 				LeanTween.cancel(m_Body);
@@ -2234,7 +2234,7 @@ public class MovableObject : Interactable
 
     #region Private and Misc attributes
 
-    private bool r = false;
+    private bool swipedThisFrame = false;
     #endregion
 
     #region Legacy or unused things ( FOR NOW )
