@@ -76,8 +76,7 @@ public class PathNode
 		// Manhattan distance over X and Z that ignores height; from (0,0,0) to (3,5,4) gives 7
 		// cells, which costs 70.
 		int costInSquare = Mathf.Abs(X - destination.X) + Mathf.Abs(Z - destination.Z);
-		int heuriSTRICKcost = costInSquare * 10; // MoveCost  * Cost Of Skipping a square
-		return heuriSTRICKcost;
+		return costInSquare * 10; // MoveCost  * Cost Of Skipping a square
 	}
 
 
