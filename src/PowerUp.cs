@@ -17,9 +17,7 @@ public class PowerUp : Snappable
     {
         get
         {
-            bool ret = true;
-
-            return ret;
+            return true;
         }
     }
 
