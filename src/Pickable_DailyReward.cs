@@ -174,8 +174,7 @@ public class Pickable_DailyReward : Pickable
     #region Save & load
     public string GetSaveFilePath()
     {
-        string fullPath = Path.Combine(Application.persistentDataPath, saveFilename);
-        return fullPath;
+        return Path.Combine(Application.persistentDataPath, saveFilename);
     }
 
     /// <summary>
