@@ -19,8 +19,7 @@ public class ScoreWidget : MonoBehaviour
             // reflected.
             if (wp_cached == false)
             {
-                Vector3 worldPos = (Vector3)GetComponent<RectTransform>().TransformPoint((Vector3)GetComponent<RectTransform>().rect.center);
-                m_WorldPosition = worldPos;
+                m_WorldPosition = GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
 
                 wp_cached = true;
             }
