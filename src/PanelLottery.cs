@@ -169,8 +169,8 @@ public class PanelLottery : Panel
             LeanTween.scale(this.BackButtonGO,Vector3.zero, 0.25f);
             
             // Purchase goes through only when RemoveMoney reports success.
-            bool howManyEligibleReward = UserCollection.Instance.RemoveMoney(GameConstants.ParchmentPrice,"buy_parchment");
-            if(howManyEligibleReward)
+            bool moneyRemoved = UserCollection.Instance.RemoveMoney(GameConstants.ParchmentPrice,"buy_parchment");
+            if(moneyRemoved)
             {
                 // Random count from 4 to 9 inclusive, since the int Range excludes its upper
                 // bound.
@@ -182,9 +182,9 @@ public class PanelLottery : Panel
                 }
 
                 String customEventName = "Bought Parchment";
-                Dictionary<string, object> parameters2 = new Dictionary<string, object>();
-                parameters2.Add("CurrentMoney", UserCollection.Instance.CurrentMoney);
-                Analytics.CustomEvent(customEventName, parameters2);
+                Dictionary<string, object> parameters = new Dictionary<string, object>();
+                parameters.Add("CurrentMoney", UserCollection.Instance.CurrentMoney);
+                Analytics.CustomEvent(customEventName, parameters);
             }
         }
         else
