@@ -178,7 +178,7 @@ public class PanelLottery : Panel
 
                 if(GoogleAnalyticsV3.instance != null)
                 {
-                    GoogleAnalyticsV3.instance.LogEvent ("Orb Flow", "Bought Parchment", "", (long)UserCollection.Instance.CurrentMoney);
+                    GoogleAnalyticsV3.instance.LogEvent ("Orb Flow", "Bought Parchment", "", UserCollection.Instance.CurrentMoney);
                 }
 
                 String customEventName = "Bought Parchment";
