@@ -90,9 +90,6 @@ public class SEC_AdManager : MonoBehaviour
         // throws.
         var statusCode = (VidCoin.VCStatusCode)viewInfo["statusCode"];
 
-        int statusCodeInt = 0;
-
-        statusCodeInt = (int)statusCode;
         switch (statusCode)
         {
             case VidCoin.VCStatusCode.SUCCESS:
@@ -118,9 +115,6 @@ public class SEC_AdManager : MonoBehaviour
 
         var statusCode = (VidCoin.VCStatusCode)viewInfo["statusCode"];
 
-        int statusCodeInt = 0;
-
-        statusCodeInt = (int)statusCode;
         switch (statusCode)
         {
             case VidCoin.VCStatusCode.SUCCESS:
