@@ -46,7 +46,7 @@ public class PowerUpPlaceHolder : Snappable
         {
             // The int Range upper bound is exclusive, so values 0 to 4 can be picked: each type.
             PowerUpType type = (PowerUpType)UnityEngine.Random.Range(0, 5);
-            ReplaceWithPowerUp(type, 12);
+            ReplaceWithPowerUp(type, GameConstants.PowerUpDuration);
         }
     }
 
