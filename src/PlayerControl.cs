@@ -195,12 +195,12 @@ public class PlayerControl : MovableObject
 			{
 				// Captures the player's own case type before moving, so the kill event records
 				// where the stab came from.
-				CaseType enemyBaseCase = currentCaseType;
+				CaseType previousCaseType = currentCaseType;
 
 				// Attack
 				ApplyMovementRelative(x,y,z, destinationCaseType);
 
-				EventManager.Instance.FireEvent(new TE_EnemyKilledEvent(enemy.m_EnemyType, enemy.currentCaseType, enemyBaseCase, IsHidden(), dashing));
+				EventManager.Instance.FireEvent(new TE_EnemyKilledEvent(enemy.m_EnemyType, enemy.currentCaseType, previousCaseType, IsHidden(), dashing));
 			}
 			else
 				CancelMovement(x,y,z);
@@ -323,9 +323,9 @@ public class PlayerControl : MovableObject
 			SoundManager.Instance.Play(SoundManager.Instance.SecondChanceSound);
 
 			//Hide
-			GameObject PU_Glove_Go = new GameObject();
+			GameObject PU_Camo_Go = new GameObject();
 			// A temporary GameObject hosts a 5-unit camouflage power-up that hides the player.
-			var pu_camo = PU_Glove_Go.AddComponent<PU_Camo>();
+			var pu_camo = PU_Camo_Go.AddComponent<PU_Camo>();
 			pu_camo.Duration = 5;
 			pu_camo.TriggerPowerUp();
 
