@@ -24,7 +24,7 @@ public class Pickable_DailyReward : Pickable
 
     const string saveFilename = "dr.sec";
 
-    #region B_and_un
+    #region Initialization
 
     /// <summary>
     /// Loading in Awake sets NextRewardTime before Start runs CheckCooldown.
