@@ -24,7 +24,7 @@ public class Pickable_DailyReward : Pickable
 
     const string saveFilename = "dr.sec";
 
-    #region B_and_un
+    #region Initialization
 
     /// <summary>
     /// Loading in Awake sets NextRewardTime before Start runs CheckCooldown.
@@ -174,8 +174,7 @@ public class Pickable_DailyReward : Pickable
     #region Save & load
     public string GetSaveFilePath()
     {
-        string fullPath = Path.Combine(Application.persistentDataPath, saveFilename);
-        return fullPath;
+        return Path.Combine(Application.persistentDataPath, saveFilename);
     }
 
     /// <summary>
