@@ -314,8 +314,7 @@ public class UIGameplayController : MonoBehaviour {
 		case (int)PanelName.LotteryDisplay:
 			PanelLottery.Instance.HideReward();
 			break;
-		// 10 is a raw index, not a PanelName member.
-		case 10:
+		case (int)PanelName.PauseMenu:
 			PanelPauseMenu.Instance.UpdateChallengeDisplayers();
 			break;
 		case (int)PanelName.SpecialOfferBattery:
