@@ -21,10 +21,10 @@ public class Snappable : GridElement
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
 
-        bool da = false;
+        bool modified = false;
         // This script adds no state of its own, so dirtiness comes only from the base class.
-        bool isdirtys = base.OnSerialize(writer, forceAll);
-        return da || isdirtys;
+        bool baseModified = base.OnSerialize(writer, forceAll);
+        return modified || baseModified;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
