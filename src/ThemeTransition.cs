@@ -116,21 +116,21 @@ public class ThemeTransition : MonoBehaviour
     }
 
 
-    public void updateCurrentLight(float i)
+    public void updateCurrentLight(float intensity)
     {
-        StartLight.intensity = i;
+        StartLight.intensity = intensity;
     }
-    public void updateNextLight(float i)
+    public void updateNextLight(float intensity)
     {
-        EndLight.intensity = i;
+        EndLight.intensity = intensity;
     }
 
-    public void updateCurrentMaterial(Color i)
+    public void updateCurrentMaterial(Color color)
     {
-        StartBackground.color = i;
+        StartBackground.color = color;
     }
-    public void updateNextMaterial(Color i)
+    public void updateNextMaterial(Color color)
     {
-        EndBackground.color = i;
+        EndBackground.color = color;
     }
 }
