@@ -25,8 +25,7 @@ public class SpecialCase : Snappable
     {
         get
         {
-            List<Vector3> occupiedCases = new List<Vector3>() { CurrentGridCase };
-            return occupiedCases;
+            return new List<Vector3>() { CurrentGridCase };
         }
     }
 

@@ -13,11 +13,9 @@ public class Toolbox : MonoBehaviour
         TimeSpan t = TimeSpan.FromSeconds(time);
         // Only the arguments at index 1 and 2 are used: seconds, then hundredths. For 75.43 s this
         // gives "15:43".
-        string answer = string.Format("{1:D2}:{2:D2}",
+        return string.Format("{1:D2}:{2:D2}",
                 t.Minutes,
                 t.Seconds,
                 t.Milliseconds / 10);
-
-        return answer;
     }
 }

@@ -85,8 +85,7 @@ public class UserIntel : MonoBehaviour
 		else
 		{
 			// The round-trip "O" format is what FirstSessionDateTime parses back with ParseExact.
-			string T = DateTime.Now.ToString(FMT);
-			PlayerPrefs.SetString(Key_FirstSessionDateTime, T);
+			PlayerPrefs.SetString(Key_FirstSessionDateTime, DateTime.Now.ToString(FMT));
 		}
 	}
 	
@@ -151,8 +150,7 @@ public class UserIntel : MonoBehaviour
 			// Falls back to the current time when nothing was stored, so a missing value reads as
 			// day zero.
 			string S = PlayerPrefs.GetString(Key_FirstSessionDateTime, DateTime.Now.ToString(FMT));
-			System.DateTime FirstSessionTimestamp = System.DateTime.ParseExact(S,FMT, CultureInfo.InvariantCulture);
-			return FirstSessionTimestamp;}
+			return System.DateTime.ParseExact(S,FMT, CultureInfo.InvariantCulture);}
 	}
 
 	public bool AlreadyRated {
@@ -188,9 +186,7 @@ public class UserIntel : MonoBehaviour
 		{
 			if (PlayerPrefs.HasKey(Key_NumberOfSessions))
 			{
-				int NbSessions = 0;
-				NbSessions = PlayerPrefs.GetInt(Key_NumberOfSessions);
-				return NbSessions;
+				return PlayerPrefs.GetInt(Key_NumberOfSessions);
 			}
 			else
 				return 0;
@@ -210,8 +206,7 @@ public class UserIntel : MonoBehaviour
 	{
 		get
 		{
-			float Result = PlayerPrefs.GetFloat(Key_TotalTimeSpent, 0);
-			return Result;
+			return PlayerPrefs.GetFloat(Key_TotalTimeSpent, 0);
 		}
 	}
 	
