@@ -1,6 +1,5 @@
 /// <summary>
-/// The screens, numbered as their indexes in UIGameplayController.m_Screens; the pause screen is
-/// index 10, which UIGameplayController refreshes by number.
+/// The screens, numbered as their indexes in UIGameplayController.m_Screens.
 /// </summary>
 public enum PanelName
 {
