@@ -12,7 +12,7 @@ public class M_PickupXpPowerUps : Medal {
 	public int nbPowerUpsPickedUp = 0;
 	
 	/// <summary>
-	/// Counts item pickups from PICKUP_ITEM, despite the handler's name.
+	/// Counts item pickups from PICKUP_ITEM.
 	/// </summary>
 	public M_PickupXpPowerUps(int nbPowerUpsPickedUpToWin) : base("Pickup " + nbPowerUpsPickedUpToWin + " power ups")
 	{
@@ -27,7 +27,7 @@ public class M_PickupXpPowerUps : Medal {
 	public override void Init()
 	{
 		// Registered from the base constructor.
-		EventManager.Instance.Listen(EventType.PICKUP_ITEM, OnEnemyKilled);
+		EventManager.Instance.Listen(EventType.PICKUP_ITEM, OnPickupItem);
 	}
 	
 	public void Config(int nbPowerUpsPickedUpToWin)
@@ -41,7 +41,7 @@ public class M_PickupXpPowerUps : Medal {
 		nbPowerUpsPickedUp = 0;
 	}
 	
-	public void OnEnemyKilled(TrackingEvent evt)
+	public void OnPickupItem(TrackingEvent evt)
 	{
 		nbPowerUpsPickedUp++;
 		
